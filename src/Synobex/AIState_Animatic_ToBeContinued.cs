@@ -1,8 +1,6 @@
 namespace Synobex
 {
   using PrisaRia;
-  using Rewired;
-  using Rewired.Utils;
   using System;
   using UnityEngine;
 
