@@ -1,0 +1,7 @@
+namespace Synobex
+{
+    public enum MovableType
+    {
+        None, KinematicBox, Lift
+    }
+}
