@@ -5,7 +5,7 @@ using UnityEngine;
 /// objects and sets the fields that the inspector would set. Missing art and sound are blank
 /// placeholders. The tests build their scenes with these same builders.
 /// </summary>
-public static class Scenes
+public static partial class Scenes
 {
 	public const string Splash = "Splash";
 	public const string MainMenu = "MainMenu";
