@@ -477,7 +477,7 @@ public class MenuManager : MonoBehaviour
                 break;
             // Queues every other level not yet loaded, regardless of loadSecondaryLevels.
             case LoadType.LoadAll:
-                List<LevelName> allLevels = LevelManager.GetAllLevels();
+                List<LevelName> allLevels = new List<LevelName>(LevelManager.GetAllLevels());
                 foreach (LevelName levelName in allLevels)
                 {
                     if (levelName != mainLevel)

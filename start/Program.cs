@@ -6,11 +6,14 @@ using UnityEngine;
 /// then runs the loop at 60 frames a second of game time while it reads keys from standard input.
 /// Each line names a KeyCode and may add the seconds to hold it (default 0.5); an empty line only
 /// waits 0.5 s. The end of input or Application.Quit ends the program.
+/// With the argument --editor, Application.isEditor answers true.
 /// </summary>
 public static class Program
 {
-	public static void Main()
+	public static void Main(string[] args)
 	{
+		// With --editor the game runs as in the editor: its debug settings apply.
+		EngineHost.IsEditor = Array.IndexOf(args, "--editor") >= 0;
 		Scenes.RegisterAll();
 		EngineHost.LoadScene(Scenes.Splash);
 		string line;

@@ -39,7 +39,7 @@ public static partial class Scenes
 		loader.audioListerner = listener;
 	}
 
-	/// <summary>The main menu scene.</summary>
+	/// <summary>The main menu scene, until its builder (MenuScene.cs) comes into the build.</summary>
 	static void BuildMainMenu()
 	{
 	}

@@ -1,0 +1,9 @@
+// Stand-in for the LibTessDotNet tessellation library: only the vertex position type that the
+// library's fragments in src/LibTessDotNet name.
+namespace LibTessDotNet
+{
+	public struct Vec3
+	{
+		public float X, Y, Z;
+	}
+}
