@@ -1,5 +1,4 @@
 using UnityEngine;
-using Synobex.StateMachine;
 
 namespace Synobex
 {
