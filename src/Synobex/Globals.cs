@@ -31,11 +31,13 @@ namespace Synobex
         public const int layer_Dynamic = 10;
         public const int layer_Ragdoll = 11;
         public const int layer_Blob = 12;
+        public const int layer_Water = 4;
 
         // Layer masks, as the physics queries take them.
         public const int layerInt_Static = 1 << layer_Static;
         public const int layerInt_Dynamic = 1 << layer_Dynamic;
         public const int layerInt_Blob = 1 << layer_Blob;
+        public const int layerInt_Water = 1 << layer_Water;
         public const int layerGroundScan = layerInt_Static | layerInt_Dynamic | layerInt_Blob;
     }
 }

@@ -6,6 +6,11 @@ namespace Synobex {
         private HingeJoint2D jointHinge;
         private GameObject offsetGO;
 
+        /// <summary>
+        /// Where the arm holds the ledge: the anchor Connect places at the ledge point.
+        /// </summary>
+        internal Transform anchorTransform { get { return offsetGO.transform; } }
+
         internal LedgeJoint(Transform hinge, EntityPlayer player) {
             this.player = player;
             this.jointHinge = hinge.GetComponent<HingeJoint2D>();

@@ -121,5 +121,7 @@ namespace UnityEngine
 		public void SetBool(int id, bool value) { parameters[id] = value; }
 		public bool GetBool(string name) { return GetBool(StringToHash(name)); }
 		public bool GetBool(int id) { return parameters.TryGetValue(id, out var v) && (bool)v; }
+		/// <summary>Parameters switch states at once here: no layer is ever between two states.</summary>
+		public bool IsInTransition(int layer) { return false; }
 	}
 }

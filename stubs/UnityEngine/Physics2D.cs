@@ -49,6 +49,12 @@ namespace UnityEngine
 			else force += f;
 		}
 		public void AddTorque(float t) { if (!isKinematic) torque += t; }
+		public void AddTorque(float t, ForceMode2D mode)
+		{
+			if (isKinematic) return;
+			if (mode == ForceMode2D.Impulse) angularVelocity += t / mass * Mathf.Rad2Deg;
+			else torque += t;
+		}
 		public void MovePosition(Vector2 p) { movePosition = p; }
 		public void MoveRotation(float angle) { moveRotation = angle; }
 
