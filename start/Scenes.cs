@@ -14,6 +14,7 @@ public static partial class Scenes
 	{
 		EngineHost.RegisterScene(Splash, BuildSplash);
 		EngineHost.RegisterScene(MainMenu, BuildMainMenu);
+		RegisterLevels();
 	}
 
 	/// <summary>The first scene: the splash screen with its camera, sound, listener and fader.</summary>
@@ -37,11 +38,6 @@ public static partial class Scenes
 		loader.myCamera = camera;
 		loader.myAudio = sound;
 		loader.audioListerner = listener;
-	}
-
-	/// <summary>The main menu scene, until its builder (MenuScene.cs) comes into the build.</summary>
-	static void BuildMainMenu()
-	{
 	}
 
 	static GameObject Child(GameObject parent, string name)
