@@ -135,17 +135,19 @@ public static partial class Scenes
 		player.motionWheel = Child(go, "Wheel").transform;
 		player.motionWheel.localPosition = new Vector3(0, .2f, 0);
 		player.chest = Child(go, "Chest").transform;
-		player.chest.localPosition = new Vector3(0, .75f, 0);
+		player.chest.localPosition = new Vector3(0, .4f, 0);
 		var yellow = Child(player.chest.gameObject, "YellowTrigger");
 		yellow.layer = Globals.layer_Player;
 		var trigger = yellow.AddComponent<BoxCollider2D>();
 		trigger.isTrigger = true;
 		trigger.size = new Vector2(.4f, .9f);
+		trigger.offset = new Vector2(0, .15f);
 		var dummy = yellow.AddComponent<DummyEntityPlayer>();
 		dummy.player = player;
 		dummy.ignore = false;
 		player.playerColliders = new Collider2D[] { player.bodyCollider, trigger };
-		player.ledgeHinge = Child(player.chest.gameObject, "LedgeHinge").transform;
+		// The arm's hinge holds on to the world while it is connected, so it does not ride the body.
+		player.ledgeHinge = new GameObject("PlayerLedgeHinge").transform;
 		player.ledgeHinge.gameObject.AddComponent<HingeJoint2D>().enabled = false;
 		player.jetPackFlame = Child(player.chest.gameObject, "JetPackFlame");
 

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Synobex
 {
     /// <summary>
-    /// No behaviour per physics step: no ground, input or transition checks run in this state.
+    /// The first step of walking: it hands over to Run, which moves the player.
     /// </summary>
     class AIState_Walk : AIState_Player
     {
@@ -14,6 +14,7 @@ namespace Synobex
 
         internal override void FixedUpdate()
         {
+            fsm.ChangeState(AIStateType_Player.Run);
         }
 
     }

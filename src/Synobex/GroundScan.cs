@@ -2,25 +2,28 @@ using UnityEngine;
 
 namespace Synobex {
 	/// <summary>
-	/// Looks for the ground under the player with three rays down: under the wheel and either side
-	/// of it. The ground is what the middle ray hits (or a side ray at an edge); the slope is the
-	/// rise between the side hits, which only counts when no higher than a step.
+	/// Looks for the ground under the player: the highest solid in a thin strip just under the feet,
+	/// as wide as the body. The slope is the rise between two rays down near the body's edges, which
+	/// only counts when no steeper than a slope can be; a ray that starts inside something (a wall
+	/// beside the player) finds nothing.
 	/// </summary>
 	internal class GroundScan
 	{
 		/// <summary>
-		/// Rays start this far above the feet and reach this far below them.
+		/// Rays start this far above the feet; ground counts this far below them.
 		/// </summary>
 		const float rayStart = .3f;
 		const float groundReach = .1f;
 		/// <summary>
-		/// The side rays sit this far either side of the wheel.
+		/// The edge rays sit this far either side of the middle, and reach this far below the feet
+		/// to measure the slope.
 		/// </summary>
-		const float sideOffset = .2f;
+		const float sideOffset = .24f;
+		const float slopeReach = .6f;
 		/// <summary>
-		/// Higher differences between the side hits are an obstacle, not a slope.
+		/// A higher difference between the edge hits is an obstacle, not a slope.
 		/// </summary>
-		const float maxRise = .25f;
+		const float maxRise = .55f;
 		/// <summary>
 		/// Degrees above which the ground is a slope the player slides on.
 		/// </summary>
@@ -48,11 +51,7 @@ namespace Synobex {
 		internal bool Scan()
 		{
 			Vector2 feet = player.physic.GetPlayerPosition();
-			RaycastHit2D middle = Cast(feet);
-			RaycastHit2D left = Cast(feet + new Vector2(-sideOffset, 0));
-			RaycastHit2D right = Cast(feet + new Vector2(sideOffset, 0));
-
-			RaycastHit2D ground = middle ? middle : (left ? left : right);
+			Collider2D ground = Under(feet);
 			onGround = ground;
 			slope = 0;
 			if (!onGround) {
@@ -65,12 +64,14 @@ namespace Synobex {
 				return false;
 			}
 
+			RaycastHit2D left = Cast(feet + new Vector2(-sideOffset, 0));
+			RaycastHit2D right = Cast(feet + new Vector2(sideOffset, 0));
 			if (left && right && Mathf.Abs(right.point.y - left.point.y) <= maxRise) {
 				slope = Mathf.Atan2(right.point.y - left.point.y, sideOffset * 2) * Mathf.Rad2Deg;
 			}
 			AbsSlope = Mathf.Abs(slope);
 
-			groundCollider = ground.collider;
+			groundCollider = ground;
 			groundRigidBody = groundCollider.attachedRigidbody;
 			// A platform driven by script moves; a body left to gravity falls freely.
 			hasMovingPlatform = groundRigidBody && groundRigidBody.isKinematic;
@@ -80,9 +81,34 @@ namespace Synobex {
 			return true;
 		}
 
+		/// <summary>
+		/// Whether the feet touch the ground now, without changing what the last scan found.
+		/// </summary>
+		internal bool IsTouchingGround()
+		{
+			return Under(player.physic.GetPlayerPosition());
+		}
+
+		/// <summary>
+		/// The solid whose top is highest in the strip under the feet, a little narrower than the
+		/// body so that a wall it touches is not ground.
+		/// </summary>
+		Collider2D Under(Vector2 feet)
+		{
+			float half = player.BodySize().x / 2 - .02f;
+			Collider2D found = null;
+			foreach (Collider2D c in Physics2D.OverlapAreaAll(feet + new Vector2(-half, -groundReach), feet + new Vector2(half, .02f), Globals.layerGroundScan)) {
+				if (!c.isTrigger && (found == null || c.bounds.max.y > found.bounds.max.y)) {
+					found = c;
+				}
+			}
+			return found;
+		}
+
 		RaycastHit2D Cast(Vector2 from)
 		{
-			return Physics2D.Raycast(from + Vector2.up * rayStart, -Vector2.up, rayStart + groundReach, Globals.layerGroundScan);
+			RaycastHit2D hit = Physics2D.Raycast(from + Vector2.up * rayStart, -Vector2.up, rayStart + slopeReach, Globals.layerGroundScan);
+			return hit.distance > 0 ? hit : default(RaycastHit2D);
 		}
 
 		internal bool IsOnASlope()

@@ -20,6 +20,11 @@ namespace Synobex {
 		readonly InputSampler_Action4 samplerDance = new InputSampler_Action4();
 		float stopInputUntil;
 
+		internal PlayerInput()
+		{
+			Reset();
+		}
+
 		internal float AxisX { get; private set; }
 		internal float AxisY { get; private set; }
 		internal bool isUp { get; private set; }

@@ -167,7 +167,7 @@ namespace Synobex {
 				UpdateTrack();
 				return;
 			}
-			if (body.isKinematic || !WheelOnGround()) {
+			if (body.isKinematic || !player.groundScan.IsTouchingGround()) {
 				return;
 			}
 			Vector2 v = body.velocity;
@@ -188,12 +188,6 @@ namespace Synobex {
 				v.x = Mathf.Clamp(v.x, -cappedWheelSpeed, cappedWheelSpeed);
 			}
 			body.velocity = v;
-		}
-
-		bool WheelOnGround()
-		{
-			Vector2 feet = GetPlayerPosition();
-			return Physics2D.Raycast(feet + Vector2.up * .05f, -Vector2.up, .1f, Globals.layerGroundScan);
 		}
 
 		internal void MoveWheelOverride(Vector3 position)
