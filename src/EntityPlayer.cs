@@ -138,6 +138,7 @@ public class EntityPlayer : EntityBase, IEntityPlayer
 		fsm.AddState(new AIState_GameOver_FallThrough(this));
 		fsm.AddState(new AIState_Ragdoll(this));
 		fsm.AddState(new AIState_Pin(this));
+		fsm.AddState(new AIState_MovingLinePin(this));
 		fsm.AddState(new AIState_Explode(this));
 		fsm.AddState(new AIState_Crunched(this));
 		fsm.AddState(new AIState_Electrocuted(this));
@@ -158,6 +159,8 @@ public class EntityPlayer : EntityBase, IEntityPlayer
 		// Animatics.
 		fsm.AddState(new AIState_Animatic_PodCrash(this));
 		fsm.AddState(new AIState_Animatic_ToBeContinued(this));
+		fsm.AddState(new AIState_Animatic_EndGame(this));
+		fsm.AddState(new AIState_Animatic_EndGame_FBX(this));
 
 		fsm.SetInitialState(AIStateType_Player.Idle);
 	}

@@ -1,4 +1,3 @@
-using Synobex.StateMachine;
 using UnityEngine;
 
 namespace Synobex
