@@ -4,7 +4,7 @@ namespace PrisaRia
 {
 	/// <summary>
 	/// Blends one colour property of a material toward a target colour over a time, one step per
-	/// MyUpdate. A time of 0 snaps at the next MyUpdate.
+	/// MyUpdate. A time of 0 snaps at once, so a blend set right after starts from that colour.
 	/// </summary>
 	public class ColorMixerShader
 	{
@@ -31,6 +31,9 @@ namespace PrisaRia
 			this.duration = duration;
 			timeStarted = Time.time;
 			hasReachedDestination = false;
+			if (duration <= 0) {
+				MyUpdate();
+			}
 		}
 
 		internal void MyUpdate()
