@@ -124,9 +124,9 @@ public class CheckIfPuzzleSolved_Elevator_Complex : ResetGate_CheckPoints
 
 		electric_Visual_Solved.SetActive(true);
 		
-		currentColumn1 = solvedColumn1;
-		currentColumn2 = solvedColumn2;
-		currentColumn3 = solvedColumn3;
+		currentColumn1 = (int[])solvedColumn1.Clone();
+		currentColumn2 = (int[])solvedColumn2.Clone();
+		currentColumn3 = (int[])solvedColumn3.Clone();
 		
 		pool0 = 0;
 		pool1 = 0;

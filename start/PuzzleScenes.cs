@@ -1,0 +1,247 @@
+using System;
+using Cutscene;
+using Synobex;
+using UnityEngine;
+
+/// <summary>
+/// The puzzles and moving props that a level's scene holds, each built with the fields its
+/// inspector would set. They go into a level built by BuildLevel and take the level's checkpoints
+/// (LevelCheckPoint) for those they switch.
+/// </summary>
+public static partial class Scenes
+{
+	/// <summary>The level's checkpoint of that number (the first stands at the level's origin).</summary>
+	public static CheckPoint LevelCheckPoint(int number)
+	{
+		return GameObject.Find("CheckPoint_" + number).GetComponent<CheckPoint>();
+	}
+
+	/// <summary>
+	/// The 3x3 elevator puzzle: nine colour tiles a unit apart, colour 0 in the top row, 1 in the
+	/// middle one and 2 in the bottom one (where they stand at Awake are the slots); the real and
+	/// the fake lever; the checkpoints it switches, solved at the last.
+	/// </summary>
+	public static CheckIfPuzzleSolved_Elevator_3x3 BuildElevator3x3(Vector3 at, CheckPoint unsolved1, CheckPoint unsolved2, CheckPoint solved)
+	{
+		var puzzle = new GameObject("Elevator_3x3").AddComponent<CheckIfPuzzleSolved_Elevator_3x3>();
+		puzzle.transform.position = at;
+		puzzle.leverElevator = Child(puzzle.gameObject, "LeverElevator");
+		puzzle.leverElevatorFake = Child(puzzle.gameObject, "LeverElevatorFake");
+		puzzle.checkpoint_Unsolved01 = unsolved1.gameObject;
+		puzzle.checkpoint_Unsolved02 = unsolved2.gameObject;
+		puzzle.checkpoint_Solved01 = solved.gameObject;
+		puzzle.checkPointsSolved = new[] { solved };
+		puzzle.color0 = Tiles(puzzle.gameObject, "Color0", 3, i => new Vector3(i, 2, 0));
+		puzzle.color1 = Tiles(puzzle.gameObject, "Color1", 3, i => new Vector3(i, 1, 0));
+		puzzle.color2 = Tiles(puzzle.gameObject, "Color2", 3, i => new Vector3(i, 0, 0));
+		return puzzle;
+	}
+
+	/// <summary>
+	/// The complex elevator puzzle: three columns of two tiles a unit apart, colour 0 in the first
+	/// column, 1 in the second, 2 in the third (the slots); the levers, the solved electric visual
+	/// and the checkpoints it switches, solved at the last.
+	/// </summary>
+	public static CheckIfPuzzleSolved_Elevator_Complex BuildElevatorComplex(Vector3 at, CheckPoint unsolved1, CheckPoint unsolved2, CheckPoint solved)
+	{
+		var puzzle = new GameObject("Elevator_Complex").AddComponent<CheckIfPuzzleSolved_Elevator_Complex>();
+		puzzle.transform.position = at;
+		puzzle.leverElevator = Child(puzzle.gameObject, "LeverElevator");
+		puzzle.leverElevatorFake = Child(puzzle.gameObject, "LeverElevatorFake");
+		puzzle.electric_Visual_Solved = Child(puzzle.gameObject, "Electric_Visual_Solved");
+		puzzle.checkpoint_Unsolved01 = unsolved1.gameObject;
+		puzzle.checkpoint_Unsolved02 = unsolved2.gameObject;
+		puzzle.checkpoint_Solved01 = solved.gameObject;
+		puzzle.checkPointsSolved = new[] { solved };
+		puzzle.color0 = Tiles(puzzle.gameObject, "Color0", 2, i => new Vector3(0, 1 - i, 0));
+		puzzle.color1 = Tiles(puzzle.gameObject, "Color1", 2, i => new Vector3(1, 1 - i, 0));
+		puzzle.color2 = Tiles(puzzle.gameObject, "Color2", 2, i => new Vector3(2, 1 - i, 0));
+		return puzzle;
+	}
+
+	static GameObject[] Tiles(GameObject parent, string name, int count, Func<int, Vector3> place)
+	{
+		var tiles = new GameObject[count];
+		for (int i = 0; i < count; i++) {
+			tiles[i] = Child(parent, name + "_" + i);
+			tiles[i].transform.localPosition = place(i);
+			tiles[i].AddComponent<MeshRenderer>();
+		}
+		return tiles;
+	}
+
+	/// <summary>
+	/// The lava temple: a platform 4 wide whose top is at the point, that sinks 25 units once the
+	/// big door beside it is pushed down; the slider door; a trigger 6 units down the shaft that
+	/// hurries the sinking. It switches six checkpoints from the first one given on: three of the
+	/// unsolved temple, three of the solved one. The fourth restarts the sinking from the top
+	/// (stage 1), the fifth from 8.5 down (stage 2), the sixth has it at the bottom (solved).
+	/// </summary>
+	public static CheckIfPuzzleSolved_Lavatemple BuildLavaTemple(Vector3 at, int firstCheckPoint)
+	{
+		var root = new GameObject("LavaTemple");
+		root.transform.position = at;
+		var puzzle = Child(root, "SinkingPlatform").AddComponent<CheckIfPuzzleSolved_Lavatemple>();
+		var platform = puzzle.gameObject.AddComponent<BoxCollider2D>();
+		platform.size = new Vector2(4, 1);
+		platform.offset = new Vector2(2, -.5f);
+		puzzle.gameObject.layer = Globals.layer_Static;
+
+		puzzle.bigDoorLava = Child(Child(root, "BigDoorFrame"), "BigDoorLava");
+		puzzle.bigDoorLava.transform.parent.localPosition = new Vector3(-1, 3, 0);
+		puzzle.sliderDoor = Child(Child(root, "SliderFrame"), "SliderDoor");
+		puzzle.sliderDoor.transform.parent.localPosition = new Vector3(5, 3, 0);
+
+		puzzle.detector = Child(root, "Detector").AddComponent<Trigger>();
+		puzzle.detector.triggerType = TriggerType.OnEveryEnter;
+		puzzle.detector.transform.localPosition = new Vector3(2, -6, 0);
+		var area = puzzle.detector.gameObject.AddComponent<BoxCollider2D>();
+		area.isTrigger = true;
+		area.size = new Vector2(4, 1);
+
+		var checkPoints = new CheckPoint[6];
+		for (int i = 0; i < 6; i++) {
+			checkPoints[i] = LevelCheckPoint(firstCheckPoint + i);
+		}
+		puzzle.checkpoint_Unsolved00 = checkPoints[0].gameObject;
+		puzzle.checkpoint_Unsolved01 = checkPoints[1].gameObject;
+		puzzle.checkpoint_Unsolved02 = checkPoints[2].gameObject;
+		puzzle.checkpoint_Solved01 = checkPoints[3].gameObject;
+		puzzle.checkpoint_Solved02 = checkPoints[4].gameObject;
+		puzzle.checkpoint_Solved03 = checkPoints[5].gameObject;
+		puzzle.checkPointsStage1 = new[] { checkPoints[3] };
+		puzzle.checkPointsStage2 = new[] { checkPoints[4] };
+		puzzle.checkPointsSolved = new[] { checkPoints[5] };
+		return puzzle;
+	}
+
+	/// <summary>
+	/// The egg nest under a pipe: a rope ladder hanging from the point, 4 units long, that swings;
+	/// the dummy egg in the nest and the physics egg kept aside; the egg's places unsolved (in the
+	/// nest) and solved (fallen under it); the checkpoints it switches, solved at the second.
+	/// </summary>
+	public static CheckIfPuzzleSolved_Pipe_A_EggNest BuildEggNest(Vector3 at, CheckPoint unsolved, CheckPoint solved)
+	{
+		var puzzle = new GameObject("Pipe_A_EggNest").AddComponent<CheckIfPuzzleSolved_Pipe_A_EggNest>();
+		puzzle.transform.position = at;
+		puzzle.checkpoint_Unsolved01 = unsolved.gameObject;
+		puzzle.checkpoint_Solved = solved.gameObject;
+		puzzle.checkPointsSolved = new[] { solved };
+
+		var rope = Child(puzzle.gameObject, "RopeLadder");
+		rope.AddComponent<BoxCollider2D>().isTrigger = true;
+		Child(rope, "Top").transform.localPosition = Vector3.zero;
+		Child(rope, "Bottom").transform.localPosition = new Vector3(0, -4, 0);
+		Child(rope, "Width").transform.localPosition = new Vector3(.4f, -.5f, 0);
+		puzzle.ropeSwing = rope.AddComponent<RopeSwing>();
+		puzzle.ladder = rope.AddComponent<Trigger_Ladder>();
+
+		var nest = Child(puzzle.gameObject, "Nest");
+		nest.transform.localPosition = new Vector3(2, 0, 0);
+		puzzle.dummyEgg = Child(nest, "DummyEgg");
+		puzzle.dummyEgg.AddComponent<MeshRenderer>();
+		puzzle.eggPosition_Unsolved01 = Child(nest, "EggPosition_Unsolved01").transform;
+		puzzle.eggPosition_Solved = Child(puzzle.gameObject, "EggPosition_Solved").transform;
+		puzzle.eggPosition_Solved.position = new Vector3(at.x + 2, .25f, 0);
+
+		var egg = Child(puzzle.gameObject, "RealEgg");
+		egg.layer = Globals.layer_Dynamic;
+		egg.transform.localPosition = new Vector3(2, -20, 0);
+		egg.AddComponent<BoxCollider2D>().size = new Vector2(.4f, .5f);
+		puzzle.realEgg = egg.AddComponent<Rigidbody2D>();
+		puzzle.realEgg.isKinematic = true;
+		return puzzle;
+	}
+
+	/// <summary>
+	/// A power core: its ray and core animations with their clips, and the core's glow, which its
+	/// own tween swells from 1 to twice its size and back every second (the clip's pulse). Open at
+	/// the checkpoints before the one given, closed from it on.
+	/// </summary>
+	public static PowerCore BuildPowerCore(Vector3 at, CheckPoint closed)
+	{
+		var core = new GameObject("PowerCore").AddComponent<PowerCore>();
+		core.transform.position = at;
+		core.checkPointsSolved = new[] { closed };
+		core.rayAnim = Clips(Child(core.gameObject, "Ray"), "Ray_Pong", "Ray_Stop");
+		core.rayAnim["Ray_Pong"].clip.wrapMode = WrapMode.Loop;
+		core.powerCoreAnim = Clips(Child(core.gameObject, "Core"), "Open", "Closed", "Close");
+		var glow = Child(core.powerCoreAnim.gameObject, "Glow").AddComponent<AnimReset_Scale>();
+		glow.scale = new Vector3(2, 2, 1);
+		glow.speed = .5f;
+		glow.movementType = MovementType.Bounce;
+		glow.autoStartOnReset = true;
+		core.checkScaling = glow.transform;
+		return core;
+	}
+
+	/// <summary>An Animation holding a clip of a second for each name.</summary>
+	static Animation Clips(GameObject go, params string[] names)
+	{
+		var anim = go.AddComponent<Animation>();
+		foreach (var name in names) {
+			anim.AddClip(new AnimationClip { name = name }, name);
+		}
+		return anim;
+	}
+
+	/// <summary>
+	/// The laser defence, from the point to 12 units on: a sensor swinging on each side (5 up, at 3
+	/// and 9) whose laser beam reaches the floor and is its detector, with the sensor's lamp; the
+	/// centre laser's trigger at 6; the three plates that the left detector, the centre and the
+	/// right detector show for 3 s, walls across the way at 4, 7 and 10.
+	/// </summary>
+	public static LaserDefence BuildLaserDefence(Vector3 at)
+	{
+		var defence = new GameObject("LaserDefence").AddComponent<LaserDefence>();
+		defence.transform.position = at;
+		defence.visibilityTimed_A_ = PlateListener(defence.gameObject, "A", at + new Vector3(4, 0, 0));
+		defence.visibilityTimed_B_ = PlateListener(defence.gameObject, "B", at + new Vector3(7, 0, 0));
+		defence.visibilityTimed_C_ = PlateListener(defence.gameObject, "C", at + new Vector3(10, 0, 0));
+
+		defence.sensorSwing_Left = SwingingSensor(defence.gameObject, "Left", at + new Vector3(3, 5, 0),
+			out defence.sensor_Left, out defence.detector_Left, out defence.animSensor_Left);
+		defence.sensorSwing_Right = SwingingSensor(defence.gameObject, "Right", at + new Vector3(9, 5, 0),
+			out defence.sensor_Right, out defence.detector_Right, out defence.animsensor_Right);
+
+		defence.triggerCenterLaser = Child(defence.gameObject, "CenterLaser").AddComponent<Trigger>();
+		defence.triggerCenterLaser.triggerType = TriggerType.OnEveryEnter;
+		defence.triggerCenterLaser.onlyUsePlayerYellowTrigger = true;
+		defence.triggerCenterLaser.transform.position = at + new Vector3(6, 1, 0);
+		var area = defence.triggerCenterLaser.gameObject.AddComponent<BoxCollider2D>();
+		area.isTrigger = true;
+		area.size = new Vector2(.2f, 2);
+		return defence;
+	}
+
+	static Plate_Listener_VisibilityTimed PlateListener(GameObject parent, string name, Vector3 at)
+	{
+		var listener = Child(parent, "Plates_" + name).AddComponent<Plate_Listener_VisibilityTimed>();
+		var plate = Block(new Vector2(at.x, at.y), new Vector2(at.x + .3f, at.y + 3));
+		plate.name = "Plate_" + name;
+		plate.transform.SetParent(listener.transform, true);
+		listener.plates = new[] { plate };
+		return listener;
+	}
+
+	/// <summary>A sensor hanging from a swing at the point, its laser a unit below pointing down,
+	/// the beam echoing the player's crossing, and its lamp.</summary>
+	static RopeSwing SwingingSensor(GameObject parent, string side, Vector3 at, out Laser laser, out TriggerEcho detector, out Anim_LaserSensor lamp)
+	{
+		var swing = Child(parent, "SensorSwing_" + side).AddComponent<RopeSwing>();
+		swing.transform.position = at;
+		var sensor = Child(swing.gameObject, "Sensor_" + side);
+		sensor.transform.localPosition = new Vector3(0, -1, 0);
+		laser = sensor.AddComponent<Laser>();
+		laser.line = sensor.AddComponent<LineRenderer>();
+		laser.beam = sensor.AddComponent<BoxCollider2D>();
+		laser.beam.isTrigger = true;
+		laser.beam.size = new Vector2(.1f, 1);
+		detector = sensor.AddComponent<TriggerEcho>();
+		lamp = Child(sensor, "Lamp").AddComponent<Anim_LaserSensor>();
+		lamp.detector = detector;
+		var renderer = lamp.gameObject.AddComponent<MeshRenderer>();
+		lamp.lamp = renderer.material;
+		return swing;
+	}
+}

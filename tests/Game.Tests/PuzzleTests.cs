@@ -1,0 +1,194 @@
+using System;
+using System.Linq;
+using Synobex;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The puzzles and moving props, each in the first level built as the start builds it with the
+/// puzzle's objects added (one scene, so every object exists before any Awake), the loop running.
+/// </summary>
+public class PuzzleTests
+{
+	static EntityPlayer Load(Action addObjects)
+	{
+		EngineHost.RegisterScene("Puzzle", () => {
+			Scenes.BuildLevel(LevelName.Act1_Chapter1);
+			addObjects();
+		});
+		EngineHost.LoadScene("Puzzle");
+		var player = GoRegistry.Find(RegisterUniqueTag.Player).GetComponent<EntityPlayer>();
+		World.RunUntil(() => player.GetCurrentStateEnum() == AIStateType_Player.Idle);
+		// The player has stood in the first checkpoint since the first physics step.
+		EngineHost.Run(.1f);
+		return player;
+	}
+
+	static void ResetTo(CheckPoint checkPoint)
+	{
+		ResetManager.Instance.ResetCheckPoint(checkPoint.GetCheckPointId());
+	}
+
+	/// <summary>Whether a sound of that name is spawned and playing.</summary>
+	static bool Playing(Enum sound)
+	{
+		return UnityEngine.Object.FindObjectsOfType<AudioSpawn>().Any(s => s.name.EndsWith("_" + sound) && s.IsActive && s.audioSource.isPlaying);
+	}
+
+	/// <summary>The colours in the slots, row by row from the top, read from where the tiles are.</summary>
+	static string Layout(GameObject[][] colours, int rows, int columns, Func<Vector3, int> row, Func<Vector3, int> column)
+	{
+		var grid = new char[rows, columns];
+		for (int c = 0; c < colours.Length; c++) {
+			foreach (var tile in colours[c]) grid[row(tile.transform.localPosition), column(tile.transform.localPosition)] = (char)('0' + c);
+		}
+		var text = "";
+		for (int r = 0; r < rows; r++) {
+			if (r > 0) text += "/";
+			for (int k = 0; k < columns; k++) text += grid[r, k];
+		}
+		return text;
+	}
+
+	static string Layout(CheckIfPuzzleSolved_Elevator_3x3 p)
+	{
+		return Layout(new[] { p.color0, p.color1, p.color2 }, 3, 3, v => 2 - Mathf.RoundToInt(v.y), v => Mathf.RoundToInt(v.x));
+	}
+
+	/// <summary>Whether the tiles blink: over half a second they are all hidden at some frame and all shown at another.</summary>
+	static bool Blinks(params GameObject[][] colours)
+	{
+		var tiles = colours.SelectMany(c => c).ToArray();
+		bool hidden = false, shown = false;
+		for (int i = 0; i < 30; i++) {
+			EngineHost.Frame();
+			hidden |= tiles.All(t => !t.activeSelf);
+			shown |= tiles.All(t => t.activeSelf);
+		}
+		return hidden && shown;
+	}
+
+	[Fact]
+	public void Elevator3x3SolvedByItsMovesAndBackAtItsCheckPoints() { World.Run(Elevator3x3); }
+	static void Elevator3x3()
+	{
+		CheckPoint unsolved1 = null, unsolved2 = null, solved = null;
+		CheckIfPuzzleSolved_Elevator_3x3 puzzle = null;
+		var player = Load(() => {
+			unsolved1 = Scenes.LevelCheckPoint(2);
+			unsolved2 = Scenes.LevelCheckPoint(3);
+			solved = Scenes.LevelCheckPoint(4);
+			puzzle = Scenes.BuildElevator3x3(new Vector3(5, 3, 0), unsolved1, unsolved2, solved);
+		});
+		ResetTo(unsolved1);
+		Assert.Equal("210/120/120", Layout(puzzle));
+		Assert.False(puzzle.leverElevator.activeSelf);
+		Assert.True(puzzle.leverElevatorFake.activeSelf);
+		Assert.False(solved.gameObject.activeSelf);
+
+		// A row moved turns its tiles one slot; a move of the second kind turns a wrapped diagonal.
+		puzzle.MoveRowDown_1();
+		Assert.Equal("021/120/120", Layout(puzzle));
+		puzzle.MoveRowDown_1();
+		puzzle.MoveRowDown_1();
+		Assert.Equal("210/120/120", Layout(puzzle));
+		puzzle.MoveRowRight_1();
+		Assert.Equal("010/120/122", Layout(puzzle));
+		puzzle.MoveRowRight_2();
+		puzzle.MoveRowDown_2();
+		Assert.False(World.Logged("SOLVED!"));
+		puzzle.MoveRowRight_2();
+		Assert.Equal("000/111/222", Layout(puzzle));
+		Assert.True(World.Logged("SOLVED!"));
+		Assert.True(puzzle.leverElevator.activeSelf);
+		Assert.False(puzzle.leverElevatorFake.activeSelf);
+		Assert.False(unsolved1.gameObject.activeSelf);
+		Assert.False(unsolved2.gameObject.activeSelf);
+		Assert.True(solved.gameObject.activeSelf);
+		Assert.Equal(solved.GetCheckPointId(), player.GetSpawnPoint());
+		Assert.True(Blinks(puzzle.color0, puzzle.color1, puzzle.color2));
+		// Solved, it takes no more moves.
+		puzzle.MoveRowDown_1();
+		Assert.Equal("000/111/222", Layout(puzzle));
+
+		// Back at an unsolved checkpoint it shows its start, still; at the solved one, solved again.
+		ResetTo(unsolved2);
+		Assert.Equal("210/120/120", Layout(puzzle));
+		Assert.False(Blinks(puzzle.color0, puzzle.color1, puzzle.color2));
+		Assert.False(puzzle.leverElevator.activeSelf);
+		Assert.True(unsolved1.gameObject.activeSelf);
+		Assert.False(solved.gameObject.activeSelf);
+		ResetTo(solved);
+		Assert.Equal("000/111/222", Layout(puzzle));
+		Assert.True(puzzle.leverElevator.activeSelf);
+		Assert.True(Blinks(puzzle.color0, puzzle.color1, puzzle.color2));
+	}
+
+	static string Layout(CheckIfPuzzleSolved_Elevator_Complex p)
+	{
+		return Layout(new[] { p.color0, p.color1, p.color2 }, 2, 3, v => 1 - Mathf.RoundToInt(v.y), v => Mathf.RoundToInt(v.x));
+	}
+
+	/// <summary>Kills the player with a hurt box where it stands, and waits until it is back.</summary>
+	static void DieAndRespawn(EntityPlayer player)
+	{
+		var hurt = new GameObject("Hurt").AddComponent<Trigger_HurtPlayer>();
+		hurt.hurtType = HurtType.Explode;
+		hurt.transform.position = player.transform.position + new Vector3(0, .5f, 0);
+		hurt.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+		World.RunUntil(() => player.IsGameOver(), 1);
+		UnityEngine.Object.Destroy(hurt.gameObject);
+		World.RunUntil(() => player.GetCurrentStateEnum() == AIStateType_Player.Idle, 5);
+	}
+
+	[Fact]
+	public void ElevatorComplexSolvedByItsMovesAndBackSolvedAfterADeath() { World.Run(ElevatorComplex); }
+	static void ElevatorComplex()
+	{
+		CheckPoint unsolved1 = null, unsolved2 = null, solved = null;
+		CheckIfPuzzleSolved_Elevator_Complex puzzle = null;
+		var player = Load(() => {
+			unsolved1 = Scenes.LevelCheckPoint(2);
+			unsolved2 = Scenes.LevelCheckPoint(3);
+			solved = Scenes.LevelCheckPoint(4);
+			puzzle = Scenes.BuildElevatorComplex(new Vector3(5, 3, 0), unsolved1, unsolved2, solved);
+		});
+		ResetTo(unsolved1);
+		Assert.Equal("112/002", Layout(puzzle));
+		Assert.False(puzzle.electric_Visual_Solved.activeSelf);
+
+		// A column move swaps its two tiles; a row move turns the row across the columns.
+		puzzle.MoveRowDown_3();
+		Assert.Equal("112/002", Layout(puzzle));
+		puzzle.MoveRowDown_1();
+		Assert.Equal("012/102", Layout(puzzle));
+		puzzle.MoveRowDown_1();
+		puzzle.MoveRowRight_2();
+		Assert.Equal("112/200", Layout(puzzle));
+		puzzle.MoveRowRight_2();
+		puzzle.MoveRowRight_2();
+		puzzle.MoveRowLeft_1();
+		puzzle.MoveRowLeft_1();
+		puzzle.MoveRowDown_2();
+		Assert.False(World.Logged("SOLVED!"));
+		puzzle.MoveRowLeft_1();
+		Assert.Equal("012/012", Layout(puzzle));
+		Assert.True(puzzle.electric_Visual_Solved.activeSelf);
+		Assert.True(puzzle.leverElevator.activeSelf);
+		Assert.False(unsolved2.gameObject.activeSelf);
+		Assert.Equal(solved.GetCheckPointId(), player.GetSpawnPoint());
+		Assert.True(Blinks(puzzle.color0, puzzle.color1, puzzle.color2));
+
+		// Back at an unsolved checkpoint it shows its start; then the player dies and comes back at
+		// the solved checkpoint, where the puzzle is solved again.
+		ResetTo(unsolved2);
+		Assert.Equal("112/002", Layout(puzzle));
+		Assert.False(puzzle.electric_Visual_Solved.activeSelf);
+		Assert.False(puzzle.leverElevator.activeSelf);
+		DieAndRespawn(player);
+		Assert.Equal(solved.transform.position.x, player.transform.position.x, 2);
+		Assert.Equal("012/012", Layout(puzzle));
+		Assert.True(puzzle.electric_Visual_Solved.activeSelf);
+		Assert.True(puzzle.leverElevator.activeSelf);
+	}
+}
