@@ -102,6 +102,7 @@ public class CheckIfPuzzleSolved_Lavatemple : ResetGate_CheckPoints
 	{
 		animate = false;
 		StopAudio(true);
+		camRad.cameraShake.Stop();
 	}
 	#endregion
 

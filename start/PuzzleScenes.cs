@@ -72,7 +72,7 @@ public static partial class Scenes
 
 	/// <summary>
 	/// The lava temple: a platform 4 wide whose top is at the point, that sinks 25 units once the
-	/// big door beside it is pushed down; the slider door; a trigger 6 units down the shaft that
+	/// big door beside it is pushed down; the slider door; a trigger 2 units down the shaft that
 	/// hurries the sinking. It switches six checkpoints from the first one given on: three of the
 	/// unsolved temple, three of the solved one. The fourth restarts the sinking from the top
 	/// (stage 1), the fifth from 8.5 down (stage 2), the sixth has it at the bottom (solved).
@@ -94,7 +94,7 @@ public static partial class Scenes
 
 		puzzle.detector = Child(root, "Detector").AddComponent<Trigger>();
 		puzzle.detector.triggerType = TriggerType.OnEveryEnter;
-		puzzle.detector.transform.localPosition = new Vector3(2, -6, 0);
+		puzzle.detector.transform.localPosition = new Vector3(2, -2, 0);
 		var area = puzzle.detector.gameObject.AddComponent<BoxCollider2D>();
 		area.isTrigger = true;
 		area.size = new Vector2(4, 1);

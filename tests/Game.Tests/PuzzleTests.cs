@@ -191,4 +191,70 @@ public class PuzzleTests
 		Assert.True(puzzle.electric_Visual_Solved.activeSelf);
 		Assert.True(puzzle.leverElevator.activeSelf);
 	}
+
+	[Fact]
+	public void LavaTempleSinksOnceTheDoorIsDownAndStartsAgainAtItsStages() { World.Run(LavaTemple); }
+	static void LavaTemple()
+	{
+		var checkPoints = new CheckPoint[6];
+		CheckIfPuzzleSolved_Lavatemple temple = null;
+		var player = Load(() => {
+			temple = Scenes.BuildLavaTemple(new Vector3(150, 0, 0), 5);
+			for (int i = 0; i < 6; i++) checkPoints[i] = Scenes.LevelCheckPoint(5 + i);
+		});
+		var shake = GoRegistry.Find(RegisterUniqueTag.GameCamera).GetComponent<SmoothCamera2DXtremeLiteRad>().cameraShake;
+		Func<float> depth = () => temple.transform.localPosition.y;
+		Func<bool[]> shown = () => checkPoints.Select(c => c.gameObject.activeSelf).ToArray();
+		ResetTo(checkPoints[0]);
+		EngineHost.Run(1);
+		Assert.Equal(0f, depth());
+		Assert.Equal(new[] { true, true, true, false, false, false }, shown());
+		Assert.False(shake.isShaking);
+
+		// The door pushed down: the platform sinks 25 units in a minute, with the camera shaking
+		// and the sinking sound; the solved temple's checkpoints come on.
+		temple.bigDoorLava.transform.localPosition = new Vector3(0, -2.1f, 0);
+		EngineHost.Frame();
+		EngineHost.Frame();
+		Assert.Equal(new[] { false, false, false, true, true, true }, shown());
+		Assert.True(shake.isShaking);
+		Assert.True(Playing(AudioPuzzle.lava_temple_puzzle_mover_sinking));
+		EngineHost.Run(1);
+		Assert.Equal(-25f / 60, depth(), 1);
+
+		// The player rides it down to the trigger, which hurries the rest: four times as fast.
+		player.transform.position = temple.transform.position + new Vector3(2, .05f, 0);
+		World.RunUntil(() => World.Logged("GO DOWN FAST"), 6);
+		Assert.True(Playing(AudioEnvironment.lava_temple_puzzle_slider_alarm));
+		var from = depth();
+		EngineHost.Run(1);
+		Assert.Equal(-100f / 60, depth() - from, 1);
+		World.RunUntil(() => !shake.isShaking, 15);
+		Assert.Equal(-25f, depth());
+		Assert.True(player.transform.position.y < -24);
+		EngineHost.Run(.5f);
+		Assert.False(Playing(AudioPuzzle.lava_temple_puzzle_mover_sinking));
+
+		// Stage 1 starts the sinking again from the top, stage 2 from 8.5 down, with the door down;
+		// solved, the platform is at the bottom, still; unsolved, at the top with the door up.
+		ResetTo(checkPoints[3]);
+		EngineHost.Run(1);
+		Assert.Equal(-25f / 60, depth(), 1);
+		Assert.True(temple.bigDoorLava.transform.localPosition.y < -2);
+		Assert.True(shake.isShaking);
+		ResetTo(checkPoints[4]);
+		EngineHost.Run(1);
+		Assert.Equal(-8.5f - 25f / 60, depth(), 1);
+		ResetTo(checkPoints[5]);
+		EngineHost.Run(1);
+		Assert.Equal(-25f, depth());
+		Assert.False(shake.isShaking);
+		Assert.False(Playing(AudioPuzzle.lava_temple_puzzle_mover_sinking));
+		Assert.Equal(new[] { false, false, false, true, true, true }, shown());
+		ResetTo(checkPoints[1]);
+		EngineHost.Run(1);
+		Assert.Equal(0f, depth());
+		Assert.Equal(0f, temple.bigDoorLava.transform.localPosition.y);
+		Assert.Equal(new[] { true, true, true, false, false, false }, shown());
+	}
 }
