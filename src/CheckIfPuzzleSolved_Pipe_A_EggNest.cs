@@ -159,7 +159,7 @@ public class CheckIfPuzzleSolved_Pipe_A_EggNest : ResetGate_CheckPoints
 			// The swap happens 0.5 s later, and the player is forced off the ladder into climb
 			// idle.
 			countdownStop = Time.time + 0.5F;
-			player.ChangeState(AIStateType_Player.climb_Idle);
+			player.ChangeState(AIStateType_Player.climb_Idle, ladder);
 		}
 	}
 }

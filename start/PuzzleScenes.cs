@@ -117,8 +117,9 @@ public static partial class Scenes
 
 	/// <summary>
 	/// The egg nest under a pipe: a rope ladder hanging from the point, 4 units long, that swings;
-	/// the dummy egg in the nest and the physics egg kept aside; the egg's places unsolved (in the
-	/// nest) and solved (fallen under it); the checkpoints it switches, solved at the second.
+	/// the nest 2 units right of it with the dummy egg; the physics egg kept on a shelf 4 units
+	/// right (its unsolved place); its solved place on the floor under the nest; the checkpoints it
+	/// switches, solved at the second.
 	/// </summary>
 	public static CheckIfPuzzleSolved_Pipe_A_EggNest BuildEggNest(Vector3 at, CheckPoint unsolved, CheckPoint solved)
 	{
@@ -136,20 +137,22 @@ public static partial class Scenes
 		puzzle.ropeSwing = rope.AddComponent<RopeSwing>();
 		puzzle.ladder = rope.AddComponent<Trigger_Ladder>();
 
-		var nest = Child(puzzle.gameObject, "Nest");
-		nest.transform.localPosition = new Vector3(2, 0, 0);
-		puzzle.dummyEgg = Child(nest, "DummyEgg");
+		puzzle.dummyEgg = Child(puzzle.gameObject, "DummyEgg");
+		puzzle.dummyEgg.transform.localPosition = new Vector3(2, 0, 0);
 		puzzle.dummyEgg.AddComponent<MeshRenderer>();
-		puzzle.eggPosition_Unsolved01 = Child(nest, "EggPosition_Unsolved01").transform;
+
+		puzzle.eggPosition_Unsolved01 = Child(puzzle.gameObject, "EggPosition_Unsolved01").transform;
+		puzzle.eggPosition_Unsolved01.localPosition = new Vector3(4, 0, 0);
+		var shelf = Block(new Vector2(at.x + 3.5f, at.y - .5f), new Vector2(at.x + 4.5f, at.y - .25f));
+		shelf.transform.SetParent(puzzle.transform, true);
 		puzzle.eggPosition_Solved = Child(puzzle.gameObject, "EggPosition_Solved").transform;
 		puzzle.eggPosition_Solved.position = new Vector3(at.x + 2, .25f, 0);
 
 		var egg = Child(puzzle.gameObject, "RealEgg");
 		egg.layer = Globals.layer_Dynamic;
-		egg.transform.localPosition = new Vector3(2, -20, 0);
+		egg.transform.localPosition = new Vector3(4, 0, 0);
 		egg.AddComponent<BoxCollider2D>().size = new Vector2(.4f, .5f);
 		puzzle.realEgg = egg.AddComponent<Rigidbody2D>();
-		puzzle.realEgg.isKinematic = true;
 		return puzzle;
 	}
 

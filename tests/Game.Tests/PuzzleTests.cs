@@ -257,4 +257,69 @@ public class PuzzleTests
 		Assert.Equal(0f, temple.bigDoorLava.transform.localPosition.y);
 		Assert.Equal(new[] { true, true, true, false, false, false }, shown());
 	}
+
+	[Fact]
+	public void EggNestDropsItsEggWhenThePlayerSwingsTheRopeHard() { World.Run(EggNest); }
+	static void EggNest()
+	{
+		CheckPoint unsolved = null, solved = null;
+		CheckIfPuzzleSolved_Pipe_A_EggNest nest = null;
+		var player = Load(() => {
+			unsolved = Scenes.LevelCheckPoint(2);
+			solved = Scenes.LevelCheckPoint(3);
+			nest = Scenes.BuildEggNest(new Vector3(0, 5.5f, 0), unsolved, solved);
+		});
+		var egg = nest.realEgg.transform;
+		ResetTo(unsolved);
+		EngineHost.Run(.5f);
+		Assert.True(nest.dummyEgg.activeSelf);
+		Assert.Equal(new Vector3(4, 5.5f, 0), egg.position);
+		Assert.False(solved.gameObject.activeSelf);
+
+		// Jump on the rope hanging above, then pump it with the arrows in the way it swings.
+		Input.Press(KeyCode.Space);
+		World.RunUntil(() => player.GetCurrentStateEnum() == AIStateType_Player.Ladder_Idle, 2);
+		Input.Release(KeyCode.Space);
+		World.RunUntil(() => {
+			var right = nest.ropeSwing.IsGoingRight;
+			Input.Release(right ? KeyCode.LeftArrow : KeyCode.RightArrow);
+			Input.Press(right ? KeyCode.RightArrow : KeyCode.LeftArrow);
+			return nest.ropeSwing.Energy > .8f;
+		}, 10);
+		Input.Release(KeyCode.LeftArrow);
+		Input.Release(KeyCode.RightArrow);
+		var swapAt = Time.time + .5f;
+		EngineHost.Frame();
+		EngineHost.Frame();
+		Assert.Equal(AIStateType_Player.Ladder_Idle, player.GetCurrentStateEnum());
+		Assert.Equal(AIStateType_Player.Ladder_Idle, player.GetPreviousState().ID);
+
+		// Half a second on, the physics egg takes the dummy's place and falls to the floor.
+		var dummyAt = nest.dummyEgg.transform.position;
+		World.RunUntil(() => !nest.dummyEgg.activeSelf, 1);
+		Assert.True(Time.time >= swapAt);
+		Assert.Equal(dummyAt.x, egg.position.x, 2);
+		Assert.False(nest.realEgg.isKinematic);
+		World.RunUntil(() => egg.position.y < .3f, 3);
+		EngineHost.Run(.5f);
+		Assert.Equal(.25f, egg.position.y, 2);
+
+		// Off the rope, and at the solved checkpoint the egg lies fallen; at the unsolved one it is
+		// back in the nest.
+		EngineHost.Hold(KeyCode.Space, .2f);
+		World.RunUntil(() => player.GetCurrentStateEnum() == AIStateType_Player.Idle, 3);
+		egg.position = new Vector3(8, 0, 0);
+		ResetTo(solved);
+		EngineHost.Run(.5f);
+		Assert.False(nest.dummyEgg.activeSelf);
+		Assert.Equal(new Vector3(2, .25f, 0), egg.position);
+		Assert.Equal(RigidbodyInterpolation2D.Interpolate, nest.realEgg.interpolation);
+		Assert.True(solved.gameObject.activeSelf);
+		Assert.False(unsolved.gameObject.activeSelf);
+		ResetTo(unsolved);
+		EngineHost.Run(.5f);
+		Assert.True(nest.dummyEgg.activeSelf);
+		Assert.Equal(new Vector3(4, 5.5f, 0), egg.position);
+		Assert.True(unsolved.gameObject.activeSelf);
+	}
 }
