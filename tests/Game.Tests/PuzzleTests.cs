@@ -322,4 +322,106 @@ public class PuzzleTests
 		Assert.Equal(new Vector3(4, 5.5f, 0), egg.position);
 		Assert.True(unsolved.gameObject.activeSelf);
 	}
+
+	static AudioSpawn Sound(Enum sound)
+	{
+		return UnityEngine.Object.FindObjectsOfType<AudioSpawn>().Single(s => s.name.EndsWith("_" + sound) && s.IsActive);
+	}
+
+	[Fact]
+	public void PowerCoreHumsAndPulsesWhileOpenAndTurnsOff() { World.Run(PowerCore); }
+	static void PowerCore()
+	{
+		CheckPoint open = null, closed = null;
+		PowerCore core = null;
+		Load(() => {
+			open = Scenes.LevelCheckPoint(2);
+			closed = Scenes.LevelCheckPoint(4);
+			core = Scenes.BuildPowerCore(new Vector3(5, 2, 0), closed);
+		});
+		var hum = Sound(AudioEnvironment.PowerCore_Loop_01);
+		Assert.Equal(18f, hum.audioSource.maxDistance);
+
+		// Open: rays and core open, humming; a pulse each time the glow swells past 1.5.
+		ResetTo(open);
+		Assert.True(core.rayAnim.IsPlaying("Ray_Pong"));
+		Assert.True(core.powerCoreAnim.IsPlaying("Open"));
+		Assert.True(Playing(AudioEnvironment.PowerCore_Loop_01));
+		int pulses = 0;
+		float last = 0;
+		for (int i = 0; i < 150; i++) {
+			EngineHost.Frame();
+			var pulse = UnityEngine.Object.FindObjectsOfType<AudioSpawn>().SingleOrDefault(s => s.name.EndsWith("_" + AudioEnvironment.PowerCore_Pulse_01));
+			if (pulse == null) continue;
+			if (pulses == 0 || pulse.audioSource.time < last) pulses++;
+			last = pulse.audioSource.time;
+			Assert.Equal(40f, pulse.audioSource.maxDistance);
+		}
+		Assert.Equal(3, pulses);
+
+		// Closed at its checkpoint: no rays, no hum, no pulse.
+		ResetTo(closed);
+		Assert.False(core.rayAnim.isPlaying);
+		Assert.True(core.powerCoreAnim.IsPlaying("Closed"));
+		Assert.False(Playing(AudioEnvironment.PowerCore_Loop_01));
+		Assert.False(Playing(AudioEnvironment.PowerCore_Pulse_01));
+		EngineHost.Run(1.5f);
+		Assert.False(Playing(AudioEnvironment.PowerCore_Pulse_01));
+
+		// Open again, then turned off: the rays stop, the core closes, the hum winds down.
+		ResetTo(open);
+		Assert.True(Playing(AudioEnvironment.PowerCore_Loop_01));
+		core.TurnOff();
+		Assert.True(core.rayAnim.IsPlaying("Ray_Stop"));
+		Assert.True(core.powerCoreAnim.IsPlaying("Close"));
+		Assert.True(Playing(AudioEnvironment.PowerCore_Loop_Off));
+		Assert.False(Playing(AudioEnvironment.PowerCore_Loop_01));
+		EngineHost.Run(1.5f);
+		Assert.False(Playing(AudioEnvironment.PowerCore_Pulse_01));
+	}
+
+	[Fact]
+	public void LaserDefenceRaisesAPlateForEachDetectorAndResets() { World.Run(LaserDefence); }
+	static void LaserDefence()
+	{
+		LaserDefence defence = null;
+		var player = Load(() => defence = Scenes.BuildLaserDefence(new Vector3(2, 0, 0)));
+		var plates = new[] { defence.visibilityTimed_A_, defence.visibilityTimed_B_, defence.visibilityTimed_C_ }.Select(p => p.plates[0]).ToArray();
+		var lamp = defence.animSensor_Left.lamp;
+		Func<string> shown = () => string.Concat(plates.Select(p => p.activeSelf ? "1" : "0"));
+		Assert.Equal("000", shown());
+		// The left laser reaches down from the sensor to the floor.
+		Assert.Equal(new Vector3(5, 0, 0), defence.sensor_Left.line.positions[1]);
+		Assert.Equal(Color.green, lamp.color);
+
+		// Walking right: the left beam shows plate A across the way, and the sensor's lamp flashes.
+		Input.Press(KeyCode.RightArrow);
+		World.RunUntil(() => shown() != "000", 3);
+		Assert.Equal("100", shown());
+		Assert.True(player.transform.position.x < 5.5f);
+		Assert.True(lamp.color.r > .9f);
+		EngineHost.Run(1.5f);
+		Assert.Equal(Color.green, lamp.color);
+		Assert.True(player.transform.position.x < 6);
+		// Three seconds on it is gone, and the centre laser's trigger shows plate B, then the right
+		// beam plate C.
+		World.RunUntil(() => shown() == "010", 4);
+		Assert.InRange(player.transform.position.x, 7.5f, 9);
+		World.RunUntil(() => shown() == "001", 6);
+		Assert.InRange(player.transform.position.x, 10.5f, 12);
+		Input.Release(KeyCode.RightArrow);
+
+		// The sensors set swinging; a reset hides the plates and puts sensors and lasers back.
+		defence.sensorSwing_Left.SwingLeft();
+		defence.sensorSwing_Right.SwingRight();
+		EngineHost.Run(.3f);
+		Assert.NotEqual(5f, defence.sensor_Left.line.positions[1].x, 1);
+		ResetTo(Scenes.LevelCheckPoint(1));
+		Assert.Equal("000", shown());
+		Assert.Equal(0f, defence.sensorSwing_Left.Energy);
+		Assert.Equal(0f, defence.sensorSwing_Right.transform.eulerAngles.z, 2);
+		EngineHost.Frame();
+		Assert.Equal(new Vector3(5, 0, 0), defence.sensor_Left.line.positions[1]);
+		Assert.Equal(Color.green, defence.animsensor_Right.lamp.color);
+	}
 }
