@@ -45,6 +45,7 @@ public class AnimReset : ResetMe_CheckPoint {
 		if (!ignoreReset) {
 			SetStartPosition();
 			animationPlayed = false;
+			isGoingReverse = false;
 
 			if (autoStartOnReset) {
 				StartAnimation();

@@ -247,4 +247,148 @@ public static partial class Scenes
 		lamp.lamp = renderer.material;
 		return swing;
 	}
+
+	/// <summary>
+	/// A block that moves 2 units up from the point and back, a second each way, started at each
+	/// reset; its hurt box hurts only on the way down.
+	/// </summary>
+	public static AnimReset_Move BuildMovingHurtBlock(Vector3 at)
+	{
+		var mover = new GameObject("MovingHurtBlock").AddComponent<AnimReset_Move>();
+		mover.transform.position = at;
+		mover.motion = new Vector3(0, 2, 0);
+		mover.movementType = MovementType.Bounce;
+		mover.autoStartOnReset = true;
+		var hurt = Child(mover.gameObject, "Hurt").AddComponent<Trigger_HurtPlayer>();
+		hurt.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+		mover.gameObject.AddComponent<DeactivateOnMoveUp>().hurtPlayer = hurt;
+		return mover;
+	}
+
+	/// <summary>A bar at the point that stretches to twice its width in a second, over and over from
+	/// its width, started at each reset.</summary>
+	public static AnimReset_Scale BuildStretchingBar(Vector3 at)
+	{
+		var bar = new GameObject("StretchingBar").AddComponent<AnimReset_Scale>();
+		bar.transform.position = at;
+		bar.scale = new Vector3(2, 1, 1);
+		bar.movementType = MovementType.BounceLoop;
+		bar.autoStartOnReset = true;
+		return bar;
+	}
+
+	/// <summary>
+	/// A wheel at the point turning 90° a second through its body, carrying a body 2 units right of
+	/// it along, with a light that circles it from a unit above.
+	/// </summary>
+	public static AnimReset_Rotate BuildWheel(Vector3 at)
+	{
+		var wheel = new GameObject("Wheel").AddComponent<AnimReset_Rotate>();
+		wheel.transform.position = at;
+		wheel.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
+		wheel.speed = 90;
+		wheel.autoStartOnReset = true;
+		var carried = new GameObject("Carried").AddComponent<Rigidbody2D>();
+		carried.isKinematic = true;
+		carried.transform.position = at + new Vector3(2, 0, 0);
+		wheel.makeChilds = new[] { carried };
+		var orbiter = new GameObject("Orbiter").AddComponent<RotatePointAround>();
+		orbiter.transform.position = at + new Vector3(0, 1, 0);
+		orbiter.rotateAroundMe = wheel.transform;
+		return wheel;
+	}
+
+	/// <summary>A rope of three chains hanging from the point, half a unit apart, drawn by a line
+	/// through them.</summary>
+	public static RopeBuilder2D BuildRope(Vector3 at)
+	{
+		var rope = new GameObject("Rope").AddComponent<RopeBuilder2D>();
+		rope.transform.position = at;
+		rope.useLineRenderer = true;
+		rope.gameObject.AddComponent<LineRenderer>();
+		for (int i = 0; i < 3; i++) {
+			var chain = Child(rope.gameObject, "chain_" + i);
+			chain.transform.localPosition = new Vector3(0, -.5f * i, 0);
+			chain.layer = Globals.layer_Dynamic;
+			chain.AddComponent<Rigidbody2D>();
+			chain.AddComponent<BoxCollider2D>().size = new Vector2(.1f, .4f);
+		}
+		return rope;
+	}
+
+	/// <summary>
+	/// A flip-book at the point that plays at 12 frames a second when told: four renderers shown one
+	/// at a time, twice through; or, on one renderer, three meshes swapped once through.
+	/// </summary>
+	public static MeshAnimator BuildFlipBook(Vector3 at, bool oneRenderer)
+	{
+		var book = new GameObject("FlipBook").AddComponent<MeshAnimator>();
+		book.transform.position = at;
+		if (oneRenderer) {
+			book.useOneRenderer = true;
+			book.myMeshFilter = book.gameObject.AddComponent<MeshFilter>();
+			book.myRenderer = book.gameObject.AddComponent<MeshRenderer>();
+			book.meshes = new[] { new Mesh { name = "Frame_0" }, new Mesh { name = "Frame_1" }, new Mesh { name = "Frame_2" } };
+			book.renderers = new Renderer[0];
+		} else {
+			book.movementType = MovementType.BounceLoop;
+			book.numberOfLoops = 1;
+			book.renderers = new Renderer[4];
+			for (int i = 0; i < 4; i++) {
+				book.renderers[i] = Child(book.gameObject, "Frame_" + i).AddComponent<MeshRenderer>();
+			}
+		}
+		return book;
+	}
+
+	/// <summary>A light of intensity 1 at the point that flickers.</summary>
+	public static FluctuateLight BuildFlickeringLight(Vector3 at)
+	{
+		var flicker = new GameObject("FlickeringLight").AddComponent<FluctuateLight>();
+		flicker.transform.position = at;
+		flicker.animateLight = flicker.gameObject.AddComponent<Light>();
+		return flicker;
+	}
+
+	/// <summary>Something drifting left and right about the point.</summary>
+	public static BounceBackAndForth BuildDrifter(Vector3 at)
+	{
+		var drifter = new GameObject("Drifter").AddComponent<BounceBackAndForth>();
+		drifter.transform.position = at;
+		return drifter;
+	}
+
+	/// <summary>A turret hanging at the point that can turn its ray toward the target.</summary>
+	public static RotateTowardPlayer BuildTurret(Vector3 at, Transform target)
+	{
+		var turret = new GameObject("Turret").AddComponent<RotateTowardPlayer>();
+		turret.transform.position = at;
+		turret.target = target;
+		return turret;
+	}
+
+	/// <summary>
+	/// What follows the player: a marker on it (by its tag), a sound source that follows it while
+	/// told to, a lamp over the target's x at the point's height, a piece on one bone pointing at
+	/// another; and a flag at the point counting the player's entries.
+	/// </summary>
+	public static ColliderFlag BuildFollowers(Vector3 at, Transform target, Transform boneA, Transform boneB)
+	{
+		new GameObject("Marker").AddComponent<TrackTarget>().targetTag = RegisterUniqueTag.Player;
+		new GameObject("SoundSource").AddComponent<TrackTarget_AudioSource>().targetTag = RegisterUniqueTag.Player;
+		var lamp = new GameObject("Lamp").AddComponent<TrackTransform>();
+		lamp.transform.position = at;
+		lamp.target = target;
+		lamp.onlyX = true;
+		lamp.rotation = false;
+		var piece = new GameObject("Piece").AddComponent<TrackAnimatedBone>();
+		piece.boneA = boneA;
+		piece.boneB = boneB;
+		var flag = new GameObject("Flag").AddComponent<ColliderFlag>();
+		flag.transform.position = at;
+		var area = flag.gameObject.AddComponent<BoxCollider2D>();
+		area.isTrigger = true;
+		area.size = new Vector2(.2f, 2);
+		return flag;
+	}
 }

@@ -424,4 +424,103 @@ public class PuzzleTests
 		Assert.Equal(new Vector3(5, 0, 0), defence.sensor_Left.line.positions[1]);
 		Assert.Equal(Color.green, defence.animsensor_Right.lamp.color);
 	}
+
+	[Fact]
+	public void PropsMoveByThemselvesAndStartOverAtAReset() { World.Run(Props); }
+	static void Props()
+	{
+		AnimReset_Move mover = null;
+		AnimReset_Scale bar = null;
+		AnimReset_Rotate wheel = null;
+		RopeBuilder2D rope = null;
+		MeshAnimator book = null, meshBook = null;
+		FluctuateLight flicker = null;
+		BounceBackAndForth drifter = null;
+		var player = Load(() => {
+			mover = Scenes.BuildMovingHurtBlock(new Vector3(20, 4, 0));
+			bar = Scenes.BuildStretchingBar(new Vector3(25, 3, 0));
+			wheel = Scenes.BuildWheel(new Vector3(30, 4, 0));
+			rope = Scenes.BuildRope(new Vector3(35, 3, 0));
+			book = Scenes.BuildFlipBook(new Vector3(40, 2, 0), false);
+			meshBook = Scenes.BuildFlipBook(new Vector3(41, 2, 0), true);
+			flicker = Scenes.BuildFlickeringLight(new Vector3(42, 3, 0));
+			drifter = Scenes.BuildDrifter(new Vector3(45, 2, 0));
+		});
+		var hurt = mover.GetComponentInChildren<Trigger_HurtPlayer>();
+		var carried = wheel.makeChilds[0].transform;
+		var orbiter = UnityEngine.Object.FindObjectOfType<RotatePointAround>().transform;
+		var chains = Enumerable.Range(0, 3).Select(rope.GetChain).ToArray();
+		var line = rope.GetComponent<LineRenderer>();
+		var frames = "";
+		var meshes = "";
+		book.Play();
+		meshBook.Play();
+		float lowX = 45, highX = 45, lowLight = 1, highLight = 1, way = 0;
+		bool rose = false, fell = false, turned = false;
+		for (int i = 0; i < 200; i++) {
+			float x = drifter.transform.position.x, y = mover.transform.position.y, width = bar.transform.localScale.x;
+			EngineHost.Frame();
+			// The flip-books show one frame at a time.
+			var shown = string.Concat(book.renderers.Select((r, k) => r.enabled ? k.ToString() : ""));
+			Assert.Equal(1, shown.Length);
+			if (!frames.EndsWith(shown)) frames += shown;
+			var mesh = meshBook.myMeshFilter.mesh.name.Substring(6);
+			if (!meshes.EndsWith(mesh)) meshes += mesh;
+			// The block hurts on its way down only, between 4 and 6.
+			Assert.InRange(mover.transform.position.y, 4, 6);
+			if (mover.transform.position.y > y) { rose = true; Assert.True(hurt.disable); }
+			if (mover.transform.position.y < y) { fell = true; Assert.False(hurt.disable); }
+			// The bar grows to twice its width, and starts again from it.
+			Assert.True(bar.transform.localScale.x > width || bar.transform.localScale.x < 1.1f);
+			// The wheel carries its body round (a physics step behind), and the orbiter keeps its
+			// place above it.
+			var turn = wheel.transform.rotation;
+			Assert.True(Vector3.Distance(wheel.transform.position + turn * new Vector3(2, 0, 0), carried.position) < .1f);
+			Assert.True(Vector3.Distance(wheel.transform.position + turn * new Vector3(0, 1, 0), orbiter.position) < .001f);
+			// The drifter goes a unit a second, turning back within 2.5 units of its start.
+			Assert.Equal(1f / 60, Mathf.Abs(drifter.transform.position.x - x), 3);
+			turned |= way != 0 && way != Mathf.Sign(drifter.transform.position.x - x);
+			way = Mathf.Sign(drifter.transform.position.x - x);
+			lowX = Mathf.Min(lowX, drifter.transform.position.x);
+			highX = Mathf.Max(highX, drifter.transform.position.x);
+			lowLight = Mathf.Min(lowLight, flicker.animateLight.intensity);
+			highLight = Mathf.Max(highLight, flicker.animateLight.intensity);
+			// The rope's line runs through its chains as they fall.
+			for (int k = 0; k < 3; k++) Assert.Equal(chains[k].position, line.positions[k]);
+		}
+		Assert.Equal("12301230", frames);
+		Assert.False(book.renderers[1].enabled);
+		Assert.Equal("12", meshes);
+		Assert.True(rose && fell);
+		Assert.True(wheel.transform.eulerAngles.z > 0);
+		Assert.True(turned);
+		Assert.InRange(lowX, 42.5f - .02f, 47.5f);
+		Assert.InRange(highX, 42.5f, 47.5f + .02f);
+		Assert.InRange(lowLight, .8f, 1.2f);
+		Assert.InRange(highLight, .8f, 1.2f);
+		Assert.True(highLight - lowLight > .01f);
+		Assert.True(chains[0].position.y < 2.5f);
+
+		// A checkpoint reset on the block's way down puts it back at the bottom, going up.
+		World.RunUntil(() => !hurt.disable, 2);
+		ResetTo(Scenes.LevelCheckPoint(1));
+		Assert.Equal(4f, mover.transform.position.y);
+		Assert.Equal(1f, bar.transform.localScale.x);
+		Assert.Equal(0f, wheel.transform.eulerAngles.z);
+		EngineHost.Frame();
+		Assert.InRange(mover.transform.position.y, 4, 4.1f);
+		EngineHost.Frame();
+		Assert.True(hurt.disable);
+
+		// A death resets the rope's chains to where they hung, still, by the time the player is back.
+		Vector3[] hung = null;
+		var still = false;
+		player.OnTeleport += (sender, e) => {
+			hung = chains.Select(c => c.position).ToArray();
+			still = chains.All(c => c.GetComponent<Rigidbody2D>().velocity == Vector2.zero);
+		};
+		DieAndRespawn(player);
+		Assert.Equal(new[] { new Vector3(35, 3, 0), new Vector3(35, 2.5f, 0), new Vector3(35, 2, 0) }, hung);
+		Assert.True(still);
+	}
 }
