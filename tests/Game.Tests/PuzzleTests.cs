@@ -523,4 +523,57 @@ public class PuzzleTests
 		Assert.Equal(new[] { new Vector3(35, 3, 0), new Vector3(35, 2.5f, 0), new Vector3(35, 2, 0) }, hung);
 		Assert.True(still);
 	}
+
+	[Fact]
+	public void FollowersAndTurretTrackTheWalkingPlayer() { World.Run(Followers); }
+	static void Followers()
+	{
+		ColliderFlag flag = null;
+		RotateTowardPlayer turret = null;
+		var player = Load(() => {
+			var robot = UnityEngine.Object.FindObjectOfType<EntityPlayer>();
+			Func<BoneNameEnum, Transform> bone = b => robot.GetComponentsInChildren<Transform>().First(t => t.name == BoneName.GetFromEnum(b).GetName());
+			flag = Scenes.BuildFollowers(new Vector3(4, 1, 0), robot.chest, bone(BoneNameEnum.L_SHOULDER), bone(BoneNameEnum.L_ELBOW));
+			turret = Scenes.BuildTurret(new Vector3(6, 6, 0), robot.transform);
+		});
+		var marker = GameObject.Find("Marker").transform;
+		var sound = UnityEngine.Object.FindObjectOfType<TrackTarget_AudioSource>();
+		var lamp = GameObject.Find("Lamp").transform;
+		Assert.Equal(player.transform.position, marker.position);
+		Assert.Equal(new Vector3(0, 2000, 0), sound.transform.position);
+		Assert.Equal(Vector3.zero, turret.transform.eulerAngles);
+
+		// Walking right past the flag, with the sound source told to follow and the turret tracking.
+		sound.DoTracking(true);
+		turret.StartTracking();
+		Input.Press(KeyCode.RightArrow);
+		World.RunUntil(() => player.transform.position.x > 8.5f, 4);
+		Input.Release(KeyCode.RightArrow);
+		EngineHost.Run(3);
+		Assert.Equal(player.transform.position, marker.position);
+		Assert.Equal(player.transform.position, sound.transform.position);
+		Assert.Equal(new Vector3(player.chest.position.x, 1, 0), lamp.position);
+		var piece = UnityEngine.Object.FindObjectOfType<TrackAnimatedBone>();
+		Assert.Equal(piece.boneA.position, piece.transform.position);
+		var arm = piece.boneB.position - piece.boneA.position;
+		Assert.Equal(Mathf.Atan2(arm.y, arm.x) * Mathf.Rad2Deg + 360, piece.transform.eulerAngles.z, 1);
+		Assert.Equal(2, flag.numberOfTimeEntered);
+		// The turret's ray lands under the player.
+		var hit = Physics2D.Raycast(turret.transform.position, -turret.transform.up, 100, Globals.layerInt_Static);
+		Assert.Equal(player.transform.position.x, hit.point.x, 1);
+
+		// Untracked, the turret swings back, and the sound source is put away.
+		turret.StopTracking();
+		sound.DoTracking(false);
+		EngineHost.Run(3);
+		Assert.InRange(turret.transform.eulerAngles.z, 0, .5f);
+		Assert.Equal(new Vector3(0, 2000, 0), sound.transform.position);
+
+		// The player dies and is back at the first checkpoint: the flag is down again, the marker
+		// there with it.
+		DieAndRespawn(player);
+		Assert.Equal(0, flag.numberOfTimeEntered);
+		Assert.Equal(player.transform.position, marker.position);
+		Assert.Equal(0f, marker.position.x, 2);
+	}
 }
