@@ -313,11 +313,12 @@ public class EntityPlayer : EntityBase, IEntityPlayer
 	}
 
 	/// <summary>
-	/// The registered player, not another robot.
+	/// The registered player while it is played: not another robot, and not while the menu holds
+	/// the user's input (the main menu, loading, the pause menu).
 	/// </summary>
 	internal bool IsPlayer()
 	{
-		return GoRegistry.Find(RegisterUniqueTag.Player) == gameObject;
+		return GoRegistry.Find(RegisterUniqueTag.Player) == gameObject && Globals.SampleUserInput;
 	}
 
 	internal PlayerDirection GetDirection() { return direction; }
