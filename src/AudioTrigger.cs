@@ -62,8 +62,9 @@ public class AudioTrigger : AResetMe
         }
 
         // With a delay, Update plays the sound once more than delay seconds have passed since
-        // timeStarted, which is set only when a sound plays.
+        // this entry.
         soundPlayed = false;
+        timeStarted = Time.time;
 
         if (delay == 0)
         {

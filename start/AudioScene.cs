@@ -57,4 +57,25 @@ public static partial class Scenes
 			};
 		}
 	}
+
+	/// <summary>
+	/// An audio-log tape at that place: its renderer, its wave rings and their material, and a
+	/// trigger the player picks it up through.
+	/// </summary>
+	public static AudioLogTrigger AudioLogTape(Vector3 position, AudioLogs log)
+	{
+		var tape = new GameObject("AudioLog_" + log).AddComponent<AudioLogTrigger>();
+		tape.transform.position = position;
+		tape.audioLog = log;
+		tape.renderer_tape = tape.gameObject.AddComponent<MeshRenderer>();
+		var waves = Child(tape.gameObject, "Waves");
+		tape.transform_waves = waves.transform;
+		tape.renderer_waves = waves.AddComponent<MeshRenderer>();
+		tape.material_waves = new Material { name = "Waves" };
+		var area = tape.gameObject.AddComponent<BoxCollider2D>();
+		area.isTrigger = true;
+		area.size = new Vector2(1, 2);
+		area.offset = new Vector2(0, 1);
+		return tape;
+	}
 }

@@ -3,43 +3,16 @@ using System.Linq;
 using Synobex;
 using UnityEngine;
 using Xunit;
+using static Front;
 
 /// <summary>
 /// The front end's jobs, each from the start: the splash, then the main menu scene, driven by keys.
 /// </summary>
 public class MenuTests
 {
-	static MenuManager Menu { get { return MenuManager.Instance; } }
-
-	static MenuStatesType State { get { return Menu.fsm.GetCurrentState().ID; } }
-
-	static EntityPlayer Player { get { return GoRegistry.Find(RegisterUniqueTag.Player).GetComponent<EntityPlayer>(); } }
-
-	/// <summary>Boots as the start does and waits for the main menu.</summary>
-	static void Boot()
-	{
-		EngineHost.LoadScene(Scenes.Splash);
-		World.RunUntil(() => Menu != null && Menu.fsm != null && State == MenuStatesType.MainMenu && World.Logged("Main Menu loaded!"));
-		EngineHost.Run(0.3f);
-	}
-
-	/// <summary>One key press, then time for the menu to act on it.</summary>
-	static void Key(KeyCode key, int times = 1)
-	{
-		for (int i = 0; i < times; i++) {
-			EngineHost.Hold(key, 0.1f);
-			EngineHost.Run(0.5f);
-		}
-	}
-
 	static bool Selected(MyButton button)
 	{
 		return button.GetComponent<UnityEngine.UI.Image>().sprite == button.selectedSprite;
-	}
-
-	static void WaitForPlay()
-	{
-		World.RunUntil(() => State == MenuStatesType.InGame && Globals.CanOpenGameMenu, 15);
 	}
 
 	/// <summary>A saved game at that checkpoint, written as the game writes it.</summary>
@@ -275,5 +248,39 @@ public class MenuTests
 		Key(KeyCode.UpArrow);
 		Key(KeyCode.Return);
 		Assert.True(EngineHost.QuitRequested);
+	}
+}
+
+/// <summary>
+/// Drives the game from the start as a user would: the splash, the main menu, keys.
+/// </summary>
+static class Front
+{
+	internal static MenuManager Menu { get { return MenuManager.Instance; } }
+
+	internal static MenuStatesType State { get { return Menu.fsm.GetCurrentState().ID; } }
+
+	internal static EntityPlayer Player { get { return GoRegistry.Find(RegisterUniqueTag.Player).GetComponent<EntityPlayer>(); } }
+
+	/// <summary>Boots as the start does and waits for the main menu.</summary>
+	internal static void Boot()
+	{
+		EngineHost.LoadScene(Scenes.Splash);
+		World.RunUntil(() => Menu != null && Menu.fsm != null && State == MenuStatesType.MainMenu && World.Logged("Main Menu loaded!"));
+		EngineHost.Run(0.3f);
+	}
+
+	/// <summary>One key press, then time for the menu to act on it.</summary>
+	internal static void Key(KeyCode key, int times = 1)
+	{
+		for (int i = 0; i < times; i++) {
+			EngineHost.Hold(key, 0.1f);
+			EngineHost.Run(0.5f);
+		}
+	}
+
+	internal static void WaitForPlay()
+	{
+		World.RunUntil(() => State == MenuStatesType.InGame && Globals.CanOpenGameMenu, 15);
 	}
 }

@@ -59,6 +59,14 @@ static class World
 		}
 	}
 
+	/// <summary>Builds objects as a scene load does: their fields are set before any Awake runs.</summary>
+	public static void Build(Action builder)
+	{
+		var name = "Built_" + Guid.NewGuid().ToString("N");
+		EngineHost.RegisterScene(name, builder);
+		EngineHost.LoadScene(name);
+	}
+
 	/// <summary>Runs frames until the condition holds, failing after that much game time.</summary>
 	public static void RunUntil(Func<bool> condition, float seconds = 10f)
 	{
