@@ -100,7 +100,7 @@ public static partial class Scenes
 	/// Gives each unset public GameObject or component field of the component a new child object
 	/// named after the field, as scene data would; UI components get a RectTransform.
 	/// </summary>
-	static void Fill(Component component)
+	public static void Fill(Component component)
 	{
 		foreach (var field in component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)) {
 			if (field.GetValue(component) as Object != null) {

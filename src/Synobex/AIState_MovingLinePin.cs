@@ -249,7 +249,7 @@ namespace Synobex
       float maxWidth = 5;
       float minWidth = 0.01f;
 
-      for (int i = 0; i < segments; i++)
+      for (int i = 0; i < segments && i < totalDensity; i++)
       {
         float t = (float)i / (float)segments;
         float width = Mathf.Lerp(maxWidth, minWidth, t);

@@ -47,7 +47,7 @@ static class World
 		} catch (TargetInvocationException e) {
 			System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
 		}
-		Assert.Empty(EngineHost.Exceptions);
+		Assert.True(EngineHost.Exceptions.Count == 0, string.Join("\n", EngineHost.Exceptions));
 	}
 
 	sealed class Isolated : AssemblyLoadContext
