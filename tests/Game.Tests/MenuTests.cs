@@ -38,9 +38,11 @@ public class MenuTests
 		var music = Object.FindObjectsOfType<AudioSpawn>().Single(s => s.name == "Audio_Music_MainMenu");
 		Assert.True(music.IsPlaying());
 
-		// Down moves the selection (wrapping), Up moves it back.
+		// Down moves the selection with its sound (wrapping), Up moves it back.
 		Key(KeyCode.DownArrow);
 		Assert.True(Selected(Menu.button_Settings_NoSave));
+		Assert.True(World.Logged("Play Music MainMenu"));
+		Assert.Contains(AudioControlU5.Instance.audioPool.GetSpawnedObjects(), s => s.name == "Audio_SoundFx_UI_MainMenu_Select");
 		Assert.False(Selected(Menu.button_NewGame_NoSave));
 		Key(KeyCode.UpArrow, 2);
 		Assert.True(Selected(Menu.button_Exit_NoSave));
