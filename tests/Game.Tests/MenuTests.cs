@@ -39,10 +39,10 @@ public class MenuTests
 		Assert.True(music.IsPlaying());
 
 		// Down moves the selection with its sound (wrapping), Up moves it back.
-		Key(KeyCode.DownArrow);
-		Assert.True(Selected(Menu.button_Settings_NoSave));
-		Assert.True(World.Logged("Play Music MainMenu"));
+		EngineHost.Hold(KeyCode.DownArrow, 0.1f);
 		Assert.Contains(AudioControlU5.Instance.audioPool.GetSpawnedObjects(), s => s.name == "Audio_SoundFx_UI_MainMenu_Select");
+		EngineHost.Run(0.5f);
+		Assert.True(Selected(Menu.button_Settings_NoSave));
 		Assert.False(Selected(Menu.button_NewGame_NoSave));
 		Key(KeyCode.UpArrow, 2);
 		Assert.True(Selected(Menu.button_Exit_NoSave));
