@@ -13,7 +13,7 @@ internal class AIState_BB_Attack : AIState_BabyBat {
 	}
 
 	protected override void OnExit() {
-		Owner.animationManager.SetBool(AIStateType_BabyBat.Attack, true);
+		Owner.animationManager.SetBool(AIStateType_BabyBat.Attack, false);
 	}
 
 	internal override void Update() {

@@ -13,7 +13,7 @@ internal class AIState_BB_Die : AIState_BabyBat {
 	}
 
 	protected override void OnExit() {
-		Owner.animationManager.SetBool(AIStateType_BabyBat.Die, true);
+		Owner.animationManager.SetBool(AIStateType_BabyBat.Die, false);
 	}
 
 	internal override void Update() {

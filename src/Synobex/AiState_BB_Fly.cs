@@ -13,7 +13,7 @@ internal class AIState_BB_Fly : AIState_BabyBat {
 	}
 
 	protected override void OnExit() {
-		Owner.animationManager.SetBool(AIStateType_BabyBat.Fly, true);
+		Owner.animationManager.SetBool(AIStateType_BabyBat.Fly, false);
 	}
 
 	internal override void Update() {

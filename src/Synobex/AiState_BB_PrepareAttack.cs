@@ -13,7 +13,7 @@ internal class AIState_BB_PrepareAttack : AIState_BabyBat {
 	}
 
 	protected override void OnExit() {
-		Owner.animationManager.SetBool(AIStateType_BabyBat.PrepareAttack, true);
+		Owner.animationManager.SetBool(AIStateType_BabyBat.PrepareAttack, false);
 	}
 
 	internal override void Update() {

@@ -13,7 +13,7 @@ internal class AIState_BB_Sleep : AIState_BabyBat {
 	}
 
 	protected override void OnExit() {
-		Owner.animationManager.SetBool(AIStateType_BabyBat.Sleep, true);
+		Owner.animationManager.SetBool(AIStateType_BabyBat.Sleep, false);
 	}
 
 	internal override void Update() {

@@ -10,7 +10,7 @@ internal class AIState_BB_WakeUp : AIState_BabyBat {
 	}
 
 	protected override void OnExit() {
-		Owner.animationManager.SetBool(AIStateType_BabyBat.WakeUp, true);
+		Owner.animationManager.SetBool(AIStateType_BabyBat.WakeUp, false);
 	}
 
 	internal override void Update() {

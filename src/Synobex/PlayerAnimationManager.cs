@@ -2,7 +2,8 @@ using UnityEngine;
 
 namespace Synobex {
 	/// <summary>
-	/// The player's animator, driven by the states through one bool per animation.
+	/// An animator driven by the states through one bool per animation: the player's (AnimationType)
+	/// and the baby bat's (AIStateType_BabyBat).
 	/// </summary>
 	internal class PlayerAnimationManager
 	{
@@ -13,7 +14,7 @@ namespace Synobex {
 			this.animator = animator;
 		}
 
-		internal void SetBool(AnimationType animation, bool value)
+		internal void SetBool(System.Enum animation, bool value)
 		{
 			animator.SetBool(animation.ToString(), value);
 		}
