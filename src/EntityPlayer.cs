@@ -155,6 +155,7 @@ public class EntityPlayer : EntityBase, IEntityPlayer
 		fsm.AddState(new AIState_GameOver_Bomb(this));
 		fsm.AddState(new AIState_GameOver_Panic(this));
 		fsm.AddState(new AIState_GameOver_Surprised(this));
+		fsm.AddState(new AIState_Grabbed(this));
 		fsm.AddState(new AIState_Void(this));
 		// Animatics.
 		fsm.AddState(new AIState_Animatic_PodCrash(this));

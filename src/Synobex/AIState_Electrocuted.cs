@@ -23,7 +23,7 @@ namespace Synobex
 
       // PassedObj, when given, is the electric collider to pin to. Without it the body only
       // shakes.
-      if (PassedObj != null)
+      if (PassedObj is Collider2D)
       {
         Collider2D electricityPart = (Collider2D)PassedObj;
         player.bodyParts.Pin(electricityPart);
@@ -51,7 +51,8 @@ namespace Synobex
     {
       base.FixedUpdate();
       // Each physics step keeps the body on its pin and shakes it.
-      player.bodyParts.UpdatePinPosition();
+      if (PassedObj is Collider2D)
+        player.bodyParts.UpdatePinPosition();
       player.bodyParts.Shake();
     }
 
