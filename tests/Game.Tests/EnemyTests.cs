@@ -134,8 +134,8 @@ public class EnemyTests
 		Assert.True(LevelCheckPoint(5).gameObject.activeSelf);
 		Assert.Equal(LevelCheckPoint(5).GetCheckPointId(), player.GetSpawnPoint());
 
-		// It comes back to B, attacks there, is shocked by switch B, and recovers 8.5 s after the
-		// player has left the switch.
+		// It comes back to B, attacks there, is shocked by switch B, and is back to idle 8.5 s after
+		// the player has left the switch, plus its 0.35 s fade.
 		Put(player, 44);
 		var seen = Watch(state, () => state() == AIStateType_Scrapper.B_Idle, 2);
 		Assert.Equal(new[] { AIStateType_Scrapper.B_Land, AIStateType_Scrapper.B_Idle }, seen);
