@@ -30,7 +30,7 @@ public class BoxCollider2DVerticesLogger : MonoBehaviour
 
 		for (int i = 0; i != NUM_VERTICES; ++i)
 		{
-			var worldSpaceCorner = size;
+			var worldSpaceCorner = size * 0.5f;
 			// Bit 0 flips x and bit 1 flips y; with i in 0..3 bit 2 is always 0, so z keeps its
 			// sign.
 			worldSpaceCorner.Scale(new Vector3((i & 0x1) == 0 ? 1 : -1, (i & 0x2) == 0 ? 1 : -1, (i & 0x4) == 0 ? 1 : -1));

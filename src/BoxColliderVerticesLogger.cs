@@ -26,7 +26,7 @@ public class BoxColliderVerticesLogger : MonoBehaviour
 
 			for (int i = 0; i < 8; i ++)
 			{
-				var worldSpaceCorner = size;
+				var worldSpaceCorner = size * 0.5f;
 				// Bits 0, 1 and 2 of i pick the sign on x, y and z, so 0..7 covers all eight
 				// corners.
 				worldSpaceCorner.Scale(new Vector3((i & 0x1) == 0 ? 1 : -1, (i & 0x2) == 0 ? 1 : -1, (i & 0x4) == 0 ? 1 : -1));

@@ -120,7 +120,8 @@ public static partial class Scenes
 	/// </summary>
 	public static EntityPlayer BuildPlayer(Vector3 at)
 	{
-		var go = new GameObject("Player");
+		// The names the game looks for: the player object, and its trigger collider.
+		var go = new GameObject("_CharacterController");
 		go.SetActive(false);
 		go.layer = Globals.layer_Player;
 		go.tag = "Player";
@@ -136,7 +137,7 @@ public static partial class Scenes
 		player.motionWheel.localPosition = new Vector3(0, .2f, 0);
 		player.chest = Child(go, "Chest").transform;
 		player.chest.localPosition = new Vector3(0, .4f, 0);
-		var yellow = Child(player.chest.gameObject, "YellowTrigger");
+		var yellow = Child(player.chest.gameObject, "CharacterTrigger");
 		yellow.layer = Globals.layer_Player;
 		var trigger = yellow.AddComponent<BoxCollider2D>();
 		trigger.isTrigger = true;

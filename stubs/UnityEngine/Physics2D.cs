@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's 2D physics: rigid bodies moved each fixed step by their velocity
 // and gravity and stopped on the axis where they would enter a solid collider, colliders with bounds
 // from their transform, raycasts and overlaps against those bounds (nearest first), and the trigger
-// and collision messages sent when bounds start, keep and stop overlapping. Joints store what is set.
+// and collision messages sent when bounds start, keep and stop overlapping. Joints, and the one 3D
+// collider the game names, store what is set.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -85,6 +86,13 @@ namespace UnityEngine
 			return p.x >= b.min.x && p.x <= b.max.x && p.y >= b.min.y && p.y <= b.max.y;
 		}
 		internal bool Live { get { return isActiveAndEnabled; } }
+	}
+
+	/// <summary>A 3D box collider: it only stores its box.</summary>
+	public sealed class BoxCollider : Component
+	{
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
 	}
 
 	public sealed class BoxCollider2D : Collider2D
