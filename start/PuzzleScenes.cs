@@ -178,16 +178,6 @@ public static partial class Scenes
 		return core;
 	}
 
-	/// <summary>An Animation holding a clip of a second for each name.</summary>
-	static Animation Clips(GameObject go, params string[] names)
-	{
-		var anim = go.AddComponent<Animation>();
-		foreach (var name in names) {
-			anim.AddClip(new AnimationClip { name = name }, name);
-		}
-		return anim;
-	}
-
 	/// <summary>
 	/// The laser defence, from the point to 12 units on: a sensor swinging on each side (5 up, at 3
 	/// and 9) whose laser beam reaches the floor and is its detector, with the sensor's lamp; the
