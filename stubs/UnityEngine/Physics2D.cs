@@ -345,13 +345,14 @@ namespace UnityEngine
 		static void SendContacts()
 		{
 			var live = EngineHost.Components<Collider2D>().Where(c => c.Live).ToArray();
+			var attached = live.Select(c => c.attachedRigidbody).ToArray();
 			var nowTriggers = new HashSet<(Collider2D, Collider2D)>();
 			var nowContacts = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < live.Length; i++)
 				for (int j = i + 1; j < live.Length; j++)
 				{
 					Collider2D a = live[i], b = live[j];
-					Rigidbody2D ra = a.attachedRigidbody, rbb = b.attachedRigidbody;
+					Rigidbody2D ra = attached[i], rbb = attached[j];
 					if (ra == null && rbb == null || ra == rbb) continue;
 					if (a.isTrigger || b.isTrigger)
 					{
