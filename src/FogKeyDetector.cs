@@ -13,10 +13,10 @@ public class FogKeyDetector : KeyDetector{
     protected override void MyInit() {
         // Set before base.MyInit, which returns early outside play mode unless this is true.
         updateInEditor = true;
-        base.MyInit();
         mixerFog = new ColorMixerFog();
         mixerFogNear = new MixerFloatFogNear();
         mixerFogFar = new MixerFloatFogFar();
+        base.MyInit();
 
     }
 

@@ -26,8 +26,9 @@ public static partial class Scenes
 
 	/// <summary>
 	/// A level: its floor and its checkpoints (one per zone LevelManager counts, spaced along the
-	/// floor from the level's origin). The first level loaded also gets the player, at the first
-	/// checkpoint, the game camera, and the audio and fader when the scene has none.
+	/// floor from the level's origin), with the zones' keys. The first level loaded also gets the
+	/// player, at the first checkpoint, with its key detectors, the game camera and the sky, and the
+	/// audio and fader when the scene has none.
 	/// </summary>
 	public static void BuildLevel(LevelName level)
 	{
@@ -53,6 +54,7 @@ public static partial class Scenes
 			area.size = new Vector2(1, 4);
 			area.offset = new Vector2(0, 2);
 		}
+		BuildZoneKeys(root.transform, checkPoints);
 
 		if (GoRegistry.Find(RegisterUniqueTag.Player) == null && UnityEngine.Object.FindObjectOfType<EntityPlayer>() == null) {
 			if (UnityEngine.Object.FindObjectOfType<AudioControlU5>() == null) {
@@ -62,7 +64,8 @@ public static partial class Scenes
 				BuildFader();
 			}
 			var player = BuildPlayer(origin);
-			BuildGameCamera(player);
+			var camera = BuildGameCamera(player);
+			BuildKeyDetectors(player, camera.GetComponent<Camera>());
 		}
 	}
 
