@@ -2,7 +2,8 @@ namespace Synobex
 {
     /// <summary>
     /// Unique scene objects, found through GoRegistry. Callers name the player and the game
-    /// camera several ways; those spellings are aliases of one value.
+    /// camera several ways; those spellings are aliases of one value. The cinematic camera is the
+    /// game camera: a cutscene shakes the camera that shows it, and none switches cameras.
     /// </summary>
     public enum RegisterUniqueTag
     {
@@ -16,7 +17,7 @@ namespace Synobex
         camera = GameCamera,
         MainCam = GameCamera,
         MAINCAMERA = GameCamera,
-        CinematicCamera,
+        CinematicCamera = GameCamera,
         AnimaticManager,
         VideoPlayerManager
     }
