@@ -156,6 +156,7 @@ public class EntityPlayer : EntityBase, IEntityPlayer
 		fsm.AddState(new AIState_GameOver_Panic(this));
 		fsm.AddState(new AIState_GameOver_Surprised(this));
 		fsm.AddState(new AIState_Void(this));
+		fsm.AddState(new AIState_Empty(this));
 		// Animatics.
 		fsm.AddState(new AIState_Animatic_PodCrash(this));
 		fsm.AddState(new AIState_Animatic_ToBeContinued(this));
@@ -385,11 +386,12 @@ public class EntityPlayer : EntityBase, IEntityPlayer
 	}
 
 	/// <summary>
-	/// Takes the player out of the game.
+	/// Takes the player out of sight. Its state goes on running: the end sequence that calls this
+	/// runs on to the credits; the next start at a spawn point shows it again.
 	/// </summary>
 	internal void Disable()
 	{
-		gameObject.SetActive(false);
+		ShowRenderers(false);
 	}
 
 	internal void ShowRenderers(bool value)

@@ -47,6 +47,8 @@ public static partial class Scenes
 		var ui = new GameObject("UI_Manager").AddComponent<UI_Manager>();
 		Fill(ui);
 		Fill(ui.creditRollPlayer);
+		// The end screens are hidden until a cutscene shows them.
+		foreach (var screen in new[] { ui.blackBackground, ui.theEnd, ui.toBeContinued }) screen.SetActive(false);
 
 		var debug = new GameObject("GameManager").AddComponent<GameManager>();
 		debug.logCheckPoints = true;

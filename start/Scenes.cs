@@ -15,6 +15,7 @@ public static partial class Scenes
 		EngineHost.RegisterScene(Splash, BuildSplash);
 		EngineHost.RegisterScene(MainMenu, BuildMainMenu);
 		RegisterLevels();
+		EngineHost.RegisterScene(LevelName.CE3_Animatic.ToString(), BuildAnimatic);
 	}
 
 	/// <summary>The first scene: the splash screen with its camera, sound, listener and fader.</summary>

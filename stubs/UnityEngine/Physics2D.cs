@@ -346,6 +346,7 @@ namespace UnityEngine
 		{
 			var live = EngineHost.Components<Collider2D>().Where(c => c.Live).ToArray();
 			var attached = live.Select(c => c.attachedRigidbody).ToArray();
+			var bounds = live.Select(c => c.bounds).ToArray();
 			var nowTriggers = new HashSet<(Collider2D, Collider2D)>();
 			var nowContacts = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < live.Length; i++)
@@ -356,9 +357,9 @@ namespace UnityEngine
 					if (ra == null && rbb == null || ra == rbb) continue;
 					if (a.isTrigger || b.isTrigger)
 					{
-						if (Overlap(a.bounds, b.bounds, 0)) nowTriggers.Add((a, b));
+						if (Overlap(bounds[i], bounds[j], 0)) nowTriggers.Add((a, b));
 					}
-					else if ((ra != null && !ra.isKinematic || rbb != null && !rbb.isKinematic) && !ignored.Contains(Key(a, b)) && Overlap(a.bounds, b.bounds, skin))
+					else if ((ra != null && !ra.isKinematic || rbb != null && !rbb.isKinematic) && !ignored.Contains(Key(a, b)) && Overlap(bounds[i], bounds[j], skin))
 						nowContacts.Add((a, b));
 				}
 			foreach (var p in nowTriggers) Notify(p, triggers.Contains(p) ? "OnTriggerStay2D" : "OnTriggerEnter2D", false);

@@ -1,6 +1,9 @@
+using System;
+using System.Collections.Generic;
 using Synobex;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// Zone keys, the cameras and the cutscenes, each in a level built by the start's builder.
@@ -191,9 +194,9 @@ public class ZoneCameraTests
 		var player = PlayFromMainMenu(false);
 		var ui = UI_Manager.Instance;
 		var shake = GoRegistry.Find(RegisterUniqueTag.GameCamera).GetComponent<SmoothCamera2DXtremeLiteRad>().cameraShake;
-		var sounds = new System.Collections.Generic.HashSet<string>();
+		var sounds = new HashSet<string>();
 		// Runs until the condition holds, noting the sounds playing (by the last word of their names).
-		System.Action<System.Func<bool>, float> until = (condition, seconds) => World.RunUntil(() => {
+		Action<Func<bool>, float> until = (condition, seconds) => World.RunUntil(() => {
 			foreach (var spawn in Object.FindObjectsOfType<AudioSpawn>()) sounds.Add(spawn.name.Substring(spawn.name.LastIndexOf('_') + 1));
 			return condition();
 		}, seconds);
@@ -207,7 +210,62 @@ public class ZoneCameraTests
 		Assert.InRange(Time.time - start, 2, 2.1f);
 		until(() => player.GetCurrentStateEnum() == AIStateType_Player.Idle, 6);
 		Assert.InRange(Time.time - start, 7.2f, 7.3f);
-		Assert.Superset(new System.Collections.Generic.HashSet<string> { "Robots", "Explosion", "Metal", "Curious", "NotAfraid" }, sounds);
+		Assert.Superset(new HashSet<string> { "Robots", "Explosion", "Metal", "Curious", "NotAfraid" }, sounds);
 		Assert.True(Globals.CanOpenGameMenu);
+
+		// To be continued: black and the card at 5 s, then the main menu at 9 s, the player set
+		// aside and the screens gone.
+		player.ChangeState(AIStateType_Player.Animatic_ToBeContinued);
+		start = Time.time;
+		World.RunUntil(() => ui.toBeContinued.activeSelf, 6);
+		Assert.InRange(Time.time - start, 5, 5.1f);
+		Assert.True(ui.blackBackground.activeSelf);
+		World.RunUntil(() => MenuManager.Instance.currentNavigation == CurrentNavigation.MainMenu, 5);
+		Assert.InRange(Time.time - start, 9, 9.1f);
+		Assert.Equal(AIStateType_Player.Empty, player.GetCurrentStateEnum());
+		Assert.False(ui.toBeContinued.activeSelf);
+		Assert.False(ui.blackBackground.activeSelf);
+
+		// The end: drawn to the reactor's centre, the video, then the credit roll to the main menu,
+		// with the stat and the achievement recorded.
+		player = PlayFromMainMenu(true);
+		var reactor = new GameObject("ReactorCenter");
+		reactor.transform.position = player.chest.position + new Vector3(3, 2, 0);
+		var video = new GameObject("VideoPlayerManager");
+		var videoPlayer = video.AddComponent<UnityEngine.Video.VideoPlayer>();
+		video.AddComponent<VideoPlayerManager>();
+		player.ChangeState(AIStateType_Player.Animatic_EndGame, reactor);
+		Assert.True(World.Logged("Stat STAT_FINISHGAME = 1"));
+		World.RunUntil(() => videoPlayer.isPlaying, 30);
+		// The long ending runs at ten frames a second.
+		EngineHost.FrameTime = .1f;
+		start = Time.time;
+		var roll = ui.creditRollPlayer;
+		World.RunUntil(() => roll.isPlaying, 81);
+		Assert.InRange(Time.time - start, 80.5f, 80.7f);
+		Assert.False(videoPlayer.isPlaying);
+		Assert.True(World.Logged("Achievement unlocked: ACH_THEEND"));
+		EngineHost.Run(106.5f / 2);
+		Assert.Equal(-(roll.startPos + roll.endPos) / 2, roll.rectTransform.offsetMax.y, 0);
+		World.RunUntil(() => MenuManager.Instance.currentNavigation == CurrentNavigation.MainMenu, 60);
+		Assert.InRange(Time.time - start, 193, 193.2f);
+		Assert.False(roll.canvas.activeSelf);
+		Assert.Equal(AIStateType_Player.Idle, player.GetCurrentStateEnum());
+	
+
+		// The end from its animatic: the animatic's level streamed in and played, the end card for
+		// 3 s, then the main menu.
+		player = PlayFromMainMenu(true);
+		player.ChangeState(AIStateType_Player.Animatic_EndGame_FBX, reactor);
+		World.RunUntil(() => World.Logged("FOUND AnimaticManager"), 30);
+		var animatic = GoRegistry.Find(RegisterUniqueTag.AnimaticManager).GetComponent<AnimaticManager>().animatic;
+		World.RunUntil(() => animatic.isPlaying, 1);
+		start = Time.time;
+		World.RunUntil(() => ui.theEnd.activeSelf, 30);
+		Assert.InRange(Time.time - start, animatic.clip.length + 1.5f, animatic.clip.length + 1.8f);
+		World.RunUntil(() => MenuManager.Instance.currentNavigation == CurrentNavigation.MainMenu, 5);
+		Assert.InRange(Time.time - start, animatic.clip.length + 4.5f, animatic.clip.length + 4.9f);
+		Assert.False(ui.theEnd.activeSelf);
+		Assert.False(animatic.isPlaying);
 	}
 }
