@@ -133,6 +133,11 @@ public class EntityPlayer : EntityBase, IEntityPlayer
 		fsm.AddState(new AIState_Ledge_Idle(this));
 		fsm.AddState(new AIState_Ledge_Climb(this));
 		fsm.AddState(new AIState_Lever_Pull(this));
+		// Caught by creatures.
+		fsm.AddState(new AIState_Hurt(this));
+		fsm.AddState(new AIState_BounceLow(this));
+		fsm.AddState(new AIState_Stunned(this));
+		fsm.AddState(new AIState_MovingJumpingPivot(this));
 		// Deaths, and the respawn after them.
 		fsm.AddState(new AIState_GameOver_Fall(this));
 		fsm.AddState(new AIState_GameOver_FallThrough(this));
@@ -155,6 +160,8 @@ public class EntityPlayer : EntityBase, IEntityPlayer
 		fsm.AddState(new AIState_GameOver_Bomb(this));
 		fsm.AddState(new AIState_GameOver_Panic(this));
 		fsm.AddState(new AIState_GameOver_Surprised(this));
+		fsm.AddState(new AIState_PinnedInWater(this));
+		fsm.AddState(new AIState_DeathByFish(this));
 		fsm.AddState(new AIState_Void(this));
 		// Animatics.
 		fsm.AddState(new AIState_Animatic_PodCrash(this));
