@@ -15,7 +15,6 @@ public static partial class Scenes
 		var eel = go.AddComponent<Eel>();
 		eel.triggerType = TriggerType.OnEveryEnter;
 		eel.speed = speed;
-		go.AddComponent<Rigidbody2D>().isKinematic = true;
 		eel.myCollider = Box(go, new Vector2(1.5f, .5f), true);
 		eel.rootTranslation = go.transform;
 		eel.rootRotation = Child(go, "Model").transform;
@@ -48,6 +47,7 @@ public static partial class Scenes
 		var detector = Inactive("DetectorEel", at + new Vector3(-3, 0, 0)).AddComponent<Trigger>();
 		detector.condition = TriggerCondition.SpecificObject;
 		detector.specificObject = eel.gameObject;
+		detector.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
 		Box(detector.gameObject, new Vector2(1, 8), true);
 		fish.detectorEel = detector;
 		detector.gameObject.SetActive(true);

@@ -13,7 +13,9 @@ public class CreatureTests
 	{
 		EngineHost.LoadScene(LevelName.Act1_Chapter1.ToString());
 		var player = GoRegistry.Find(RegisterUniqueTag.Player).GetComponent<EntityPlayer>();
-		World.RunUntil(() => In(player, AIStateType_Player.Idle));
+		// Standing on the first checkpoint, it becomes the spawn point.
+		World.RunUntil(() => player.GetSpawnPoint() != null, 1);
+		Assert.True(In(player, AIStateType_Player.Idle));
 		return player;
 	}
 
@@ -88,5 +90,79 @@ public class CreatureTests
 		Assert.Equal(0, pool.CalculateActiveTotal());
 		Assert.Equal(0, lamp.slaves);
 		Assert.False(held.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void EelSwimsSpeedsUpShocksAndIsReset() { World.Run(EelJob); }
+	static void EelJob()
+	{
+		var player = LoadLevel();
+		var eel = Scenes.BuildEel(new Vector3(4, .7f, 0), new Vector3(14, .7f, 0), 2);
+
+		// Out to B in 5 s, turning round at the end, and back.
+		World.RunUntil(() => eel.transform.position.x > 13, 5);
+		Assert.True(eel.detector.transform.position.x > eel.transform.position.x);
+		World.RunUntil(() => eel.transform.position.x < 12.5f, 3);
+		Assert.Equal(180f, eel.rootRotation.eulerAngles.y, 1);
+		Assert.Equal(1f, eel.animator.speed);
+
+		// Its detector, ahead of it, finds the player: it hurries; touching the player shocks it and
+		// the eel holds still.
+		Place(player, 8);
+		World.RunUntil(() => eel.animator.speed == 3, 2);
+		Assert.True(Sounding(AudioCreatures.Sweep_Elec_Eel_Swim_10_Loop));
+		World.RunUntil(() => player.IsGameOver(), 3);
+		Assert.True(In(player, AIStateType_Player.GameOver_Electricity));
+		Assert.True(eel.animator.GetBool(eel.animAttack));
+		Assert.True(Sounding(AudioRobot.electric_eel_swim_fast_loop));
+		var at = eel.transform.position;
+		EngineHost.Run(.5f);
+		Assert.Equal(at, eel.transform.position);
+
+		// The respawn resets it: back at A, swimming.
+		World.RunUntil(() => In(player, AIStateType_Player.Idle), 2);
+		Assert.Equal(4f, eel.transform.position.x, 1);
+		Assert.False(eel.animator.GetBool(eel.animAttack));
+		Assert.True(eel.animator.GetBool(eel.animSwim));
+		EngineHost.Run(.5f);
+		Assert.True(eel.transform.position.x > 4.1f);
+	}
+
+	[Fact]
+	public void DeepSeaFishBitesThePlayerAndStopsTheEelAndBlinks() { World.Run(Fish); }
+	static void Fish()
+	{
+		var player = LoadLevel();
+		var eel = Scenes.BuildEel(new Vector3(20, 3, 0), new Vector3(32, 3, 0), 2);
+		var fish = Scenes.BuildDeepSeaFish(new Vector3(33, 1.5f, 0), eel);
+		var skin = player.GetComponentInChildren<SkinnedMeshRenderer>();
+
+		// The player walks into its mouth: eaten, and back at the checkpoint with the fish reset.
+		Place(player, 31);
+		Input.Press(KeyCode.RightArrow);
+		World.RunUntil(() => player.IsGameOver(), 1);
+		Input.Release(KeyCode.RightArrow);
+		Assert.True(In(player, AIStateType_Player.DeathByFish));
+		Assert.True(fish.seaFishAnim.IsPlaying("Attack"));
+		Assert.True(Sounding(AudioPuzzle.cre_deep_fish_atk));
+		Assert.True(fish.blinkAnim.IsPlaying("Close"));
+		Assert.False(skin.enabled);
+		World.RunUntil(() => In(player, AIStateType_Player.Idle), 2);
+		Assert.True(skin.enabled);
+		Assert.True(fish.seaFishAnim.IsPlaying("Idle"));
+
+		// It blinks while it waits.
+		World.RunUntil(() => fish.blinkAnim.IsPlaying("Blink"), 3);
+
+		// The eel swims into its detector, far from the player: the fish bites it and it stops at the
+		// fish; the fish takes its other collider.
+		World.RunUntil(() => fish.colliderB.gameObject.activeSelf, 6);
+		Assert.False(fish.colliderA.gameObject.activeSelf);
+		Assert.True(In(player, AIStateType_Player.Idle));
+		EngineHost.Run(1.1f);
+		Assert.Equal(fish.transform.position, eel.transform.position);
+		Assert.True(fish.seaFishAnim.IsPlaying("Chew"));
+		EngineHost.Run(1);
+		Assert.Equal(fish.transform.position, eel.transform.position);
 	}
 }
