@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using Synobex;
 using UnityEngine;
@@ -164,5 +166,56 @@ public class CreatureTests
 		Assert.True(fish.seaFishAnim.IsPlaying("Chew"));
 		EngineHost.Run(1);
 		Assert.Equal(fish.transform.position, eel.transform.position);
+	}
+
+	[Fact]
+	public void WaterSpiderMissesStabsAndIsReset() { World.Run(Spider); }
+	static void Spider()
+	{
+		var player = LoadLevel();
+		var spider = Scenes.BuildWaterSpider(new Vector3(8, 10, 0), new Vector2(5, -1), new Vector2(14, 3));
+		Func<AIStateType_WaterSpider> state = () => spider.fsm.GetCurrentState().ID;
+		EngineHost.Frame();
+		Assert.Equal(AIStateType_WaterSpider.Idle, state());
+		Assert.True(Sounding(AudioCreatures.Swamp_Spider_Idle));
+		var rest = spider.spiderRoot.position;
+
+		// Feet in a puddle, the player is left alone.
+		Scenes.Water(new Vector2(10, -1), new Vector2(12, .2f));
+		Place(player, 11);
+		EngineHost.Run(2);
+		Assert.True(player.waterScan.isFeetInWater);
+		Assert.Equal(AIStateType_WaterSpider.Idle, state());
+
+		// Too far to the side: its aim is held to 22 degrees, the dive falls short, and it goes back.
+		Place(player, 13.2f);
+		var seen = new List<AIStateType_WaterSpider> { state() };
+		World.RunUntil(() => {
+			if (seen[seen.Count - 1] != state()) seen.Add(state());
+			return seen.Count > 1 && state() == AIStateType_WaterSpider.Idle;
+		}, 4);
+		Assert.Equal(new[] { AIStateType_WaterSpider.Attack, AIStateType_WaterSpider.AttackFailed,
+			AIStateType_WaterSpider.GoBackToIdle, AIStateType_WaterSpider.Idle }, seen);
+		Assert.Equal(rest, spider.spiderRoot.position);
+		Assert.True(In(player, AIStateType_Player.Idle));
+
+		// Under it, the tip stabs the player, who is pinned and carried up.
+		Place(player, 9);
+		World.RunUntil(() => state() == AIStateType_WaterSpider.AttackSuccess, 3);
+		Assert.True(Sounding(AudioCreatures.Swamp_Spider_Stab));
+		Assert.True(In(player, AIStateType_Player.PinnedInWater));
+		Assert.True(spider.spiderTongue.enabled);
+		var body = player.bodyParts.GetBodyPart(BodyPartType.Body).transform;
+		var pinnedAt = body.position.y;
+		EngineHost.Run(.5f);
+		Assert.Equal(rest, spider.spiderRoot.position);
+		Assert.True(body.position.y > pinnedAt + .5f);
+
+		// The respawn resets it to its rest pose in Idle.
+		spider.spiderRoot.position += Vector3.down;
+		World.RunUntil(() => In(player, AIStateType_Player.Idle), 4);
+		Assert.Equal(rest, spider.spiderRoot.position);
+		Assert.Equal(AIStateType_WaterSpider.Idle, state());
+		Assert.False(spider.spiderTongue.enabled);
 	}
 }
