@@ -218,4 +218,89 @@ public class CreatureTests
 		Assert.Equal(AIStateType_WaterSpider.Idle, state());
 		Assert.False(spider.spiderTongue.enabled);
 	}
+
+	/// <summary>The respawn at the last checkpoint, which resets the world, as after a death.</summary>
+	static void Respawn(EntityPlayer player)
+	{
+		player.ForceChangeState((int)AIStateType_Player.Void, null);
+		EngineHost.Frame();
+	}
+
+	[Fact]
+	public void MoleBeetleLungesPinsStunsAndIsReset() { World.Run(Mole); }
+	static void Mole()
+	{
+		var player = LoadLevel();
+		var beetle = Scenes.BuildMoleBeetle(new Vector3(8, -8, 0), new Vector2(6, -1), new Vector2(10, 3));
+		var root = beetle.moleRoot;
+		var start = root.position;
+
+		// The player comes over it: it lunges up, stopping short of the chest with its pin on it.
+		Place(player, 8);
+		Assert.True(beetle.beetleAnim.IsPlaying("Attack"));
+		Assert.True(Sounding(AudioCreatures.cre_mole_beetle_attack));
+		World.RunUntil(() => In(player, AIStateType_Player.MovingJumpingPivot), 1);
+		Assert.Equal(player.chest.position.y - 4.716756f, root.position.y, 2);
+		Assert.Equal(beetle.pin.position.y, player.chest.position.y, 2);
+		Assert.True(player.body.isKinematic);
+
+		// 1.4 s after the lunge began, the player is stunned for 2 s, then stands again.
+		World.RunUntil(() => In(player, AIStateType_Player.Stunned), 1);
+		Assert.True(Sounding(AudioRobot.rob_rolling_obstacle_activated));
+		Assert.False(player.body.isKinematic);
+		EngineHost.Run(1.9f);
+		Assert.True(In(player, AIStateType_Player.Stunned));
+		World.RunUntil(() => In(player, AIStateType_Player.Idle), 1);
+
+		// It strikes once until the reset puts it back.
+		EngineHost.Run(1);
+		Assert.True(In(player, AIStateType_Player.Idle));
+		Respawn(player);
+		Assert.Equal(start, root.position);
+		Assert.Equal(180f, root.eulerAngles.z, 1);
+		Assert.True(beetle.beetleAnim.IsPlaying("Idle"));
+		Place(player, 8);
+		Assert.True(beetle.beetleAnim.IsPlaying("Attack"));
+	}
+
+	[Fact]
+	public void FloatingSpongeBlowsBouncesAndIsReset() { World.Run(Sponge); }
+	static void Sponge()
+	{
+		var player = LoadLevel();
+		// The sponge blows up over the ground to its left, a little harder than the robot weighs.
+		var sponge = Scenes.BuildFloatingSponge(new Vector3(8, 2, 0), new Vector2(3, 0), new Vector2(5, 6), new Vector2(0, 42));
+		var wind = sponge.wind;
+		Place(player, 4);
+
+		// Half an interval in, it blows for 2 s: the player standing in its wind is lifted.
+		Assert.Equal(Vector2.zero, wind.force);
+		World.RunUntil(() => wind.force != Vector2.zero, 2.1f);
+		Assert.True(sponge.spongeAnim.IsPlaying("Blow"));
+		Assert.True(Sounding(AudioCreatures.Block_Blow));
+		EngineHost.Run(1.5f);
+		Assert.True(player.transform.position.y > .5f);
+		World.RunUntil(() => wind.force == Vector2.zero, 1);
+		Assert.True(sponge.spongeAnim.IsPlaying("Idle"));
+		World.RunUntil(() => In(player, AIStateType_Player.Idle), 3);
+		Assert.Equal(0f, player.transform.position.y, 2);
+
+		// Landing on it: it bounces the player, pulls it onto its top, and blows no more.
+		Place(player, 8, 4);
+		World.RunUntil(() => In(player, AIStateType_Player.BounceLow), 1);
+		Assert.True(sponge.spongeAnim.IsPlaying("Attack"));
+		Assert.True(Sounding(AudioCreatures.Block_Attack));
+		EngineHost.Run(1);
+		Assert.Equal(8f, player.motionWheel.position.x, 2);
+		Assert.Equal(2.45f, player.motionWheel.position.y, 1);
+		World.RunUntil(() => In(player, AIStateType_Player.Idle), 3);
+		Assert.Equal(2.25f, player.transform.position.y, 2);
+		EngineHost.Run(4);
+		Assert.Equal(Vector2.zero, wind.force);
+
+		// The reset sets it blowing again.
+		Respawn(player);
+		Assert.True(sponge.spongeAnim.IsPlaying("Idle"));
+		World.RunUntil(() => wind.force != Vector2.zero, 2.1f);
+	}
 }
