@@ -303,4 +303,46 @@ public class CreatureTests
 		Assert.True(sponge.spongeAnim.IsPlaying("Idle"));
 		World.RunUntil(() => wind.force != Vector2.zero, 2.1f);
 	}
+
+	[Fact]
+	public void LightHouseFindsASpotFlashesFiresAndIsReset() { World.Run(LightHouseJob); }
+	static void LightHouseJob()
+	{
+		var player = LoadLevel();
+		var zone = Scenes.BuildLightHouse(new Vector3(10, 0, 0), 5, 15);
+		var lightHouse = zone.lightHouse;
+		var beam = lightHouse.rays[0];
+		// A roof over x 12: no beam can come down within 0.75 of it.
+		Scenes.Block(new Vector2(11.4f, 3), new Vector2(12.6f, 3.2f));
+
+		// Under the roof, its rays find the nearest open ground beside the player, 2 to the right.
+		Place(player, 12);
+		Assert.Equal(14f, lightHouse.rayMove.transform.position.x, 2);
+		Assert.True(Sounding(AudioEnvironment.LightHouse_PulseLoop_01));
+		World.RunUntil(() => lightHouse.raysFlash[0].activeSelf, .2f);
+		Assert.False(beam.activeSelf);
+		World.RunUntil(() => beam.activeSelf, 1.1f);
+		Assert.False(lightHouse.raysFlash[0].activeSelf);
+		Assert.True(Sounding(AudioEnvironment.LightHouse_Beam_01));
+		EngineHost.Run(.5f);
+		Assert.True(In(player, AIStateType_Player.Idle));
+
+		// The beam lasts 2 s, then it cools down for 1.8 to 2.5 s before the next.
+		World.RunUntil(() => !beam.activeSelf, 1.6f);
+		var off = Time.time;
+		Place(player, 8);
+		World.RunUntil(() => lightHouse.raysFlash[0].activeSelf, 2.6f);
+		Assert.InRange(Time.time - off, 1.8f, 2.6f);
+		Assert.Equal(8f, lightHouse.rayMove.transform.position.x, 2);
+
+		// In the open it strikes the player; the beam stays while the player dies, and the reset puts
+		// it out.
+		World.RunUntil(() => player.IsGameOver(), 1.1f);
+		Assert.True(In(player, AIStateType_Player.GameOver_Lighthouse));
+		EngineHost.Run(2.2f);
+		Assert.True(beam.activeSelf);
+		World.RunUntil(() => In(player, AIStateType_Player.Idle), 1);
+		Assert.False(beam.activeSelf);
+		Assert.False(lightHouse.raysFlash[0].activeSelf);
+	}
 }
