@@ -148,9 +148,10 @@ public static partial class Scenes
 		return zone;
 	}
 
-	/// <summary>A light-trap plant at the point: its death zone, and above it the magnet that holds
-	/// light bugs (at most capacity, each for snapDuration while it times them).</summary>
-	public static LightTrapPlant BuildLightTrapPlant(Vector3 at, int capacity, float snapDuration)
+	/// <summary>A light-trap plant at the point, its death zone in front, and its magnet over the
+	/// circle where it pulls in light bugs (at most capacity, each for snapDuration while it times
+	/// them).</summary>
+	public static LightTrapPlant BuildLightTrapPlant(Vector3 at, Vector3 magnetAt, float radius, int capacity, float snapDuration)
 	{
 		var go = Inactive("LightTrapPlant", at);
 		var plant = go.AddComponent<LightTrapPlant>();
@@ -158,9 +159,10 @@ public static partial class Scenes
 		Box(plant.deathZone, new Vector2(1, 2), true).offset = new Vector2(0, 1);
 		plant.deathZone.AddComponent<Trigger_HurtPlayer>().hurtType = HurtType.Electricity;
 		var magnet = Child(go, "Magnet");
-		magnet.transform.localPosition = new Vector3(0, 2, 0);
-		magnet.AddComponent<CircleCollider2D>().isTrigger = true;
-		magnet.GetComponent<CircleCollider2D>().radius = 1.5f;
+		magnet.transform.position = magnetAt;
+		var circle = magnet.AddComponent<CircleCollider2D>();
+		circle.isTrigger = true;
+		circle.radius = radius;
 		plant.magnet = magnet.AddComponent<Magnet>();
 		plant.magnet.maxCapacity = capacity;
 		plant.magnet.snapDuration = snapDuration;

@@ -345,4 +345,44 @@ public class CreatureTests
 		Assert.False(beam.activeSelf);
 		Assert.False(lightHouse.raysFlash[0].activeSelf);
 	}
+
+	[Fact]
+	public void LightTrapPlantDropsWhenItsMagnetIsFullAndIsReset() { World.Run(Plant); }
+	static void Plant()
+	{
+		var player = LoadLevel();
+		var plant = Scenes.BuildLightTrapPlant(new Vector3(12, 0, 0), new Vector3(9.5f, .5f, 0), 2.5f, 3, 2);
+		var pool = Scenes.BuildLightBugPool("LightBugs");
+		Scenes.BuildSpawner(new Vector2(9, 0), new Vector2(10, 2), pool, 10);
+		var released = 0;
+		Action enter = () => {
+			Place(player, 7);
+			EngineHost.Run(.05f);
+			Place(player, 9.5f);
+			EngineHost.Run(.05f);
+		};
+
+		// Coming into the grass stirs up two bugs; the magnet pulls them in, then lets them go after 2 s.
+		enter();
+		Assert.Equal(2, pool.CalculateActiveTotal());
+		var bugs = pool.GetSpawnedObjects();
+		foreach (var bug in bugs) bug.GetComponent<MagnetAttracted>().OnReleaseFromMagnet += (s, e) => released++;
+		var far = bugs.Max(b => Vector2.Distance(b.transform.position, plant.magnet.transform.position));
+		EngineHost.Run(.5f);
+		Assert.True(bugs.All(b => Vector2.Distance(b.transform.position, plant.magnet.transform.position) < far - .5f));
+		World.RunUntil(() => released == 2, 2);
+		Assert.True(plant.deathZone.activeSelf);
+
+		// Three at once fill it: the death zone goes off and the plant drops; it times them no more.
+		enter();
+		enter();
+		Assert.False(plant.deathZone.activeSelf);
+		Assert.Equal(-.5f, plant.transform.position.y, 3);
+		Assert.False(plant.magnet.timedSnap);
+
+		// The reset restores it.
+		Respawn(player);
+		Assert.True(plant.deathZone.activeSelf);
+		Assert.Equal(0f, plant.transform.position.y, 3);
+	}
 }
