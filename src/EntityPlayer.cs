@@ -126,13 +126,14 @@ public class EntityPlayer : EntityBase, IEntityPlayer
 		fsm.AddState(new AIState_Swim_Idle(this));
 		fsm.AddState(new AIState_Swim_Move(this));
 		fsm.AddState(new AIState_Swim_Dash(this));
-		// Ladders, ledges and levers.
+		// Ladders, ledges, levers and movable objects.
 		fsm.AddState(new AIState_Ladder_Grab(this));
 		fsm.AddState(new AIState_Ladder_Idle(this));
 		fsm.AddState(new AIState_Ledge_Grab(this));
 		fsm.AddState(new AIState_Ledge_Idle(this));
 		fsm.AddState(new AIState_Ledge_Climb(this));
 		fsm.AddState(new AIState_Lever_Pull(this));
+		fsm.AddState(new AIState_Push_Pull(this));
 		// Deaths, and the respawn after them.
 		fsm.AddState(new AIState_GameOver_Fall(this));
 		fsm.AddState(new AIState_GameOver_FallThrough(this));

@@ -141,7 +141,7 @@ namespace Synobex
 
 
 
-            float directionX = player.input.GetAxisX01();
+            float directionX = player.input.GetAxisXSensitivity();
 
 			// Zero horizontal input counts as facing left.
 			bool facingRight = (directionX > 0) ? true : false;

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Synobex {
 	/// <summary>
 	/// Whether the player's body touches a movable object (a collider tagged Movable on the Dynamic
-	/// layer) on either side.
+	/// layer) on the side it faces, the side it would drift into.
 	/// </summary>
 	internal class MovableObjectProximityScan
 	{
@@ -22,8 +22,9 @@ namespace Synobex {
 		{
 			Vector2 feet = player.physic.GetPlayerPosition();
 			Vector2 size = player.BodySize();
-			Vector2 min = feet + new Vector2(-size.x / 2 - skin, .05f);
-			Vector2 max = feet + new Vector2(size.x / 2 + skin, size.y);
+			float front = player.direction.FacingModifier * (size.x / 2 + skin);
+			Vector2 min = feet + new Vector2(Mathf.Min(0, front), .05f);
+			Vector2 max = feet + new Vector2(Mathf.Max(0, front), size.y);
 			foundCollider = null;
 			foreach (Collider2D c in Physics2D.OverlapAreaAll(min, max, Globals.layerInt_Dynamic)) {
 				if (!c.isTrigger && c.CompareTag("Movable")) {

@@ -209,7 +209,12 @@ namespace Synobex {
 			if (axis == 0) {
 				return false;
 			}
-			MoveChestRigidBody(GetChestPosition() + direction.normalized * axis * climbSpeed * Time.deltaTime);
+			Vector3 step = direction.normalized * axis * climbSpeed * Time.deltaTime;
+			// Held on the ladder, the chest's anchor climbs, or the track pulls the chest back.
+			if (tracked) {
+				trackChestAnchor.position += step;
+			}
+			MoveChestRigidBody(GetChestPosition() + step);
 			return true;
 		}
 
@@ -229,12 +234,15 @@ namespace Synobex {
 			SetImpulseForce(facingRight ? x : -x, y);
 		}
 
+		/// <summary>
+		/// Given to the velocity, so that it holds when the body is still kinematic (a jump off a
+		/// ladder, whose state lets go of the body as it leaves).
+		/// </summary>
 		internal void SetImpulseForce(float x, float y)
 		{
 			Vector2 v = body.velocity;
 			v.y = 0;
-			body.velocity = v;
-			body.AddForce(new Vector2(x, y), ForceMode2D.Impulse);
+			body.velocity = v + new Vector2(x, y) / body.mass;
 		}
 
 		internal void CapOvverideXY(float x, float y)
