@@ -77,23 +77,45 @@ public static partial class Scenes
 		return echo;
 	}
 
-	/// <summary>A transformer zone of the given kind between two corners.</summary>
-	public static T BuildTransformer<T>(Vector2 min, Vector2 max) where T : TransformerBase
+	/// <summary>
+	/// A transformer zone of the given kind between two corners, acting only on the one collider
+	/// when given. Its settings are read when something comes in.
+	/// </summary>
+	public static T BuildTransformer<T>(Vector2 min, Vector2 max, Collider2D onlyThisObject = null) where T : TransformerBase
 	{
 		var go = Inactive(typeof(T).Name, (min + max) / 2);
 		var area = go.AddComponent<BoxCollider2D>();
 		area.isTrigger = true;
 		area.size = max - min;
 		var transformer = go.AddComponent<T>();
+		transformer.onlyThisObject = onlyThisObject;
 		go.SetActive(true);
 		return transformer;
 	}
 
 	/// <summary>
-	/// A platform the player sinks (or turns) by jumping on it: a body moved by script, its top
-	/// between the corners, and above it the trigger the player falls through.
+	/// A prop on the Dynamic layer left to physics, that a checkpoint reset puts back (ResetMe) and
+	/// that sounds when it lands (AudioPlayOnGroundImpact).
 	/// </summary>
-	public static Trigger_JumpOn BuildJumpOn(Vector2 min, Vector2 max, float[] distancesY, float[] speeds, int jumpToTrigger)
+	public static GameObject BuildProp(Vector2 min, Vector2 max)
+	{
+		var go = Inactive("Prop", (min + max) / 2);
+		go.layer = Globals.layer_Dynamic;
+		go.AddComponent<Rigidbody2D>();
+		go.AddComponent<BoxCollider2D>().size = max - min;
+		go.AddComponent<MeshRenderer>();
+		go.AddComponent<ResetMe>();
+		go.AddComponent<AudioPlayOnGroundImpact>();
+		go.SetActive(true);
+		return go;
+	}
+
+	/// <summary>
+	/// A platform the player sinks by jumping on it (or turns, by degrees, through an
+	/// AnimReset_Rotate): a body moved by script between the corners, and above it the trigger the
+	/// player falls through.
+	/// </summary>
+	public static Trigger_JumpOn BuildJumpOn(Vector2 min, Vector2 max, float[] distancesY, float[] speeds, int jumpToTrigger, bool rotate = false)
 	{
 		var go = Inactive("JumpOn", (min + max) / 2);
 		go.layer = Globals.layer_Static;
@@ -109,6 +131,11 @@ public static partial class Scenes
 		jumpOn.distancesY = distancesY;
 		jumpOn.speeds = speeds;
 		jumpOn.jumpToTrigger = jumpToTrigger;
+		if (rotate) {
+			jumpOn.rotate = true;
+			jumpOn.animResetRotate = go.AddComponent<AnimReset_Rotate>();
+			jumpOn.animResetRotate.makeChilds = new Rigidbody2D[0];
+		}
 		go.SetActive(true);
 		return jumpOn;
 	}
