@@ -156,6 +156,7 @@ public class EntityPlayer : EntityBase, IEntityPlayer
 		fsm.AddState(new AIState_GameOver_Bomb(this));
 		fsm.AddState(new AIState_GameOver_Panic(this));
 		fsm.AddState(new AIState_GameOver_Surprised(this));
+		fsm.AddState(new AIState_Grabbed(this));
 		fsm.AddState(new AIState_Void(this));
 		// Animatics.
 		fsm.AddState(new AIState_Animatic_PodCrash(this));
@@ -314,11 +315,12 @@ public class EntityPlayer : EntityBase, IEntityPlayer
 	}
 
 	/// <summary>
-	/// The registered player, not another robot.
+	/// The registered player while it is played: not another robot, and not while the menu holds
+	/// the user's input (the main menu, loading, the pause menu).
 	/// </summary>
 	internal bool IsPlayer()
 	{
-		return GoRegistry.Find(RegisterUniqueTag.Player) == gameObject;
+		return GoRegistry.Find(RegisterUniqueTag.Player) == gameObject && Globals.SampleUserInput;
 	}
 
 	internal PlayerDirection GetDirection() { return direction; }

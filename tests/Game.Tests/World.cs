@@ -47,7 +47,7 @@ static class World
 		} catch (TargetInvocationException e) {
 			System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
 		}
-		Assert.Empty(EngineHost.Exceptions);
+		Assert.True(EngineHost.Exceptions.Count == 0, string.Join("\n", EngineHost.Exceptions));
 	}
 
 	sealed class Isolated : AssemblyLoadContext
@@ -57,6 +57,14 @@ static class World
 		{
 			return fresh.Contains(name.Name) ? LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll")) : null;
 		}
+	}
+
+	/// <summary>Builds objects as a scene load does: their fields are set before any Awake runs.</summary>
+	public static void Build(Action builder)
+	{
+		var name = "Built_" + Guid.NewGuid().ToString("N");
+		EngineHost.RegisterScene(name, builder);
+		EngineHost.LoadScene(name);
 	}
 
 	/// <summary>Runs frames until the condition holds, failing after that much game time.</summary>
