@@ -43,6 +43,7 @@ namespace Synobex
 			physic.ResetFriction();
 
 			physic.SetChestFixedAngle(true);
+			physic.SetKinematic(false);
 
 
 			// Facing and the ledge joint are released on every exit, whichever state follows.

@@ -26,8 +26,8 @@ namespace Synobex {
 			handle = player.movableObjectScan.handleCollider;
 			// Faces the handle, whichever side it was found on, and keeps facing it.
 			player.direction.SetFacingRight(movable.transform.position.x > physic.GetPlayerPosition().x, .1f);
+			// The joint keeps them apart: the body must not stop against what it holds.
 			physic.IgnoreCollision(handle, true);
-			physic.FixRotation(true);
 			player.SetGrounderFBBIK(1);
 			player.animationManager.SetBool(AnimationType.Handle_Idle, true);
 		}

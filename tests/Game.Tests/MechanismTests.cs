@@ -103,16 +103,16 @@ public class MechanismTests
 		Assert.True(rope.ropeSwing.IsGoingRight);
 
 		// Pushing right swing after swing, it swings higher, both ways, carrying the player.
-		float left = 0, right = 0, chestLeft = 4;
+		float ccw = 0, cw = 0, chestLeft = 4;
 		for (int i = 0; i < 180; i++) {
 			EngineHost.Frame();
 			float angle = Mathf.DeltaAngle(0, rope.transform.eulerAngles.z);
-			left = Mathf.Max(left, angle);
-			right = Mathf.Min(right, angle);
+			ccw = Mathf.Max(ccw, angle);
+			cw = Mathf.Min(cw, angle);
 			chestLeft = Mathf.Min(chestLeft, player.chest.position.x);
 		}
 		Assert.True(rope.ropeSwing.Energy > .3f);
-		Assert.True(left > 5 && right < -5);
+		Assert.True(ccw > 5 && cw < -5);
 		Assert.True(chestLeft < 3.5f);
 		Assert.True(In(player, S.Ladder_Idle));
 
@@ -166,6 +166,26 @@ public class MechanismTests
 		EngineHost.Run(.5f);
 		Assert.Equal(1.8f, player.transform.position.y, 2);
 		Assert.True(player.transform.position.x > 3.1f);
+	}
+
+	[Fact]
+	public void LedgeCaughtFallingThenLetGo() { World.Run(LedgeFall); }
+	static void LedgeFall()
+	{
+		var player = LoadLevel();
+		Scenes.Block(new Vector2(3, 0), new Vector2(6, 1.8f));
+		// Dropped beside the wall, facing it, its top too high to step onto, the falling player
+		// catches it. (From higher up it would step onto it.)
+		player.transform.position = new Vector3(2.7f, 1.5f, 0);
+		var seen = Watch(player, () => In(player, S.Ledge_Idle));
+		Assert.Equal(new[] { S.Idle, S.Falling, S.LedgeGrab, S.Ledge_Idle }, seen);
+		// Down lets go, and the ledge just left is not caught again on the way down.
+		Input.Press(KeyCode.DownArrow);
+		World.RunUntil(() => In(player, S.Falling), 1);
+		Input.Release(KeyCode.DownArrow);
+		seen = Watch(player, () => In(player, S.Idle));
+		Assert.Equal(new[] { S.Falling, S.Grounded_Landing, S.Idle }, seen);
+		Assert.Equal(0f, player.transform.position.y, 2);
 	}
 
 	[Fact]
