@@ -126,13 +126,19 @@ public class EntityPlayer : EntityBase, IEntityPlayer
 		fsm.AddState(new AIState_Swim_Idle(this));
 		fsm.AddState(new AIState_Swim_Move(this));
 		fsm.AddState(new AIState_Swim_Dash(this));
-		// Ladders, ledges and levers.
+		// Ladders, ledges, levers and movable objects.
 		fsm.AddState(new AIState_Ladder_Grab(this));
 		fsm.AddState(new AIState_Ladder_Idle(this));
 		fsm.AddState(new AIState_Ledge_Grab(this));
 		fsm.AddState(new AIState_Ledge_Idle(this));
 		fsm.AddState(new AIState_Ledge_Climb(this));
 		fsm.AddState(new AIState_Lever_Pull(this));
+		fsm.AddState(new AIState_Push_Pull(this));
+		// Caught by creatures.
+		fsm.AddState(new AIState_Hurt(this));
+		fsm.AddState(new AIState_BounceLow(this));
+		fsm.AddState(new AIState_Stunned(this));
+		fsm.AddState(new AIState_MovingJumpingPivot(this));
 		// Deaths, and the respawn after them.
 		fsm.AddState(new AIState_GameOver_Fall(this));
 		fsm.AddState(new AIState_GameOver_FallThrough(this));
@@ -155,6 +161,9 @@ public class EntityPlayer : EntityBase, IEntityPlayer
 		fsm.AddState(new AIState_GameOver_Bomb(this));
 		fsm.AddState(new AIState_GameOver_Panic(this));
 		fsm.AddState(new AIState_GameOver_Surprised(this));
+		fsm.AddState(new AIState_PinnedInWater(this));
+		fsm.AddState(new AIState_DeathByFish(this));
+		fsm.AddState(new AIState_Grabbed(this));
 		fsm.AddState(new AIState_Void(this));
 		fsm.AddState(new AIState_Empty(this));
 		// Animatics.
@@ -314,11 +323,12 @@ public class EntityPlayer : EntityBase, IEntityPlayer
 	}
 
 	/// <summary>
-	/// The registered player, not another robot.
+	/// The registered player while it is played: not another robot, and not while the menu holds
+	/// the user's input (the main menu, loading, the pause menu).
 	/// </summary>
 	internal bool IsPlayer()
 	{
-		return GoRegistry.Find(RegisterUniqueTag.Player) == gameObject;
+		return GoRegistry.Find(RegisterUniqueTag.Player) == gameObject && Globals.SampleUserInput;
 	}
 
 	internal PlayerDirection GetDirection() { return direction; }
