@@ -27,5 +27,6 @@ public class SoundscapeDetector : KeyDetector {
     }
 
     protected override void OnTeleport() {
+        Synobex.AudioBridge.CleanupAllButCurrentSoundScape();
     }
 }

@@ -85,6 +85,8 @@ public class MenuTests
 		Assert.True(GoRegistry.Find(RegisterUniqueTag.GameCamera).activeSelf);
 		EngineHost.Run(2.5f);
 		Assert.DoesNotContain(Object.FindObjectsOfType<AudioSpawn>(), s => s.name == "Audio_Music_MainMenu" && s.IsPlaying());
+		// The first zone's soundscape plays once play starts.
+		Assert.Contains(Object.FindObjectsOfType<AudioSpawn>(), s => s.name == "Audio_SoundScapes_Ambience_01" && s.IsPlaying());
 	}
 
 	[Fact]
