@@ -381,4 +381,74 @@ public static partial class Scenes
 		area.size = new Vector2(.2f, 2);
 		return flag;
 	}
+
+	/// <summary>
+	/// The pitcher plant, its mouth centred on the point, where it bites: its magnet over the mouth
+	/// (radius 1.5) taking light bugs in, its attack detectors a unit to each side, the despawner
+	/// over the mouth that it turns on as it closes (off until then), its animation; and a spawner
+	/// at its centre that stirs up bugs from its pool around a player who comes in.
+	/// </summary>
+	public static PitcherLight_Puzzle BuildPitcher(Vector3 at)
+	{
+		var pitcher = new GameObject("PitcherLight").AddComponent<PitcherLight_Puzzle>();
+		pitcher.transform.position = at;
+		pitcher.animPitcher = Clips(Child(pitcher.gameObject, "Pitcher"), "Idle", "Attack", "Chew");
+		pitcher.centerAttack = Child(pitcher.gameObject, "CenterAttack").transform;
+		// Where the player's wheel is pulled to: at wheel height over the ground.
+		pitcher.centerAttack.localPosition = new Vector3(0, .2f, 0);
+		pitcher.lightBugPool = BuildFlierPool("PitcherBugs");
+		pitcher.pitcherMagnet = BuildMagnetMaster("PitcherMagnet", at + new Vector3(0, 1, 0), 1.5f, 2, 20, 0);
+		pitcher.despawner = BuildDeSpawner(new Vector2(at.x - 1, at.y), new Vector2(at.x + 1, at.y + 2.5f));
+		pitcher.despawner.gameObject.SetActive(false);
+		pitcher.detectorAttack = AttackDetector(pitcher.gameObject, "DetectorAttack", at + new Vector3(1, 1, 0));
+		pitcher.detectorAttack_Left = AttackDetector(pitcher.gameObject, "DetectorAttack_Left", at + new Vector3(-1, 1, 0));
+		BuildSpawner(new Vector2(at.x - .2f, at.y), new Vector2(at.x + .2f, at.y + 2), pitcher.lightBugPool, 4);
+		return pitcher;
+	}
+
+	static Trigger AttackDetector(GameObject parent, string name, Vector3 at)
+	{
+		var detector = Child(parent, name).AddComponent<Trigger>();
+		detector.transform.position = at;
+		detector.triggerType = TriggerType.OnEveryEnter;
+		detector.onlyUsePlayerYellowTrigger = true;
+		Box(detector.gameObject, new Vector2(.2f, 2), true);
+		return detector;
+	}
+
+	/// <summary>
+	/// The eye wall of the rock beetles' squid: the plant at the point, whose magnet (radius 1) holds
+	/// up to five light bugs; the squid's eye 8 units right, its magnet (radius 1, over the plant's
+	/// and a lamp's) holding bugs for 3 s; the eye wall 3 units beyond it; the squid's and the wall's
+	/// animations; the beam drawn from the squid to the wall while the eye looks.
+	/// </summary>
+	public static RockBeetlePuzzle BuildEyeWall(Vector3 at)
+	{
+		var puzzle = new GameObject("RockBeetlePuzzle").AddComponent<RockBeetlePuzzle>();
+		puzzle.transform.position = at;
+		puzzle.lightBugPool = BuildFlierPool("PlantBugs");
+		puzzle.lightPlantMagnet = BuildMagnetMaster("LightPlant", at, 1, 0, 4, 0);
+		puzzle.eyeMagnet = BuildMagnetMaster("SquidEye", at + new Vector3(8, 0, 0), 1, 2, 20, 3);
+		puzzle.centerSquid = Child(puzzle.gameObject, "Squid").transform;
+		puzzle.centerSquid.position = at + new Vector3(8, 1, 0);
+		puzzle.animSquid = Clips(puzzle.centerSquid.gameObject, "Patrol", "EyeLook");
+		puzzle.animSquid["Patrol"].clip.wrapMode = WrapMode.Loop;
+		puzzle.animSquid["EyeLook"].clip.wrapMode = WrapMode.Loop;
+		puzzle.centerEyeWall = Child(puzzle.gameObject, "EyeWall").transform;
+		puzzle.centerEyeWall.position = at + new Vector3(11, 1, 0);
+		puzzle.animEyeWall = Clips(puzzle.centerEyeWall.gameObject, "Closed", "Open", "Close");
+		puzzle.lineRenderer = Child(puzzle.gameObject, "Beam").AddComponent<LineRenderer_Tracker>();
+		puzzle.lineRenderer.lineRenderer = puzzle.lineRenderer.gameObject.AddComponent<LineRenderer>();
+		puzzle.lineRenderer.targets = new[] { puzzle.centerSquid, puzzle.centerEyeWall };
+		return puzzle;
+	}
+
+	/// <summary>A lamp the player carries: a magnet (radius 1.5) on it that takes bugs from a plant's
+	/// (priority 1) and follows it.</summary>
+	public static Magnet_Master BuildPlayerLamp()
+	{
+		var lamp = BuildMagnetMaster("PlayerLamp", Vector3.zero, 1.5f, 1, 20, 0);
+		lamp.gameObject.AddComponent<TrackTarget>().targetTag = RegisterUniqueTag.Player;
+		return lamp;
+	}
 }

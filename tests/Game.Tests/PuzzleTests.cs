@@ -576,4 +576,46 @@ public class PuzzleTests
 		Assert.Equal(player.transform.position, marker.position);
 		Assert.Equal(0f, marker.position.x, 2);
 	}
+
+	[Fact]
+	public void PitcherClosesOnALightBugAndOnAPlayerCrossingIt() { World.Run(Pitcher); }
+	static void Pitcher()
+	{
+		PitcherLight_Puzzle pitcher = null;
+		var player = Load(() => pitcher = Scenes.BuildPitcher(new Vector3(8, 0, 0)));
+		ResetTo(Scenes.LevelCheckPoint(1));
+		Assert.True(pitcher.animPitcher.IsPlaying("Idle"));
+
+		// Walking in over its left detector (from its outside: no bite) to its centre stirs up a
+		// bug that its magnet takes: it bites and chews, with the cage sound; the player, in reach,
+		// is hurt and pulled onto the centre.
+		Input.Press(KeyCode.RightArrow);
+		World.RunUntil(() => World.Logged("Puzzle Solved!"), 4);
+		Input.Release(KeyCode.RightArrow);
+		Assert.True(Playing(AudioPuzzle.PitcherPlant_BugCage));
+		Assert.True(pitcher.animPitcher.IsPlaying("Attack"));
+		Assert.False(pitcher.pitcherMagnet.gameObject.activeSelf);
+		Assert.True(pitcher.despawner.gameObject.activeSelf);
+		Assert.NotEqual(AIStateType_Player.Hurt, player.GetCurrentStateEnum());
+		World.RunUntil(() => player.GetCurrentStateEnum() == AIStateType_Player.Hurt, .6f);
+		EngineHost.Run(.2f);
+		Assert.True(Vector3.Distance(pitcher.centerAttack.position, player.motionWheel.position) < .001f);
+		EngineHost.Run(1);
+		Assert.True(pitcher.animPitcher.IsPlaying("Chew"));
+		// The bugs in its mouth are taken back.
+		Assert.Equal(0, pitcher.lightBugPool.CalculateActiveTotal());
+		World.RunUntil(() => player.GetCurrentStateEnum() == AIStateType_Player.Idle, 3);
+
+		// Reset: open, waiting, its magnet on. Walking on out over its right detector, it bites.
+		ResetTo(Scenes.LevelCheckPoint(1));
+		Assert.True(pitcher.animPitcher.IsPlaying("Idle"));
+		Assert.True(pitcher.pitcherMagnet.gameObject.activeSelf);
+		Assert.False(pitcher.despawner.gameObject.activeSelf);
+		Input.Press(KeyCode.RightArrow);
+		World.RunUntil(() => player.GetCurrentStateEnum() == AIStateType_Player.Hurt, 2);
+		Input.Release(KeyCode.RightArrow);
+		Assert.InRange(player.transform.position.x, 8.5f, 9);
+		Assert.True(pitcher.animPitcher.IsPlaying("Attack"));
+		Assert.Equal(0, pitcher.lightBugPool.CalculateActiveTotal());
+	}
 }
