@@ -385,8 +385,8 @@ public static partial class Scenes
 	/// <summary>
 	/// The pitcher plant, its mouth centred on the point, where it bites: its magnet over the mouth
 	/// (radius 1.5) taking light bugs in, its attack detectors a unit to each side, the despawner
-	/// over the mouth that it turns on as it closes (off until then), its animation; and a spawner
-	/// at its centre that stirs up bugs from its pool around a player who comes in.
+	/// over the magnet's reach that it turns on as it closes (off until then), its animation; and a
+	/// spawner at its centre that stirs up bugs from its pool around a player who comes in.
 	/// </summary>
 	public static PitcherLight_Puzzle BuildPitcher(Vector3 at)
 	{
@@ -398,7 +398,7 @@ public static partial class Scenes
 		pitcher.centerAttack.localPosition = new Vector3(0, .2f, 0);
 		pitcher.lightBugPool = BuildFlierPool("PitcherBugs");
 		pitcher.pitcherMagnet = BuildMagnetMaster("PitcherMagnet", at + new Vector3(0, 1, 0), 1.5f, 2, 20, 0);
-		pitcher.despawner = BuildDeSpawner(new Vector2(at.x - 1, at.y), new Vector2(at.x + 1, at.y + 2.5f));
+		pitcher.despawner = BuildDeSpawner(new Vector2(at.x - 1.5f, at.y - .5f), new Vector2(at.x + 1.5f, at.y + 2.5f));
 		pitcher.despawner.gameObject.SetActive(false);
 		pitcher.detectorAttack = AttackDetector(pitcher.gameObject, "DetectorAttack", at + new Vector3(1, 1, 0));
 		pitcher.detectorAttack_Left = AttackDetector(pitcher.gameObject, "DetectorAttack_Left", at + new Vector3(-1, 1, 0));
@@ -418,8 +418,8 @@ public static partial class Scenes
 
 	/// <summary>
 	/// The eye wall of the rock beetles' squid: the plant at the point, whose magnet (radius 1) holds
-	/// up to five light bugs; the squid's eye 8 units right, its magnet (radius 1, over the plant's
-	/// and a lamp's) holding bugs for 3 s; the eye wall 3 units beyond it; the squid's and the wall's
+	/// up to five light bugs; the squid's eye 8 units right, its magnet (radius 2, over the plant's
+	/// and a lamp's) holding bugs for 6 s; the eye wall 3 units beyond it; the squid's and the wall's
 	/// animations; the beam drawn from the squid to the wall while the eye looks.
 	/// </summary>
 	public static RockBeetlePuzzle BuildEyeWall(Vector3 at)
@@ -428,7 +428,7 @@ public static partial class Scenes
 		puzzle.transform.position = at;
 		puzzle.lightBugPool = BuildFlierPool("PlantBugs");
 		puzzle.lightPlantMagnet = BuildMagnetMaster("LightPlant", at, 1, 0, 4, 0);
-		puzzle.eyeMagnet = BuildMagnetMaster("SquidEye", at + new Vector3(8, 0, 0), 1, 2, 20, 3);
+		puzzle.eyeMagnet = BuildMagnetMaster("SquidEye", at + new Vector3(8, 0, 0), 2, 2, 20, 6);
 		puzzle.centerSquid = Child(puzzle.gameObject, "Squid").transform;
 		puzzle.centerSquid.position = at + new Vector3(8, 1, 0);
 		puzzle.animSquid = Clips(puzzle.centerSquid.gameObject, "Patrol", "EyeLook");

@@ -618,4 +618,61 @@ public class PuzzleTests
 		Assert.True(pitcher.animPitcher.IsPlaying("Attack"));
 		Assert.Equal(0, pitcher.lightBugPool.CalculateActiveTotal());
 	}
+
+	[Fact]
+	public void EyeWallOpensWhileMoreThanFourBugsAreAtTheEye() { World.Run(EyeWall); }
+	static void EyeWall()
+	{
+		RockBeetlePuzzle puzzle = null;
+		Magnet_Master lamp = null;
+		var player = Load(() => {
+			puzzle = Scenes.BuildEyeWall(new Vector3(4, 0, 0));
+			lamp = Scenes.BuildPlayerLamp();
+		});
+		var beam = puzzle.lineRenderer.lineRenderer;
+		ResetTo(Scenes.LevelCheckPoint(1));
+		EngineHost.Run(.1f);
+		Assert.Equal(5, puzzle.lightPlantMagnet.slaves);
+		Assert.True(puzzle.animSquid.IsPlaying("Patrol"));
+		Assert.Equal(.3f, puzzle.animSquid["Patrol"].speed);
+		Assert.True(puzzle.animEyeWall.IsPlaying("Closed"));
+		Assert.False(beam.enabled);
+		Assert.True(Playing(AudioPuzzle.RockBeetle_Tentacle));
+
+		// The player's lamp takes the plant's bugs along to the squid's eye, which takes them all.
+		Input.Press(KeyCode.RightArrow);
+		World.RunUntil(() => lamp.slaves >= 5, 3);
+		World.RunUntil(() => player.transform.position.x > 11.5f, 3);
+		Input.Release(KeyCode.RightArrow);
+		World.RunUntil(() => puzzle.eyeMagnet.slaves >= 5, 3);
+		EngineHost.Frame();
+		Assert.True(puzzle.animSquid.IsPlaying("EyeLook"));
+		Assert.True(puzzle.animEyeWall.IsPlaying("Open"));
+		Assert.True(beam.enabled);
+		Assert.Equal(puzzle.centerEyeWall.position, beam.positions[1]);
+		Assert.True(Playing(AudioPuzzle.RockBeetle_Eye));
+		Assert.False(Playing(AudioPuzzle.RockBeetle_Tentacle));
+		World.RunUntil(() => Playing(AudioPuzzle.RockBeetle_EyeWall), 3);
+
+		// Meanwhile new bugs come out at the plant, one every 2 s.
+		var near = puzzle.lightBugPool.GetSpawnedObjects().Count(b => Vector3.Distance(b.transform.position, puzzle.lightPlantMagnet.transform.position) < 2.5f);
+		Assert.InRange(near, 1, 3);
+
+		// The eye lets each go after 6 s; with fewer than four the wall closes, the squid looks about
+		// again.
+		World.RunUntil(() => puzzle.eyeMagnet.slaves < 4, 6);
+		EngineHost.Frame();
+		Assert.True(puzzle.animEyeWall.IsPlaying("Close"));
+		Assert.True(puzzle.animSquid.IsPlaying("Patrol"));
+		Assert.False(beam.enabled);
+		Assert.True(Playing(AudioPuzzle.RockBeetle_Tentacle));
+
+		// A reset takes every bug back and starts the plant again with five.
+		ResetTo(Scenes.LevelCheckPoint(1));
+		EngineHost.Run(.1f);
+		Assert.Equal(5, puzzle.lightBugPool.CalculateActiveTotal());
+		Assert.Equal(5, puzzle.lightPlantMagnet.slaves);
+		Assert.Equal(0, lamp.slaves);
+		Assert.True(puzzle.animEyeWall.IsPlaying("Closed"));
+	}
 }
