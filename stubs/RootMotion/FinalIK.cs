@@ -9,7 +9,6 @@ namespace RootMotion.FinalIK
 	{
 		public Vector3 position;
 		public float positionWeight;
-		public float rotationWeight;
 	}
 
 	public class IKSolverFullBodyBiped

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
 
@@ -22,7 +22,6 @@ namespace UnityEngine
 		public float time, speed = 1f;
 		public string name { get { return clip.name; } }
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return clip.length > 0 ? time / clip.length : 1f; } set { time = value * clip.length; } }
 		internal bool playing;
 	}
 
@@ -89,7 +88,7 @@ namespace UnityEngine
 			{
 				s.time += dt * s.speed;
 				var mode = s.clip.wrapMode != WrapMode.Default ? s.clip.wrapMode : wrapMode;
-				if (mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever) continue;
+				if (mode == WrapMode.Loop) continue;
 				if (s.time < s.length && s.time >= 0) continue;
 				s.playing = false;
 				s.time = 0;

@@ -19,7 +19,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop, mute;
-		public float volume = 1f, pitch = 1f, spatialBlend, maxDistance = 500f, minDistance = 1f;
+		public float volume = 1f, pitch = 1f, spatialBlend, maxDistance = 500f;
 		public AudioMixerGroup outputAudioMixerGroup;
 		float startedAt = -1, offset;
 
@@ -51,10 +51,7 @@ namespace UnityEngine.Audio
 {
 	public sealed class AudioMixer : Object
 	{
-		readonly Dictionary<string, float> values = new Dictionary<string, float>();
 		public AudioMixerSnapshot currentSnapshot;
-		public bool SetFloat(string name, float value) { values[name] = value; return true; }
-		public bool GetFloat(string name, out float value) { return values.TryGetValue(name, out value); }
 	}
 
 	public sealed class AudioMixerGroup : Object

@@ -1,6 +1,6 @@
 // HOST SIDE of the Unity engine stand-in: not an engine API. The start and the tests drive the game
 // through it, as the engine's player loop would: scenes registered by name, one frame at a time
-// (fixed steps with the physics step, Update, coroutines, animation, LateUpdate, destruction), keys
+// (fixed steps with the physics step, Update, animation, LateUpdate, destruction), keys
 // pressed and released, and the application's end.
 using System;
 using System.Collections;
@@ -83,10 +83,8 @@ namespace UnityEngine
 			}
 			StartPass();
 			Broadcast("Update");
-			foreach (var mb in Behaviours().ToArray()) RunInvokesAndCoroutines(mb, false);
 			foreach (var anim in Components<Animation>()) anim.Tick(Time.deltaTime);
 			Broadcast("LateUpdate");
-			foreach (var mb in Behaviours().ToArray()) RunInvokesAndCoroutines(mb, true);
 			foreach (var d in pendingDestroy.Where(d => d.Value <= Time.time).ToArray())
 			{
 				pendingDestroy.Remove(d);
@@ -137,44 +135,6 @@ namespace UnityEngine
 			if (!go.activeInHierarchy) return;
 			foreach (var b in go.components.OfType<MonoBehaviour>().ToArray())
 				if (b.enabled && b.awoken && !b.destroyed) Messages.Send(b, message, arg);
-		}
-
-		static void RunInvokesAndCoroutines(MonoBehaviour mb, bool endOfFrame)
-		{
-			if (!mb.isActiveAndEnabled) return;
-			if (!endOfFrame)
-				foreach (var inv in mb.invokes.Where(i => i.Value <= Time.time).ToArray())
-				{
-					mb.invokes.Remove(inv);
-					Messages.Send(mb, inv.Key);
-				}
-			foreach (var c in mb.coroutines.ToArray())
-			{
-				if (c.done) continue;
-				bool atEnd = c.stack.Peek().Current is WaitForEndOfFrame;
-				if (atEnd == endOfFrame && c.frame < Time.frameCount && c.waitUntil <= Time.time && (c.waitFor == null || c.waitFor.done)) StepCoroutine(mb, c);
-			}
-			mb.coroutines.RemoveAll(c => c.done);
-		}
-
-		internal static void StepCoroutine(MonoBehaviour mb, Coroutine c)
-		{
-			c.frame = Time.frameCount;
-			while (c.stack.Count > 0)
-			{
-				bool more;
-				try { more = c.stack.Peek().MoveNext(); }
-				catch (Exception e) { Debug.LogException(e); c.done = true; return; }
-				if (!more) { c.stack.Pop(); continue; }
-				var y = c.stack.Peek().Current;
-				c.waitUntil = 0;
-				c.waitFor = null;
-				if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
-				if (y is WaitForSeconds w) c.waitUntil = Time.time + w.seconds;
-				if (y is Coroutine other) c.waitFor = other;
-				return;
-			}
-			c.done = true;
 		}
 
 		internal static IDisposable DeferAwake()
@@ -228,10 +188,7 @@ namespace UnityEngine
 		{
 			foreach (var go in before.Except(after))
 				foreach (var b in go.components.OfType<MonoBehaviour>().ToArray())
-				{
-					b.StopAllCoroutines();
 					if (b.enabled && b.awoken) Messages.Send(b, "OnDisable");
-				}
 			foreach (var go in after.Except(before))
 			{
 				if (deferred != null) deferred.Add(go);
@@ -274,7 +231,6 @@ namespace UnityEngine
 		{
 			if (c is MonoBehaviour b && b.awoken)
 			{
-				b.StopAllCoroutines();
 				if (active && b.enabled) Messages.Send(b, "OnDisable");
 				Messages.Send(b, "OnDestroy");
 			}
@@ -288,7 +244,7 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class AsyncOperation : YieldInstruction
+	public sealed class AsyncOperation
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get { return isDone ? 1f : 0f; } }

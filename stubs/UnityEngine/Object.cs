@@ -14,7 +14,6 @@ namespace UnityEngine
 		static int lastId;
 		int instanceId = --lastId;
 		internal bool destroyed;
-		internal bool dontDestroyOnLoad;
 		string objectName;
 
 		public virtual string name { get { return objectName ?? ""; } set { objectName = value; } }
@@ -65,12 +64,8 @@ namespace UnityEngine
 
 		public static void Destroy(Object o) { EngineHost.ScheduleDestroy(o, 0); }
 		public static void Destroy(Object o, float t) { EngineHost.ScheduleDestroy(o, t); }
-		public static void DestroyImmediate(Object o) { EngineHost.DestroyNow(o); }
-		public static void DontDestroyOnLoad(Object o)
-		{
-			var go = o as GameObject ?? (o as Component)?.gameObject;
-			if (go != null) go.transform.root.gameObject.dontDestroyOnLoad = true;
-		}
+		/// <summary>Nothing to do: scenes are only ever loaded additively here, never unloaded.</summary>
+		public static void DontDestroyOnLoad(Object o) { }
 		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
@@ -161,24 +156,11 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string method, object value, SendMessageOptions options)
-		{
-			bool received = false;
-			foreach (var c in components.ToArray())
-				if (c is MonoBehaviour && !c.destroyed && Messages.Send(c, method, value)) received = true;
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + method + " has no receiver!");
-		}
-
 		public static GameObject Find(string name)
 		{
 			return EngineHost.AllGameObjects().FirstOrDefault(g => g.activeInHierarchy && (g.name == name || PathOf(g).EndsWith("/" + name)));
 		}
 		static string PathOf(GameObject g) { return g.transform.parent == null ? "/" + g.name : PathOf(g.transform.parent.gameObject) + "/" + g.name; }
-		public static GameObject FindWithTag(string tag) { return EngineHost.AllGameObjects().FirstOrDefault(g => g.activeInHierarchy && g.CompareTag(tag)); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 
 		public static GameObject CreatePrimitive(PrimitiveType type)
 		{
@@ -189,8 +171,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum PrimitiveType { Sphere }
 
 	public class Component : Object
 	{
@@ -208,7 +189,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-		public void SendMessage(string method, object value = null) { go.SendMessage(method, value); }
 
 		// Engine-side lifetime flags.
 		internal bool awoken, started;
@@ -230,43 +210,7 @@ namespace UnityEngine
 		public bool isActiveAndEnabled { get { return enabledFlag && go != null && go.activeInHierarchy; } }
 	}
 
-	public class MonoBehaviour : Behaviour
-	{
-		internal readonly List<Coroutine> coroutines = new List<Coroutine>();
-		internal readonly List<KeyValuePair<string, float>> invokes = new List<KeyValuePair<string, float>>();
-
-		public Coroutine StartCoroutine(IEnumerator routine)
-		{
-			var c = new Coroutine(routine);
-			coroutines.Add(c);
-			EngineHost.StepCoroutine(this, c);
-			return c;
-		}
-		public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
-		public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; }
-		public void Invoke(string method, float time) { invokes.Add(new KeyValuePair<string, float>(method, Time.time + time)); }
-		public void CancelInvoke() { invokes.Clear(); }
-		public void CancelInvoke(string method) { invokes.RemoveAll(i => i.Key == method); }
-		public bool IsInvoking(string method) { return invokes.Any(i => i.Key == method); }
-		public static void print(object message) { Debug.Log(message); }
-	}
-
-	public class YieldInstruction { }
-	public sealed class Coroutine : YieldInstruction
-	{
-		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal bool done;
-		internal float waitUntil;
-		internal int frame;
-		internal Coroutine waitFor;
-		internal Coroutine(IEnumerator routine) { stack.Push(routine); }
-	}
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal readonly float seconds;
-		public WaitForSeconds(float seconds) { this.seconds = seconds; }
-	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public class MonoBehaviour : Behaviour { }
 
 	// Calls engine messages by name on private methods too, as the engine does.
 	internal static class Messages
@@ -291,8 +235,7 @@ namespace UnityEngine
 			if (m == null) return false;
 			try
 			{
-				var result = m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg });
-				if (result is IEnumerator routine && c is MonoBehaviour mb) mb.StartCoroutine(routine);
+				m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg });
 			}
 			catch (TargetInvocationException e)
 			{
@@ -353,8 +296,7 @@ namespace UnityEngine
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsInitOnly || f.DeclaringType == typeof(Transform) && f.Name == "parentT") continue;
-					if (f.DeclaringType == typeof(MonoBehaviour)) continue;
-					bool serialized = allFields || f.IsPublic || f.DeclaringType == typeof(Behaviour) || f.GetCustomAttribute<SerializeField>() != null;
+							bool serialized = allFields || f.IsPublic || f.DeclaringType == typeof(Behaviour) || f.GetCustomAttribute<SerializeField>() != null;
 					if (!serialized) continue;
 					if (f.GetCustomAttribute<NonSerializedAttribute>() != null) continue;
 					f.SetValue(dst, Remap(f.GetValue(src), map));

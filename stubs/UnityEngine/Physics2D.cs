@@ -18,7 +18,7 @@ namespace UnityEngine
 	}
 
 	public enum ForceMode2D { Force, Impulse }
-	public enum RigidbodyInterpolation2D { None, Interpolate, Extrapolate }
+	public enum RigidbodyInterpolation2D { None, Interpolate }
 
 	public sealed class Rigidbody2D : Component
 	{
@@ -27,7 +27,6 @@ namespace UnityEngine
 		public float gravityScale = 1f;
 		public float mass = 1f;
 		public float drag;
-		public float angularDrag = 0.05f;
 		public bool isKinematic;
 		public bool fixedAngle;
 		public RigidbodyInterpolation2D interpolation;
@@ -115,20 +114,6 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class PolygonCollider2D : Collider2D
-	{
-		public Vector2[] points = new Vector2[0];
-		internal override IEnumerable<Vector2> LocalOutline() { return points; }
-	}
-
-	public sealed class EdgeCollider2D : Collider2D
-	{
-		public Vector2[] points = { new Vector2(-0.5f, 0), new Vector2(0.5f, 0) };
-		internal override IEnumerable<Vector2> LocalOutline() { return points; }
-	}
-
-	public struct JointAngleLimits2D { public float min, max; }
-
 	public class Joint2D : Behaviour
 	{
 		public Rigidbody2D connectedBody;
@@ -140,8 +125,6 @@ namespace UnityEngine
 	}
 	public sealed class HingeJoint2D : AnchoredJoint2D
 	{
-		public bool useLimits;
-		public JointAngleLimits2D limits;
 	}
 
 	public struct RaycastHit2D
@@ -158,7 +141,6 @@ namespace UnityEngine
 	{
 		public Collider2D collider;
 		public Collider2D otherCollider;
-		public Vector2 relativeVelocity;
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
 		public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
@@ -167,9 +149,7 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		public static Vector2 gravity = new Vector2(0, -9.81f);
-		public const int DefaultRaycastLayers = ~(1 << 2);
 		public const int AllLayers = ~0;
-		public static bool queriesStartInColliders = true;
 		const float skin = 0.01f;
 
 		static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
@@ -195,13 +175,11 @@ namespace UnityEngine
 		}
 
 		// ---- queries ----
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return Raycast(origin, direction, distance, DefaultRaycastLayers); }
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
 			return RaycastAll(origin, direction, distance, layerMask).FirstOrDefault();
 		}
-		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance, int layerMask)
+		static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
 			var dir = direction.normalized;
 			var hits = new List<RaycastHit2D>();
@@ -210,7 +188,6 @@ namespace UnityEngine
 				if (c.isTrigger) continue;
 				if (RayBox(origin, dir, c.bounds, out var t, out var n) && t <= distance)
 				{
-					if (t == 0 && !queriesStartInColliders) continue;
 					hits.Add(new RaycastHit2D { collider = c, point = origin + dir * t, normal = n, distance = t, fraction = float.IsInfinity(distance) ? 0 : t / distance });
 				}
 			}
@@ -219,10 +196,6 @@ namespace UnityEngine
 		public static int RaycastNonAlloc(Vector2 origin, Vector2 direction, RaycastHit2D[] results, float distance, int layerMask)
 		{
 			return Fill(RaycastAll(origin, direction, distance, layerMask), results);
-		}
-		public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask)
-		{
-			return Raycast(start, end - start, (end - start).magnitude, layerMask);
 		}
 		public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask, float minDepth, float maxDepth)
 		{
@@ -239,7 +212,6 @@ namespace UnityEngine
 			return Colliders(layerMask).Where(c => DistanceToBox(point, c.bounds) <= radius)
 				.OrderBy(c => DistanceToBox(point, c.bounds)).ToArray();
 		}
-		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask) { return OverlapCircleAll(point, radius, layerMask).FirstOrDefault(); }
 		public static Collider2D[] OverlapAreaAll(Vector2 a, Vector2 b, int layerMask)
 		{
 			var area = new Bounds();
@@ -306,7 +278,6 @@ namespace UnityEngine
 					if (!rb.fixedAngle)
 					{
 						rb.angularVelocity += rb.torque / rb.mass * Mathf.Rad2Deg * dt;
-						rb.angularVelocity *= 1f / (1f + rb.angularDrag * dt);
 					}
 				}
 				rb.force = Vector2.zero;
@@ -390,9 +361,7 @@ namespace UnityEngine
 			object arg = other;
 			if (collision)
 			{
-				var rv = (other.attachedRigidbody != null ? other.attachedRigidbody.velocity : Vector2.zero)
-					- (self.attachedRigidbody != null ? self.attachedRigidbody.velocity : Vector2.zero);
-				arg = new Collision2D { collider = other, otherCollider = self, relativeVelocity = rv };
+				arg = new Collision2D { collider = other, otherCollider = self };
 			}
 			EngineHost.SendToObject(self.gameObject, message, arg);
 			var body = self.attachedRigidbody;

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's rendering side, plain: renderers, materials, meshes, sprites,
 // cameras, lights, fog, screen, quality settings and cursor store what they are given and answer
-// from it. Nothing is drawn. The camera computes its screen and world points for a 16:9 screen.
+// from it. Nothing is drawn. The camera's pixels are the screen's, 16:9.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,19 +10,9 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-		public Material() { }
-		public Material(Material source)
-		{
-			name = source.name;
-			foreach (var p in source.colors) colors[p.Key] = p.Value;
-			foreach (var p in source.floats) floats[p.Key] = p.Value;
-		}
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Color GetColor(string property) { return colors.TryGetValue(property, out var c) ? c : Color.white; }
 		public void SetColor(string property, Color c) { colors[property] = c; }
-		public float GetFloat(string property) { return floats.TryGetValue(property, out var f) ? f : 0; }
-		public void SetFloat(string property, float f) { floats[property] = f; }
 	}
 
 	public class Renderer : Component
@@ -34,7 +24,6 @@ namespace UnityEngine
 			get { return sharedMaterial ?? (sharedMaterial = new Material { name = name }); }
 			set { sharedMaterial = value; }
 		}
-		public int sortingOrder;
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
@@ -63,8 +52,6 @@ namespace UnityEngine
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
-		public Color backgroundColor;
 		public int pixelWidth { get { return Screen.width; } }
 		public int pixelHeight { get { return Screen.height; } }
 		public float aspect { get { return (float)pixelWidth / pixelHeight; } }
@@ -76,24 +63,6 @@ namespace UnityEngine
 				foreach (var c in EngineHost.Components<Camera>()) if (c.enabled && c.CompareTag("MainCamera")) return c;
 				return null;
 			}
-		}
-
-		// Half the visible height at the given distance in front of the camera.
-		float HalfHeight(float distance)
-		{
-			return orthographic ? orthographicSize : distance * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-		}
-		public Vector3 ScreenToWorldPoint(Vector3 p)
-		{
-			var h = HalfHeight(p.z);
-			var local = new Vector3((p.x / pixelWidth * 2 - 1) * h * aspect, (p.y / pixelHeight * 2 - 1) * h, p.z);
-			return transform.TransformPoint(local);
-		}
-		public Vector3 WorldToScreenPoint(Vector3 p)
-		{
-			var local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-			var h = HalfHeight(local.z);
-			return new Vector3((local.x / (h * aspect) + 1) * 0.5f * pixelWidth, (local.y / h + 1) * 0.5f * pixelHeight, local.z);
 		}
 	}
 

@@ -17,17 +17,14 @@ namespace UnityEngine
 		internal static float levelLoadTime;
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
-		public static int frameCount { get; private set; }
 		public static float time { get { return inFixedStep ? fixedStepTime : frameTime; } }
 		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta; } }
 		public static float fixedTime { get { return fixedStepTime; } }
 		public static float unscaledTime { get { return unscaled; } }
-		public static float realtimeSinceStartup { get { return unscaled; } }
 		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
 
 		internal static void BeginFrame(float dt)
 		{
-			frameCount++;
 			unscaled += dt;
 			frameDelta = dt * timeScale;
 			frameTime += frameDelta;
@@ -65,14 +62,11 @@ namespace UnityEngine
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> pressing = new HashSet<KeyCode>(), releasing = new HashSet<KeyCode>();
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		public static Vector3 mousePosition;
 
 		// ---- host side ----
 		public static void Press(KeyCode k) { pressing.Add(k); }
 		public static void Release(KeyCode k) { releasing.Add(k); }
-		/// <summary>Holds an axis at a value (a stick), over what the keys give.</summary>
-		public static void SetAxis(string name, float value) { axes[name] = value; }
 
 		internal static void BeginFrame()
 		{
@@ -87,12 +81,10 @@ namespace UnityEngine
 		// ---- engine side ----
 		public static bool GetKey(KeyCode k) { return held.Contains(k) || up.Contains(k) && down.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return up.Contains(k); }
 		public static bool anyKey { get { return held.Count > 0 || down.Count > 0; } }
 		public static bool GetMouseButtonDown(int button) { return down.Contains(KeyCode.Mouse0 + button); }
 		public static float GetAxisRaw(string name)
 		{
-			if (axes.TryGetValue(name, out var v) && v != 0) return v;
 			if (name == "Horizontal") return Keys(KeyCode.RightArrow, KeyCode.D) - Keys(KeyCode.LeftArrow, KeyCode.A);
 			if (name == "Vertical") return Keys(KeyCode.UpArrow, KeyCode.W) - Keys(KeyCode.DownArrow, KeyCode.S);
 			return 0;
@@ -131,7 +123,6 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out var s) && int.TryParse(s, out var v) ? v : defaultValue;
 		}
 		public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteAll() { Values.Clear(); }
 		public static void Save()
 		{

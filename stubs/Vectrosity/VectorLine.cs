@@ -23,7 +23,6 @@ namespace Vectrosity
 		public float capLength;
 		public int drawStart;
 		public int drawEnd;
-		public int drawCount { get; private set; }
 		Color[] colors;
 		float[] widths;
 		Color color = Color.white;
@@ -52,8 +51,8 @@ namespace Vectrosity
 		public void SetColor(Color c, int index) { colors[index] = c; }
 		public void SetWidth(float width, int index) { widths[index] = width; }
 
-		/// <summary>Counts the segments that would be drawn between drawStart and drawEnd.</summary>
-		public void Draw3D() { drawCount = active ? Mathf.Max(0, Mathf.Min(drawEnd, points3.Count - 1) - drawStart) : 0; }
+		/// <summary>Nothing is drawn.</summary>
+		public void Draw3D() { }
 
 		/// <summary>The point at that fraction (0 to 1) of the line's length.</summary>
 		public Vector3 GetPoint3D01(float fraction)
