@@ -63,7 +63,6 @@ namespace UnityEngine
 		static GameObject GameObjectOf(Object o) { return o as GameObject ?? ((Component)o).gameObject; }
 
 		public static void Destroy(Object o) { EngineHost.ScheduleDestroy(o, 0); }
-		public static void Destroy(Object o, float t) { EngineHost.ScheduleDestroy(o, t); }
 		/// <summary>Nothing to do: scenes are only ever loaded additively here, never unloaded.</summary>
 		public static void DontDestroyOnLoad(Object o) { }
 		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
