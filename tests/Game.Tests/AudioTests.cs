@@ -2,6 +2,7 @@ using System.Linq;
 using Synobex;
 using UnityEngine;
 using Xunit;
+using static World;
 using static Front;
 
 /// <summary>
@@ -10,13 +11,6 @@ using static Front;
 /// </summary>
 public class AudioTests
 {
-	static EntityPlayer LoadLevel()
-	{
-		EngineHost.LoadScene(LevelName.Act1_Chapter1.ToString());
-		EngineHost.Run(0.5f);
-		return GoRegistry.Find(RegisterUniqueTag.Player).GetComponent<EntityPlayer>();
-	}
-
 	static SpawnPool Pool { get { return AudioControlU5.Instance.audioPool; } }
 
 	[Fact]

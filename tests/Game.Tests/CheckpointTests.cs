@@ -4,6 +4,7 @@ using System.Linq;
 using Synobex;
 using UnityEngine;
 using Xunit;
+using static World;
 
 /// <summary>
 /// Checkpoints, the reset of the world to a checkpoint, deaths and respawn, and the state-change
@@ -11,14 +12,6 @@ using Xunit;
 /// </summary>
 public class CheckpointTests
 {
-	static EntityPlayer LoadLevel()
-	{
-		EngineHost.LoadScene(LevelName.Act1_Chapter1.ToString());
-		var player = GoRegistry.Find(RegisterUniqueTag.Player).GetComponent<EntityPlayer>();
-		World.RunUntil(() => player.GetCurrentStateEnum() == AIStateType_Player.Idle);
-		return player;
-	}
-
 	static T Zone<T>(Vector3 at, Vector2 size) where T : Component
 	{
 		T component = null;

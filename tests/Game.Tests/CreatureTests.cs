@@ -4,6 +4,7 @@ using System.Linq;
 using Synobex;
 using UnityEngine;
 using Xunit;
+using static World;
 
 /// <summary>
 /// The creatures' jobs, each in the first level built by the start's builder, with the creature
@@ -19,11 +20,6 @@ public class CreatureTests
 		World.RunUntil(() => player.GetSpawnPoint() != null, 1);
 		Assert.True(In(player, AIStateType_Player.Idle));
 		return player;
-	}
-
-	static bool In(EntityPlayer player, AIStateType_Player state)
-	{
-		return player.GetCurrentStateEnum() == state;
 	}
 
 	/// <summary>Puts the player down at x on the floor, standing.</summary>

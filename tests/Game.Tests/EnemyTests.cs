@@ -4,20 +4,13 @@ using System.Linq;
 using Synobex;
 using UnityEngine;
 using Xunit;
+using static World;
 
 /// <summary>
 /// The creatures, each added to a level built by the start's builder, with the player.
 /// </summary>
 public class EnemyTests
 {
-	static EntityPlayer LoadLevel()
-	{
-		EngineHost.LoadScene(LevelName.Act1_Chapter1.ToString());
-		var player = GoRegistry.Find(RegisterUniqueTag.Player).GetComponent<EntityPlayer>();
-		World.RunUntil(() => player.GetCurrentStateEnum() == AIStateType_Player.Idle);
-		return player;
-	}
-
 	/// <summary>Runs frames until the condition holds, noting every state the creature goes through.</summary>
 	static List<T> Watch<T>(Func<T> state, Func<bool> until, float seconds)
 	{

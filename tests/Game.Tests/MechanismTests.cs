@@ -4,6 +4,7 @@ using System.Linq;
 using Synobex;
 using UnityEngine;
 using Xunit;
+using static World;
 using S = Synobex.AIStateType_Player;
 
 /// <summary>
@@ -12,28 +13,6 @@ using S = Synobex.AIStateType_Player;
 /// </summary>
 public class MechanismTests
 {
-	static EntityPlayer LoadLevel()
-	{
-		EngineHost.LoadScene(LevelName.Act1_Chapter1.ToString());
-		var player = GoRegistry.Find(RegisterUniqueTag.Player).GetComponent<EntityPlayer>();
-		World.RunUntil(() => In(player, S.Idle));
-		return player;
-	}
-
-	/// <summary>Runs frames until the condition holds, noting every state the player goes through.</summary>
-	static List<S> Watch(EntityPlayer player, Func<bool> until, float seconds = 3)
-	{
-		var seen = new List<S> { player.GetCurrentStateEnum() };
-		World.RunUntil(() => {
-			var state = player.GetCurrentStateEnum();
-			if (seen[seen.Count - 1] != state) seen.Add(state);
-			return until();
-		}, seconds);
-		return seen;
-	}
-
-	static bool In(EntityPlayer player, S state) { return player.GetCurrentStateEnum() == state; }
-
 	static int Playing(string sound)
 	{
 		return UnityEngine.Object.FindObjectsOfType<AudioSpawn>().Count(a => a.IsActive && a.name.EndsWith(sound));

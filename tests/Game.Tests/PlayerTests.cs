@@ -3,37 +3,13 @@ using System.Collections.Generic;
 using Synobex;
 using UnityEngine;
 using Xunit;
+using static World;
 
 /// <summary>
 /// The player's jobs, each in a level built by the start's builder and driven by keys.
 /// </summary>
 public class PlayerTests
 {
-	static EntityPlayer LoadLevel()
-	{
-		EngineHost.LoadScene(LevelName.Act1_Chapter1.ToString());
-		var player = GoRegistry.Find(RegisterUniqueTag.Player).GetComponent<EntityPlayer>();
-		World.RunUntil(() => player.GetCurrentStateEnum() == AIStateType_Player.Idle);
-		return player;
-	}
-
-	/// <summary>Runs frames until the condition holds, noting every state the player goes through.</summary>
-	static List<AIStateType_Player> Watch(EntityPlayer player, Func<bool> until, float seconds = 5)
-	{
-		var seen = new List<AIStateType_Player> { player.GetCurrentStateEnum() };
-		World.RunUntil(() => {
-			var state = player.GetCurrentStateEnum();
-			if (seen[seen.Count - 1] != state) seen.Add(state);
-			return until();
-		}, seconds);
-		return seen;
-	}
-
-	static bool In(EntityPlayer player, AIStateType_Player state)
-	{
-		return player.GetCurrentStateEnum() == state;
-	}
-
 	[Fact]
 	public void GroundWalkRunTurnStepOverAndSlide() { World.Run(Ground); }
 	static void Ground()

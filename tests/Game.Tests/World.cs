@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
+using Synobex;
 using UnityEngine;
 using Xunit;
 
@@ -65,6 +67,32 @@ static class World
 		var name = "Built_" + Guid.NewGuid().ToString("N");
 		EngineHost.RegisterScene(name, builder);
 		EngineHost.LoadScene(name);
+	}
+
+	/// <summary>The first level, built as the start builds it, with its player standing in Idle.</summary>
+	public static EntityPlayer LoadLevel()
+	{
+		EngineHost.LoadScene(LevelName.Act1_Chapter1.ToString());
+		var player = GoRegistry.Find(RegisterUniqueTag.Player).GetComponent<EntityPlayer>();
+		RunUntil(() => In(player, AIStateType_Player.Idle));
+		return player;
+	}
+
+	public static bool In(EntityPlayer player, AIStateType_Player state)
+	{
+		return player.GetCurrentStateEnum() == state;
+	}
+
+	/// <summary>Runs frames until the condition holds, noting every state the player goes through.</summary>
+	public static List<AIStateType_Player> Watch(EntityPlayer player, Func<bool> until, float seconds = 5)
+	{
+		var seen = new List<AIStateType_Player> { player.GetCurrentStateEnum() };
+		RunUntil(() => {
+			var state = player.GetCurrentStateEnum();
+			if (seen[seen.Count - 1] != state) seen.Add(state);
+			return until();
+		}, seconds);
+		return seen;
 	}
 
 	/// <summary>Runs frames until the condition holds, failing after that much game time.</summary>
