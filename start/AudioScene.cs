@@ -8,7 +8,8 @@ public static partial class Scenes
 	/// <summary>
 	/// The audio objects a scene holds: AudioControlU5 with its pool of AudioSpawns and its mixer
 	/// groups and snapshots, and one RegisterAudio per sound enum whose entries cover every sound
-	/// with a blank placeholder clip. Music and soundscapes loop.
+	/// with a blank placeholder clip. Music and soundscapes loop; an audio log's clip outlasts its
+	/// subtitles' last cue (log 5's, at 77.9 s).
 	/// </summary>
 	public static void BuildAudio()
 	{
@@ -34,7 +35,7 @@ public static partial class Scenes
 
 		Register(audio, AudioCategories.Music, typeof(AudioMusic), 120f, true);
 		Register(audio, AudioCategories.SoundScapes, typeof(AudioSoundscape), 60f, true);
-		Register(audio, AudioCategories.AudioLog, typeof(AudioLogs), 60f, false);
+		Register(audio, AudioCategories.AudioLog, typeof(AudioLogs), 80f, false);
 		Register(audio, AudioCategories.SoundFx_Environment, typeof(AudioEnvironment), 1f, false);
 		Register(audio, AudioCategories.SoundFx_Robot, typeof(AudioRobot), 1f, false);
 		Register(audio, AudioCategories.SoundFx_Puzzle, typeof(AudioPuzzle), 1f, false);

@@ -17,6 +17,7 @@ public static partial class Scenes
 		var go = Inactive(rope ? "Rope" : "Ladder", top);
 		go.AddComponent<BoxCollider2D>().isTrigger = true;
 		var ladder = go.AddComponent<Trigger_Ladder>();
+		ladder.triggerType = TriggerType.OnEveryEnter;
 		Child(go, "Top");
 		Child(go, "Bottom").transform.localPosition = new Vector3(0, -length, 0);
 		if (rope) {

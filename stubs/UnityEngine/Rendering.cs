@@ -85,12 +85,22 @@ namespace UnityEngine
 		public static float fogEndDistance = 300f;
 	}
 
+	/// <summary>Like the engine, keeps the last resolution set in the prefs: read at first use, so it holds at the next start.</summary>
 	public static class Screen
 	{
-		public static int width = 1920;
-		public static int height = 1080;
-		public static bool fullScreen = true;
-		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+		const string WidthKey = "Screenmanager Resolution Width", HeightKey = "Screenmanager Resolution Height", FullKey = "Screenmanager Fullscreen mode";
+		static int[] size;
+		static int[] Size { get { return size ?? (size = new[] { PlayerPrefs.GetInt(WidthKey, 1920), PlayerPrefs.GetInt(HeightKey, 1080), PlayerPrefs.GetInt(FullKey, 1) }); } }
+		public static int width { get { return Size[0]; } }
+		public static int height { get { return Size[1]; } }
+		public static bool fullScreen { get { return Size[2] != 0; } }
+		public static void SetResolution(int w, int h, bool full)
+		{
+			size = new[] { w, h, full ? 1 : 0 };
+			PlayerPrefs.SetInt(WidthKey, w);
+			PlayerPrefs.SetInt(HeightKey, h);
+			PlayerPrefs.SetInt(FullKey, size[2]);
+		}
 	}
 
 	public static class QualitySettings

@@ -141,7 +141,7 @@ public class AudioTests
 		Key(KeyCode.Return);
 		WaitForPlay();
 		AudioLogTrigger tape = null;
-		World.Build(() => tape = Scenes.AudioLogTape(Player.transform.position + new Vector3(3, 0, 0), AudioLogs.Log_01));
+		World.Build(() => tape = Scenes.AudioLogTape(Player.transform.position + new Vector3(3, 0, 0), AudioLogs.Log_05));
 		EngineHost.Run(0.2f);
 		Assert.True(tape.renderer_tape.enabled);
 		Assert.Contains(Pool.GetSpawnedObjects(), s => s.name == "Audio_SoundFx_Environment_AudioLogTrigger");
@@ -152,14 +152,14 @@ public class AudioTests
 		var logs = AudioLogManager.Instance;
 		Assert.Contains(Pool.GetSpawnedObjects(), s => s.name == "Audio_SoundFx_Puzzle_Puzzle_AudioLogGetOne");
 		Assert.True(logs.canvas_AudioLog.activeSelf);
-		Assert.Equal("LOG  1", logs.audioLogName.text);
+		Assert.Equal("LOG  5", logs.audioLogName.text);
 		Assert.Equal(AudioControlU5.Instance.snapShot_AudioLog, AudioControlU5.Instance.audioMixer.currentSnapshot);
 
 		// The cues follow the clip's time, and the panel closes a quarter second before its end.
 		EngineHost.Run(7f);
-		Assert.StartsWith("or anything else", logs.audioLogText.text);
-		World.RunUntil(() => !logs.canvas_AudioLog.activeSelf, 60);
-		Assert.StartsWith("I’m sorry about all this", logs.audioLogText.text);
+		Assert.StartsWith("Hopefully the things", logs.audioLogText.text);
+		World.RunUntil(() => !logs.canvas_AudioLog.activeSelf, 80);
+		Assert.Equal("Hopefully it can’t swim.", logs.audioLogText.text);
 		Assert.Equal(AudioControlU5.Instance.snapShot_Game, AudioControlU5.Instance.audioMixer.currentSnapshot);
 
 		logs.NewGame();

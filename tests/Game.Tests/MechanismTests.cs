@@ -58,6 +58,15 @@ public class MechanismTests
 		World.RunUntil(() => In(player, S.Run), 3);
 		Input.Release(KeyCode.LeftArrow);
 		Assert.True(player.transform.position.x < 1);
+
+		// Running back in, it is grabbed again.
+		Input.Press(KeyCode.RightArrow);
+		World.RunUntil(() => player.IsInLadder(), 2);
+		Input.Press(KeyCode.Space);
+		seen = Watch(player, () => In(player, S.Ladder_Idle));
+		Input.Release(KeyCode.Space);
+		Input.Release(KeyCode.RightArrow);
+		Assert.Equal(new[] { S.Run, S.Ladder_Grab, S.Ladder_Idle }, seen);
 	}
 
 	[Fact]

@@ -189,20 +189,23 @@ public class MenuTests
 		Key(KeyCode.DownArrow);
 		Key(KeyCode.Return);
 		Assert.Equal(MenuStatesType.Settings, State);
-		// Autoplay off, resolution one step down, vsync on, then Apply.
+		// Autoplay off, resolution one step down, full screen off, vsync on, then Apply.
 		Key(KeyCode.Return);
 		Assert.True(Menu.button_CheckBox_Autoplay.IsDisabled);
 		Assert.True(Globals.AUDIOLOG_AUTOPLAY);
 		Key(KeyCode.DownArrow, 2);
 		Key(KeyCode.LeftArrow);
 		Assert.Equal("1600 x 900", Menu.text_settings_resolution.text);
-		Key(KeyCode.DownArrow, 2);
+		Key(KeyCode.DownArrow);
+		Key(KeyCode.Return);
+		Key(KeyCode.DownArrow);
 		Key(KeyCode.Return);
 		Key(KeyCode.DownArrow);
 		Key(KeyCode.Return);
 		Assert.False(Globals.AUDIOLOG_AUTOPLAY);
 		Assert.Equal(1, QualitySettings.vSyncCount);
 		Assert.Equal(1600, Screen.width);
+		Assert.False(Screen.fullScreen);
 		Key(KeyCode.Escape);
 		Assert.Equal(MenuStatesType.MainMenu, State);
 		EngineHost.Quit();
@@ -213,6 +216,11 @@ public class MenuTests
 		Assert.False(Globals.AUDIOLOG_AUTOPLAY);
 		Assert.True(Globals.AUDIOLOG_SUBTITLES);
 		Assert.Equal(1, QualitySettings.vSyncCount);
+		// The resolution and full screen applied are the ones Settings shows.
+		Key(KeyCode.DownArrow);
+		Key(KeyCode.Return);
+		Assert.Equal("1600 x 900", Menu.text_settings_resolution.text);
+		Assert.True(Menu.button_CheckBox_FullScreen.IsDisabled);
 	}
 
 	[Fact]
