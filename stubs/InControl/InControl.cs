@@ -1,14 +1,13 @@
 // Stand-in for the InControl input library: the active device with its controls (State and Value,
-// read as bool and float), as the game's input samplers read them. The host sets a control's value
-// (InputDevice.Set) the way a gamepad would; with no gamepad the active device is the null device,
-// whose name says so and whose controls stay at rest (keyboard only).
+// read as bool and float), as the game's input samplers read them. With no gamepad the active
+// device is the null device, whose name says so and whose controls stay at rest (keyboard only).
 using System.Collections.Generic;
 
 namespace InControl
 {
 	public enum InputControlType
 	{
-		None, LeftStickX, LeftStickY, RightStickX, RightStickY, DPadUp, DPadDown, DPadLeft, DPadRight,
+		LeftStickX, LeftStickY, RightStickX, RightStickY, DPadUp, DPadDown, DPadLeft, DPadRight,
 		Action1, Action2, Action3, Action4, Start, Back, Menu
 	}
 
@@ -33,13 +32,9 @@ namespace InControl
 			if (!controls.TryGetValue(type, out var c)) controls[type] = c = new InputControl();
 			return c;
 		}
-		/// <summary>Host side: holds a control at a value (1 for a pressed button, -1..1 for an axis).</summary>
-		public void Set(InputControlType type, float value) { GetControl(type).Value = value; }
 
 		public InputControl Action1 { get { return GetControl(InputControlType.Action1); } }
 		public InputControl Action2 { get { return GetControl(InputControlType.Action2); } }
-		public InputControl Action3 { get { return GetControl(InputControlType.Action3); } }
-		public InputControl Action4 { get { return GetControl(InputControlType.Action4); } }
 		public InputControl LeftStickX { get { return GetControl(InputControlType.LeftStickX); } }
 		public InputControl LeftStickY { get { return GetControl(InputControlType.LeftStickY); } }
 		public InputControl RightStickX { get { return GetControl(InputControlType.RightStickX); } }

@@ -2,8 +2,5 @@
 // library's fragments in src/LibTessDotNet name.
 namespace LibTessDotNet
 {
-	public struct Vec3
-	{
-		public float X, Y, Z;
-	}
+	public struct Vec3 { }
 }

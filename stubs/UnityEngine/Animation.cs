@@ -20,7 +20,6 @@ namespace UnityEngine
 	{
 		public AnimationClip clip;
 		public float time, speed = 1f;
-		public string name { get { return clip.name; } }
 		public float length { get { return clip.length; } }
 		internal bool playing;
 	}
@@ -64,9 +63,7 @@ namespace UnityEngine
 			s.playing = true;
 			return true;
 		}
-		public void CrossFade(string name) { Play(name); }
 		public void CrossFade(string name, float fadeLength) { Play(name); }
-		public void CrossFade(string name, float fadeLength, PlayMode mode) { Play(name, mode); }
 		public AnimationState CrossFadeQueued(string name, float fadeLength) { return CrossFadeQueued(name, fadeLength, QueueMode.CompleteOthers); }
 		public AnimationState CrossFadeQueued(string name, float fadeLength, QueueMode mode)
 		{
@@ -75,7 +72,6 @@ namespace UnityEngine
 			return this[name];
 		}
 		public void Stop() { foreach (var s in States.Values) { s.playing = false; s.time = 0; } queue?.Clear(); }
-		public void Stop(string name) { var s = this[name]; if (s != null) { s.playing = false; s.time = 0; } }
 		public void Rewind() { foreach (var s in States.Values) s.time = 0; }
 		public void Rewind(string name) { var s = this[name]; if (s != null) s.time = 0; }
 		public bool IsPlaying(string name) { var s = this[name]; return s != null && s.playing; }

@@ -247,6 +247,5 @@ namespace UnityEngine
 	public sealed class AsyncOperation
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 }

@@ -33,24 +33,6 @@ namespace UnityEngine
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			return (T)Instantiate((Object)original, position, rotation);
-		}
-		public static T Instantiate<T>(T original, Transform parent) where T : Object
-		{
-			var copy = (T)Instantiate((Object)original);
-			GameObjectOf(copy).transform.SetParent(parent, false);
-			return copy;
-		}
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			var copy = Instantiate(original);
-			var t = GameObjectOf(copy).transform;
-			t.position = position;
-			t.rotation = rotation;
-			return copy;
-		}
 		public static Object Instantiate(Object original)
 		{
 			if (original is GameObject go) return Cloner.Clone(go, null);
@@ -60,7 +42,6 @@ namespace UnityEngine
 			copy.name = original.name + "(Clone)";
 			return copy;
 		}
-		static GameObject GameObjectOf(Object o) { return o as GameObject ?? ((Component)o).gameObject; }
 
 		public static void Destroy(Object o) { EngineHost.ScheduleDestroy(o, 0); }
 		/// <summary>Nothing to do: scenes are only ever loaded additively here, never unloaded.</summary>
@@ -129,9 +110,7 @@ namespace UnityEngine
 		static bool Live(Component c) { return !c.destroyed; }
 		public T GetComponent<T>() { return components.Where(Live).OfType<T>().FirstOrDefault(); }
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => Live(c) && type.IsInstanceOfType(c)); }
-		public T[] GetComponents<T>() { return components.Where(Live).OfType<T>().ToArray(); }
 		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
@@ -182,9 +161,7 @@ namespace UnityEngine
 		public bool CompareTag(string tag) { return go.CompareTag(tag); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }

@@ -12,7 +12,6 @@ namespace UnityEngine
 	public struct LayerMask
 	{
 		int mask;
-		public int value { get { return mask; } set { mask = value; } }
 		public static implicit operator int(LayerMask m) { return m.mask; }
 		public static implicit operator LayerMask(int i) { return new LayerMask { mask = i }; }
 	}
@@ -130,10 +129,9 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-		public Vector2 point, normal;
-		public float distance, fraction;
+		public Vector2 point;
+		public float distance;
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 		public static implicit operator bool(RaycastHit2D h) { return h.collider != null; }
 	}
 
@@ -141,9 +139,6 @@ namespace UnityEngine
 	{
 		public Collider2D collider;
 		public Collider2D otherCollider;
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public static class Physics2D
@@ -186,9 +181,9 @@ namespace UnityEngine
 			foreach (var c in Colliders(layerMask))
 			{
 				if (c.isTrigger) continue;
-				if (RayBox(origin, dir, c.bounds, out var t, out var n) && t <= distance)
+				if (RayBox(origin, dir, c.bounds, out var t) && t <= distance)
 				{
-					hits.Add(new RaycastHit2D { collider = c, point = origin + dir * t, normal = n, distance = t, fraction = float.IsInfinity(distance) ? 0 : t / distance });
+					hits.Add(new RaycastHit2D { collider = c, point = origin + dir * t, distance = t });
 				}
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
@@ -238,10 +233,9 @@ namespace UnityEngine
 		}
 
 		// Slab test of a ray against a box; t is the distance to the first point inside.
-		static bool RayBox(Vector2 o, Vector2 d, Bounds b, out float t, out Vector2 normal)
+		static bool RayBox(Vector2 o, Vector2 d, Bounds b, out float t)
 		{
 			float tmin = 0, tmax = float.PositiveInfinity;
-			normal = Vector2.zero;
 			for (int axis = 0; axis < 2; axis++)
 			{
 				float oa = axis == 0 ? o.x : o.y, da = axis == 0 ? d.x : d.y;
@@ -252,9 +246,8 @@ namespace UnityEngine
 					continue;
 				}
 				float t1 = (lo - oa) / da, t2 = (hi - oa) / da;
-				var n = axis == 0 ? new Vector2(-Math.Sign(da), 0) : new Vector2(0, -Math.Sign(da));
 				if (t1 > t2) { var s = t1; t1 = t2; t2 = s; }
-				if (t1 > tmin) { tmin = t1; normal = n; }
+				if (t1 > tmin) tmin = t1;
 				tmax = Math.Min(tmax, t2);
 				if (tmin > tmax) { t = 0; return false; }
 			}

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Shader : Object { }
-
 	public class Material : Object
 	{
 		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
@@ -41,7 +39,6 @@ namespace UnityEngine
 	public sealed class MeshFilter : Component
 	{
 		public Mesh mesh;
-		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
 	}
 	public class Sprite : Object { }
 	public class Texture : Object { }
@@ -55,21 +52,11 @@ namespace UnityEngine
 		public int pixelWidth { get { return Screen.width; } }
 		public int pixelHeight { get { return Screen.height; } }
 		public float aspect { get { return (float)pixelWidth / pixelHeight; } }
-
-		public static Camera main
-		{
-			get
-			{
-				foreach (var c in EngineHost.Components<Camera>()) if (c.enabled && c.CompareTag("MainCamera")) return c;
-				return null;
-			}
-		}
 	}
 
 	public sealed class Light : Behaviour
 	{
 		public float intensity = 1f;
-		public Color color = Color.white;
 	}
 
 	public sealed class GUIText : Behaviour
@@ -79,7 +66,6 @@ namespace UnityEngine
 
 	public static class RenderSettings
 	{
-		public static bool fog;
 		public static Color fogColor = Color.gray;
 		public static float fogStartDistance;
 		public static float fogEndDistance = 300f;

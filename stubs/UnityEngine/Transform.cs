@@ -40,7 +40,6 @@ namespace UnityEngine
 			var local = localPos + localRot * Vector3.Scale(localScl, p);
 			return parentT == null ? local : parentT.TransformPoint(local);
 		}
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			var local = parentT == null ? p : parentT.InverseTransformPoint(p);
@@ -54,7 +53,6 @@ namespace UnityEngine
 		public void LookAt(Vector3 target, Vector3 worldUp) { rotation = Quaternion.LookRotation(target - position, worldUp); }
 
 		public Transform parent { get { return parentT; } set { SetParent(value, true); } }
-		public Transform root { get { return parentT == null ? this : parentT.root; } }
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
 		{

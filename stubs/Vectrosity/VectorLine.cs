@@ -6,15 +6,12 @@ using UnityEngine;
 
 namespace Vectrosity
 {
-	public enum LineType { Continuous, Discrete, Points }
-	public enum Joins { Fill, Weld, None }
+	public enum LineType { Continuous }
+	public enum Joins { Weld }
 
 	public class VectorLine
 	{
-		public string name;
 		public List<Vector3> points3;
-		public LineType lineType;
-		public Joins joins;
 		public bool active = true;
 		public bool smoothColor;
 		public bool smoothWidth;
@@ -25,13 +22,9 @@ namespace Vectrosity
 		public int drawEnd;
 		Color[] colors;
 		float[] widths;
-		Color color = Color.white;
 
 		public VectorLine(string name, Vector3[] points, Texture texture, float width, LineType lineType, Joins joins)
 		{
-			this.name = name;
-			this.lineType = lineType;
-			this.joins = joins;
 			points3 = new List<Vector3>(points);
 			Resize(points.Length);
 			for (int i = 0; i < widths.Length; i++) widths[i] = width;
@@ -47,7 +40,7 @@ namespace Vectrosity
 			drawEnd = count - 1;
 		}
 
-		public void SetColor(Color c) { color = c; for (int i = 0; i < colors.Length; i++) colors[i] = c; }
+		public void SetColor(Color c) { for (int i = 0; i < colors.Length; i++) colors[i] = c; }
 		public void SetColor(Color c, int index) { colors[index] = c; }
 		public void SetWidth(float width, int index) { widths[index] = width; }
 
