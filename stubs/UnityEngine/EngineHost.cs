@@ -106,8 +106,7 @@ namespace UnityEngine
 
 		static IEnumerable<MonoBehaviour> Behaviours()
 		{
-			return all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>()
-				.Where(b => b.enabled && b.awoken && !b.destroyed);
+			return Components<MonoBehaviour>().Where(b => b.enabled && b.awoken);
 		}
 		internal static IEnumerable<T> Components<T>() where T : Component
 		{

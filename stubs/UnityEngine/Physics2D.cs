@@ -56,11 +56,6 @@ namespace UnityEngine
 		}
 		public void MovePosition(Vector2 p) { movePosition = p; }
 		public void MoveRotation(float angle) { moveRotation = angle; }
-
-		internal IEnumerable<Collider2D> Colliders()
-		{
-			return gameObject.GetComponentsInChildren<Collider2D>().Where(c => c.attachedRigidbody == this);
-		}
 	}
 
 	public class Collider2D : Behaviour
@@ -259,7 +254,8 @@ namespace UnityEngine
 		internal static void Step(float dt)
 		{
 			var bodies = EngineHost.Components<Rigidbody2D>();
-			var solids = EngineHost.Components<Collider2D>().Where(c => c.Live && !c.isTrigger).ToArray();
+			var live = EngineHost.Components<Collider2D>().Where(c => c.Live).ToArray();
+			var attached = live.Select(c => c.attachedRigidbody).ToArray();
 			foreach (var rb in bodies)
 			{
 				if (rb.movePosition.HasValue) { rb.position = rb.movePosition.Value; rb.movePosition = null; }
@@ -276,13 +272,13 @@ namespace UnityEngine
 				rb.force = Vector2.zero;
 				rb.torque = 0;
 				if (rb.isKinematic) { rb.position += rb.velocity * dt; continue; }
-				var own = rb.Colliders().Where(c => c.Live && !c.isTrigger).ToArray();
-				var others = solids.Where(s => s.attachedRigidbody != rb && own.All(o => !ignored.Contains(Key(o, s)))).ToArray();
+				var own = live.Where((c, i) => !c.isTrigger && attached[i] == rb).ToArray();
+				var others = live.Where((s, i) => !s.isTrigger && attached[i] != rb && own.All(o => !ignored.Contains(Key(o, s)))).ToArray();
 				MoveAxis(rb, own, others, new Vector2(rb.velocity.x * dt, 0), 0);
 				MoveAxis(rb, own, others, new Vector2(0, rb.velocity.y * dt), 1);
 				if (!rb.fixedAngle && rb.angularVelocity != 0) rb.rotation += rb.angularVelocity * dt;
 			}
-			SendContacts();
+			SendContacts(live, attached);
 		}
 
 		static void MoveAxis(Rigidbody2D rb, Collider2D[] own, Collider2D[] others, Vector2 delta, int axis)
@@ -314,10 +310,8 @@ namespace UnityEngine
 			}
 		}
 
-		static void SendContacts()
+		static void SendContacts(Collider2D[] live, Rigidbody2D[] attached)
 		{
-			var live = EngineHost.Components<Collider2D>().Where(c => c.Live).ToArray();
-			var attached = live.Select(c => c.attachedRigidbody).ToArray();
 			var bounds = live.Select(c => c.bounds).ToArray();
 			var nowTriggers = new HashSet<(Collider2D, Collider2D)>();
 			var nowContacts = new HashSet<(Collider2D, Collider2D)>();
