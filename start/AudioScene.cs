@@ -9,10 +9,13 @@ public static partial class Scenes
 	/// The audio objects a scene holds: AudioControlU5 with its pool of AudioSpawns and its mixer
 	/// groups and snapshots, and one RegisterAudio per sound enum whose entries cover every sound
 	/// with a blank placeholder clip. Music and soundscapes loop; an audio log's clip outlasts its
-	/// subtitles' last cue (log 5's, at 77.9 s).
+	/// subtitles' last cue (log 5's, at 77.9 s). Built once: a scene that has them already keeps them.
 	/// </summary>
 	public static void BuildAudio()
 	{
+		if (UnityEngine.Object.FindObjectOfType<AudioControlU5>() != null) {
+			return;
+		}
 		var audio = new GameObject("Audio");
 		var control = audio.AddComponent<AudioControlU5>();
 		var mixer = new AudioMixer { name = "Mixer" };
@@ -73,10 +76,7 @@ public static partial class Scenes
 		tape.transform_waves = waves.transform;
 		tape.renderer_waves = waves.AddComponent<MeshRenderer>();
 		tape.material_waves = new Material { name = "Waves" };
-		var area = tape.gameObject.AddComponent<BoxCollider2D>();
-		area.isTrigger = true;
-		area.size = new Vector2(1, 2);
-		area.offset = new Vector2(0, 1);
+		Box(tape.gameObject, new Vector2(1, 2), true).offset = new Vector2(0, 1);
 		return tape;
 	}
 }

@@ -12,9 +12,7 @@ public static partial class Scenes
 	/// </summary>
 	public static BeetleRock BuildBeetleRock(Vector3 at)
 	{
-		var go = new GameObject("BeetleRock");
-		go.SetActive(false);
-		go.transform.position = at;
+		var go = Inactive("BeetleRock", at);
 		var beetle = go.AddComponent<BeetleRock>();
 		var path = Child(go, "Path");
 		path.transform.localPosition = new Vector3(0, 1.5f, 0);
@@ -33,9 +31,7 @@ public static partial class Scenes
 	/// <summary>A baby bat with its animator, asleep.</summary>
 	public static BabyBat BuildBabyBat(Vector3 at)
 	{
-		var go = new GameObject("BabyBat");
-		go.SetActive(false);
-		go.transform.position = at;
+		var go = Inactive("BabyBat", at);
 		go.AddComponent<Animator>();
 		var bat = go.AddComponent<BabyBat>();
 		go.SetActive(true);
@@ -52,9 +48,7 @@ public static partial class Scenes
 	/// </summary>
 	public static T BuildScrapper<T>(Vector3 at, CheckPoint beforeEscape, CheckPoint afterEscape, CheckPoint stage2, CheckPoint solved) where T : ResetGate_CheckPoints
 	{
-		var go = new GameObject(typeof(T).Name);
-		go.SetActive(false);
-		go.transform.position = at;
+		var go = Inactive(typeof(T).Name, at);
 		var scrapper = go.AddComponent<T>();
 		var rootMove = Child(go, "Move");
 		var rootFlip = Child(rootMove, "Flip");
@@ -104,9 +98,7 @@ public static partial class Scenes
 	{
 		var child = Child(parent, name);
 		child.transform.localPosition = at;
-		var area = child.AddComponent<BoxCollider2D>();
-		area.isTrigger = true;
-		area.size = size;
+		Box(child, size, true);
 		var detector = child.AddComponent<T>();
 		detector.triggerType = TriggerType.OnEveryEnter;
 		detector.onlyUsePlayerYellowTrigger = true;

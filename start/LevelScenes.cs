@@ -49,17 +49,12 @@ public static partial class Scenes
 			checkPoint.act = act;
 			checkPoint.chapter = chapter;
 			checkPoint.zone = (Zone)i;
-			var area = checkPoint.gameObject.AddComponent<BoxCollider2D>();
-			area.isTrigger = true;
-			area.size = new Vector2(1, 4);
-			area.offset = new Vector2(0, 2);
+			Box(checkPoint.gameObject, new Vector2(1, 4), true).offset = new Vector2(0, 2);
 		}
 		BuildZoneKeys(root.transform, checkPoints);
 
 		if (GoRegistry.Find(RegisterUniqueTag.Player) == null && UnityEngine.Object.FindObjectOfType<EntityPlayer>() == null) {
-			if (UnityEngine.Object.FindObjectOfType<AudioControlU5>() == null) {
-				BuildAudio();
-			}
+			BuildAudio();
 			if (UnityEngine.Object.FindObjectOfType<FaderInOut>() == null) {
 				BuildFader();
 			}
@@ -102,9 +97,7 @@ public static partial class Scenes
 		var water = new GameObject("Water");
 		water.layer = Globals.layer_Water;
 		water.transform.position = (min + max) / 2;
-		var area = water.AddComponent<BoxCollider2D>();
-		area.size = max - min;
-		area.isTrigger = true;
+		Box(water, max - min, true);
 		return water;
 	}
 
@@ -124,11 +117,9 @@ public static partial class Scenes
 	public static EntityPlayer BuildPlayer(Vector3 at)
 	{
 		// The names the game looks for: the player object, and its trigger collider.
-		var go = new GameObject("_CharacterController");
-		go.SetActive(false);
+		var go = Inactive("_CharacterController", at);
 		go.layer = Globals.layer_Player;
 		go.tag = "Player";
-		go.transform.position = at;
 		var player = go.AddComponent<EntityPlayer>();
 		player.body = go.AddComponent<Rigidbody2D>();
 		player.bodyCollider = go.AddComponent<BoxCollider2D>();

@@ -34,10 +34,7 @@ public static partial class Scenes
 	public static Trigger_Lever BuildLever(Vector2 at, bool facingRight = true)
 	{
 		var go = Inactive("Lever", at);
-		var area = go.AddComponent<BoxCollider2D>();
-		area.isTrigger = true;
-		area.size = new Vector2(.4f, 1f);
-		area.offset = new Vector2(0, .5f);
+		Box(go, new Vector2(.4f, 1f), true).offset = new Vector2(0, .5f);
 		var lever = go.AddComponent<Trigger_Lever>();
 		lever.triggerType = TriggerType.OnEveryEnter;
 		lever.isFacingRight = facingRight;
@@ -85,9 +82,7 @@ public static partial class Scenes
 	public static T BuildTransformer<T>(Vector2 min, Vector2 max, Collider2D onlyThisObject = null) where T : TransformerBase
 	{
 		var go = Inactive(typeof(T).Name, (min + max) / 2);
-		var area = go.AddComponent<BoxCollider2D>();
-		area.isTrigger = true;
-		area.size = max - min;
+		Box(go, max - min, true);
 		var transformer = go.AddComponent<T>();
 		transformer.onlyThisObject = onlyThisObject;
 		go.SetActive(true);
@@ -122,10 +117,7 @@ public static partial class Scenes
 		go.layer = Globals.layer_Static;
 		go.AddComponent<Rigidbody2D>().isKinematic = true;
 		go.AddComponent<BoxCollider2D>().size = max - min;
-		var area = go.AddComponent<BoxCollider2D>();
-		area.isTrigger = true;
-		area.size = new Vector2(max.x - min.x, .5f);
-		area.offset = new Vector2(0, (max.y - min.y) / 2 + .25f);
+		Box(go, new Vector2(max.x - min.x, .5f), true).offset = new Vector2(0, (max.y - min.y) / 2 + .25f);
 		var jumpOn = go.AddComponent<Trigger_JumpOn>();
 		jumpOn.triggerType = TriggerType.OnEveryEnter;
 		jumpOn.onlyUsePlayerYellowTrigger = true;
@@ -149,9 +141,7 @@ public static partial class Scenes
 	public static T BuildToolTip<T>(Vector2 min, Vector2 max, Collider2D watched = null) where T : AResetMe
 	{
 		var go = Inactive(typeof(T).Name, (min + max) / 2);
-		var area = go.AddComponent<BoxCollider2D>();
-		area.isTrigger = true;
-		area.size = max - min;
+		Box(go, max - min, true);
 		var toolTip = go.AddComponent<T>();
 		Fill(toolTip);
 		var test = toolTip as ToolTip;
@@ -168,21 +158,11 @@ public static partial class Scenes
 	public static ToolTip_Complete BuildToolTipComplete(Vector2 min, Vector2 max, ToolTip toolTip, Collider2D trigger)
 	{
 		var go = Inactive("ToolTip_Complete", (min + max) / 2);
-		var area = go.AddComponent<BoxCollider2D>();
-		area.isTrigger = true;
-		area.size = max - min;
+		Box(go, max - min, true);
 		var complete = go.AddComponent<ToolTip_Complete>();
 		complete.toolTip = toolTip;
 		complete.trigger = trigger;
 		go.SetActive(true);
 		return complete;
-	}
-
-	static GameObject Inactive(string name, Vector2 at)
-	{
-		var go = new GameObject(name);
-		go.SetActive(false);
-		go.transform.position = at;
-		return go;
 	}
 }

@@ -12,9 +12,7 @@ public static partial class Scenes
 	/// </summary>
 	static void BuildMainMenu()
 	{
-		if (Object.FindObjectOfType<AudioControlU5>() == null) {
-			BuildAudio();
-		}
+		BuildAudio();
 
 		var menu = new GameObject("MenuManager").AddComponent<MenuManager>();
 		menu.layoutReplay = BuildReplayLayout(menu.gameObject);

@@ -95,9 +95,7 @@ public static partial class Scenes
 		puzzle.detector = Child(root, "Detector").AddComponent<Trigger>();
 		puzzle.detector.triggerType = TriggerType.OnEveryEnter;
 		puzzle.detector.transform.localPosition = new Vector3(2, -2, 0);
-		var area = puzzle.detector.gameObject.AddComponent<BoxCollider2D>();
-		area.isTrigger = true;
-		area.size = new Vector2(4, 1);
+		Box(puzzle.detector.gameObject, new Vector2(4, 1), true);
 
 		var checkPoints = new CheckPoint[6];
 		for (int i = 0; i < 6; i++) {
@@ -201,9 +199,7 @@ public static partial class Scenes
 		defence.triggerCenterLaser.triggerType = TriggerType.OnEveryEnter;
 		defence.triggerCenterLaser.onlyUsePlayerYellowTrigger = true;
 		defence.triggerCenterLaser.transform.position = at + new Vector3(6, 1, 0);
-		var area = defence.triggerCenterLaser.gameObject.AddComponent<BoxCollider2D>();
-		area.isTrigger = true;
-		area.size = new Vector2(.2f, 2);
+		Box(defence.triggerCenterLaser.gameObject, new Vector2(.2f, 2), true);
 		return defence;
 	}
 
@@ -376,9 +372,7 @@ public static partial class Scenes
 		piece.boneB = boneB;
 		var flag = new GameObject("Flag").AddComponent<ColliderFlag>();
 		flag.transform.position = at;
-		var area = flag.gameObject.AddComponent<BoxCollider2D>();
-		area.isTrigger = true;
-		area.size = new Vector2(.2f, 2);
+		Box(flag.gameObject, new Vector2(.2f, 2), true);
 		return flag;
 	}
 

@@ -30,9 +30,7 @@ public static partial class Scenes
 		var sound = new GameObject("SplashSound").AddComponent<AudioSource>();
 		sound.clip = AudioClip.Create("Splash", 2f);
 
-		var fader = new GameObject("Fader").AddComponent<FaderInOut>();
-		fader.foreground = Child(fader.gameObject, "Foreground");
-		fader.myMaterial = new Material { name = "Fader" };
+		BuildFader();
 
 		var loader = new GameObject("MenuLoader").AddComponent<MenuLoader>();
 		loader.screen = screen.transform;

@@ -49,10 +49,7 @@ public static partial class Scenes
 		go.transform.SetParent(zone.transform, false);
 		go.layer = zoneKeyLayer;
 		go.tag = typeof(T).Name;
-		var area = go.AddComponent<BoxCollider2D>();
-		area.isTrigger = true;
-		area.size = new Vector2(CheckPointSpacing, 30);
-		area.offset = new Vector2(0, 14);
+		Box(go, new Vector2(CheckPointSpacing, 30), true).offset = new Vector2(0, 14);
 		return go.AddComponent<T>();
 	}
 
