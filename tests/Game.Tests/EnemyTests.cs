@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Synobex;
 using UnityEngine;
@@ -11,17 +10,6 @@ using static World;
 /// </summary>
 public class EnemyTests
 {
-	/// <summary>Runs frames until the condition holds, noting every state the creature goes through.</summary>
-	static List<T> Watch<T>(Func<T> state, Func<bool> until, float seconds)
-	{
-		var seen = new List<T> { state() };
-		World.RunUntil(() => {
-			if (!seen[seen.Count - 1].Equals(state())) seen.Add(state());
-			return until();
-		}, seconds);
-		return seen;
-	}
-
 	static CheckPoint LevelCheckPoint(int number)
 	{
 		return GameObject.Find(LevelName.Act1_Chapter1.ToString()).transform.Find("CheckPoint_" + number).GetComponent<CheckPoint>();

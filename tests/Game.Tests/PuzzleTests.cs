@@ -12,11 +12,10 @@ public class PuzzleTests
 {
 	static EntityPlayer Load(Action addObjects)
 	{
-		EngineHost.RegisterScene("Puzzle", () => {
+		World.Build(() => {
 			Scenes.BuildLevel(LevelName.Act1_Chapter1);
 			addObjects();
 		});
-		EngineHost.LoadScene("Puzzle");
 		var player = GoRegistry.Find(RegisterUniqueTag.Player).GetComponent<EntityPlayer>();
 		World.RunUntil(() => player.GetCurrentStateEnum() == AIStateType_Player.Idle);
 		// The player has stood in the first checkpoint since the first physics step.

@@ -86,10 +86,15 @@ static class World
 	/// <summary>Runs frames until the condition holds, noting every state the player goes through.</summary>
 	public static List<AIStateType_Player> Watch(EntityPlayer player, Func<bool> until, float seconds = 5)
 	{
-		var seen = new List<AIStateType_Player> { player.GetCurrentStateEnum() };
+		return Watch(() => player.GetCurrentStateEnum(), until, seconds);
+	}
+
+	/// <summary>Runs frames until the condition holds, noting every state the creature goes through.</summary>
+	public static List<T> Watch<T>(Func<T> state, Func<bool> until, float seconds)
+	{
+		var seen = new List<T> { state() };
 		RunUntil(() => {
-			var state = player.GetCurrentStateEnum();
-			if (seen[seen.Count - 1] != state) seen.Add(state);
+			if (!seen[seen.Count - 1].Equals(state())) seen.Add(state());
 			return until();
 		}, seconds);
 		return seen;
