@@ -2,14 +2,13 @@ using System.Collections.Generic;
 using Synobex;
 
 /// <summary>
-/// The game's stats and achievements, kept here and logged as they change. No platform service
-/// stands behind it, so it is always ready.
+/// The game's stats and achievements, logged as they change (an achievement once, until a reset).
+/// No platform service stands behind it, so it is always ready.
 /// </summary>
 public class AchievementManager
 {
 	static AchievementManager instance;
 
-	readonly Dictionary<Stats, int> stats = new Dictionary<Stats, int>();
 	readonly HashSet<Achievement> unlocked = new HashSet<Achievement>();
 
 	internal static bool Initialized {
@@ -21,7 +20,6 @@ public class AchievementManager
 	}
 
 	internal void SetStat_Int(Stats stat, int value) {
-		stats[stat] = value;
 		Logger.Info("Stat " + stat + " = " + value);
 	}
 
@@ -32,7 +30,6 @@ public class AchievementManager
 	}
 
 	internal void ResetAllStats() {
-		stats.Clear();
 		unlocked.Clear();
 		Logger.Info("All stats and achievements reset");
 	}

@@ -5,7 +5,7 @@ using UnityEngine;
 /// once in Awake, then it registers with ResetManager, which calls MyReset at each checkpoint
 /// reset unless resetType is Never.
 /// </summary>
-public class ResetMe_CheckPoint : MonoBehaviour, Synobex.IResetMe
+public class ResetMe_CheckPoint : MonoBehaviour
 {
 	public enum ResetType { Always, Never }
 
@@ -21,10 +21,6 @@ public class ResetMe_CheckPoint : MonoBehaviour, Synobex.IResetMe
 	}
 
 	public virtual void MyReset() {
-	}
-
-	public int GetID() {
-		return GetInstanceID();
 	}
 
 	private void OnDrawGizmos() {

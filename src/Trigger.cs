@@ -22,7 +22,7 @@ public class Trigger : EventSend
 	public event Action TriggerEnter;
 	public event Action TriggerLeave;
 
-	internal bool _isPlayerInTrigger;
+	internal bool _isPlayerInTrigger { get { return playerCollidersInside > 0; } }
 
 	private bool isTriggerActive = true;
 	private bool hasFired;
@@ -53,7 +53,6 @@ public class Trigger : EventSend
 		}
 		if (IsPlayer(other)) {
 			playerCollidersInside++;
-			_isPlayerInTrigger = true;
 		}
 		if (TriggerListener.log) {
 			Logger.Info(">> " + name + " entered by " + other.name);
@@ -87,7 +86,6 @@ public class Trigger : EventSend
 		}
 		if (IsPlayer(other)) {
 			playerCollidersInside = Mathf.Max(0, playerCollidersInside - 1);
-			_isPlayerInTrigger = playerCollidersInside > 0;
 		}
 		if (TriggerListener.log) {
 			Logger.Info("<< " + name + " left by " + other.name);
