@@ -68,6 +68,9 @@ public class AudioLogManager : MonoBehaviour {
 	/// Turns every registered tape back on unless audio logs are skipped.
 	/// </summary>
 	internal void NewGame() {
+		if (isAudioLogPlaying) {
+			StopAudioLogPlayBack();
+		}
 		Reset();
 		bool status = !Globals.SKIP_AUDIOLOGS;
 		foreach (var item in audioLogs) {
@@ -86,6 +89,10 @@ public class AudioLogManager : MonoBehaviour {
 		// A request for the log that is already playing is ignored, so it is not restarted.
 		if (newAudioLog == audioLogPlaying) {
 			return;
+		}
+		// Another log still playing fades out first.
+		if (isAudioLogPlaying) {
+			StopAudioLogPlayBack();
 		}
 
 		audioLogPlaying = newAudioLog;

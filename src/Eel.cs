@@ -95,7 +95,7 @@ public class Eel : Trigger
             return;
 
         targetPos = target;
-        startPos = transform.position;
+        startPos = rootTranslation.position;
         targetPos.z = startPos.z;
 
         isStopped = true;

@@ -14,6 +14,7 @@ public class RotatePointAround : MonoBehaviour {
         trackOffset = new GameObject();
         trackOffset.transform.SetParent(trackRoot.transform);
         trackRoot.transform.position = rotateAroundMe.position;
+        trackRoot.transform.rotation = rotateAroundMe.rotation;
         trackOffset.transform.position = transform.position;
 
     }

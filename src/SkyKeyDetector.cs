@@ -21,8 +21,8 @@ public class SkyKeyDetector : KeyDetector {
         base.ApplyNewKey(newSkyKey, useBlend);
 
         Synobex.SkyKeyValue skyKey = (Synobex.SkyKeyValue)newSkyKey;
-        mixerBackgroundBottom.SetTargetColor(skyKey.colorTop, blendTime);
-        mixerBackgroundTop.SetTargetColor(skyKey.colorBottom, blendTime);
+        mixerBackgroundBottom.SetTargetColor(skyKey.colorBottom, blendTime);
+        mixerBackgroundTop.SetTargetColor(skyKey.colorTop, blendTime);
     }
 
     internal override void MixKeys() {

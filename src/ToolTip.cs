@@ -31,7 +31,7 @@ public class ToolTip : AResetMe {
 
     /// <summary>
     /// Counts as understood when flagged, and also whenever testCollider reports nothing inside. So
-    /// every trigger handler stays silent until that collider holds something.
+    /// the enter and stay handlers stay silent until that collider holds something.
     /// </summary>
     bool IsActionUnderstood(){
         if(isActionUnderstood){
@@ -105,7 +105,7 @@ public class ToolTip : AResetMe {
     }
 
     void OnTriggerExit2D(Collider2D other){
-        if(IsActionUnderstood()){
+        if(isActionUnderstood){
             return;
         }
         if(other.gameObject.layer!=Globals.layer_Player){

@@ -143,6 +143,10 @@ public class ToolTip_Jump : AResetMe {
                 break;
         }
 
+        // The console text goes with a gamepad's icon, the desktop text with the keyboard.
+        bool gamepad = button_Xbox.activeSelf || button_Ps3.activeSelf;
+        en_console.gameObject.SetActive(gamepad);
+        en_desktop.gameObject.SetActive(!gamepad);
     }
 
     void SetDeviceButton(){

@@ -37,8 +37,8 @@ public class TrackTarget_AudioSource : MonoBehaviour
 	{
 		if(!isTracking) {return;}
 
-        // The lookup runs only until the first success; the cached transform is reused afterwards.
-        if(!foundTarget)
+        // The lookup runs until a target is found, and again once that target is destroyed.
+        if(!foundTarget || !target)
         {
             GameObject go = GoRegistry.Find(targetTag);
 

@@ -21,7 +21,7 @@ public class Transformer_Collisions : TransformerBase {
 		Synobex.ResetManager.Instance.EventResetAll += OnResetAll;
 
 	}
-	void OnDisable(){
+	void OnDestroy(){
 		//event unsubscriptions
 		Synobex.ResetManager.Instance.EventResetAll -= OnResetAll;
 	

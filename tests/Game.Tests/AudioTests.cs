@@ -162,7 +162,15 @@ public class AudioTests
 		Assert.Equal("Hopefully it can’t swim.", logs.audioLogText.text);
 		Assert.Equal(AudioControlU5.Instance.snapShot_Game, AudioControlU5.Instance.audioMixer.currentSnapshot);
 
+		// A log started while another plays fades the other out; a new game stops the one playing.
+		logs.PlayAudioLog(AudioLogs.Log_01);
+		var first = (AudioSpawn)Pool.GetSpawnedObjects().Single(s => s.name.EndsWith("Log_01"));
+		logs.PlayAudioLog(AudioLogs.Log_02);
+		Assert.True(first.isFadingOut);
+		var second = (AudioSpawn)Pool.GetSpawnedObjects().Single(s => s.name.EndsWith("Log_02"));
 		logs.NewGame();
+		Assert.True(second.isFadingOut);
+		Assert.Equal(AudioControlU5.Instance.snapShot_Game, AudioControlU5.Instance.audioMixer.currentSnapshot);
 		Assert.True(tape.renderer_tape.enabled);
 	}
 }

@@ -349,6 +349,13 @@ public class MechanismTests
 		Input.Press(KeyCode.RightArrow);
 		World.RunUntil(() => tip.grab.activeSelf, 2);
 		Input.Release(KeyCode.RightArrow);
+		// The crate taken away while the player is inside: walking out still hides it all.
+		crate.transform.position = new Vector3(10, .5f, 0);
+		Input.Press(KeyCode.LeftArrow);
+		World.RunUntil(() => player.transform.position.x < .5f, 3);
+		Input.Release(KeyCode.LeftArrow);
+		Assert.False(tip.grab.activeSelf || tip.button_Xbox.activeSelf);
+		Assert.Equal(1f, zone.size.x);
 	}
 
 	[Fact]
@@ -366,6 +373,7 @@ public class MechanismTests
 		Assert.False(tip.button_Ps3.activeSelf);
 		World.RunUntil(() => jump.button_Ps3.activeSelf, 2);
 		Assert.False(jump.button_Xbox.activeSelf || jump.button_Windows.activeSelf);
+		Assert.True(jump.en_console.gameObject.activeSelf && !jump.en_desktop.gameObject.activeSelf);
 		World.RunUntil(() => !jump.button_Ps3.activeSelf, 2);
 		Input.Release(KeyCode.RightArrow);
 	}
@@ -418,8 +426,11 @@ public class MechanismTests
 		var heard = UnityEngine.Object.FindObjectsOfType<AudioSpawn>().Where(a => a.IsActive && a.name.EndsWith("Collide_Metal1")).ToArray();
 		Assert.Equal(12f, heard.Single().transform.position.x, 2);
 
-		// Resetting all gives the plank back to the first; a checkpoint reset puts it back up,
-		// hidden and held still until a transformer lets it go, its sound ready again.
+		// Resetting all gives the plank back to the first, even after its zone was turned off and
+		// on; a checkpoint reset puts it back up, hidden and held still until a transformer lets it
+		// go, its sound ready again.
+		through.gameObject.SetActive(false);
+		through.gameObject.SetActive(true);
 		ResetManager.Instance.ResetAll();
 		Assert.False(Physics2D.GetIgnoreCollision(first.GetComponent<Collider2D>(), plank));
 		ResetManager.Instance.ResetCheckPoint(CheckPointManager.Instance.GetCurrentCheckPoint());

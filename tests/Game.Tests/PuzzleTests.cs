@@ -492,6 +492,15 @@ public class PuzzleTests
 		Assert.Equal("12", meshes);
 		Assert.True(rose && fell);
 		Assert.True(wheel.transform.eulerAngles.z > 0);
+		// An orbiter that wakes beside the turned wheel keeps its place there as the wheel turns on.
+		var late = new GameObject("LateOrbiter");
+		late.SetActive(false);
+		late.AddComponent<RotatePointAround>().rotateAroundMe = wheel.transform;
+		late.transform.position = wheel.transform.position + new Vector3(0, 1, 0);
+		var from = wheel.transform.rotation;
+		late.SetActive(true);
+		EngineHost.Frame();
+		Assert.True(Vector3.Distance(wheel.transform.position + wheel.transform.rotation * Quaternion.Inverse(from) * new Vector3(0, 1, 0), late.transform.position) < .001f);
 		Assert.True(turned);
 		Assert.InRange(lowX, 42.5f - .02f, 47.5f);
 		Assert.InRange(highX, 42.5f, 47.5f + .02f);

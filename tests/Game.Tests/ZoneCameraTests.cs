@@ -50,7 +50,8 @@ public class ZoneCameraTests
 
 		// The first zone's keys apply at once.
 		Near(AmbientOfZone(1), ambient.color);
-		Near(GameObject.Find("Zone_1").GetComponentInChildren<SkyKey>().colorBottom, sky.GetColor("_Color"));
+		Near(GameObject.Find("Zone_1").GetComponentInChildren<SkyKey>().colorTop, sky.GetColor("_Color"));
+		Near(GameObject.Find("Zone_1").GetComponentInChildren<SkyKey>().colorBottom, sky.GetColor("_Color2"));
 		Near(fog1.fogColor, RenderSettings.fogColor);
 		Assert.Equal(fog1.nearFog - cameraZ, RenderSettings.fogStartDistance, 3);
 		Assert.Equal(fog1.farFog - cameraZ, RenderSettings.fogEndDistance, 3);
