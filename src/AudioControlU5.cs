@@ -233,6 +233,13 @@ public class AudioControlU5 : MonoBehaviour
 
         Logger.Info(">>>>>>>>> PLAY" + soundScape);
 
+        // A zero fade would divide by zero in AudioSpawn.OnUpdate, so 4 seconds is used instead.
+        if (duration == 0)
+        {
+            Logger.Error("Fade in duration should never be zero!");
+            duration = 4;
+        }
+
         // An existing entry is kept in two cases: it is fading out and can be faded back in, or it
         // already plays this soundscape's id. Otherwise a new spawn replaces it below.
         if (playingSoundscape.ContainsKey(soundScape))
@@ -271,13 +278,6 @@ public class AudioControlU5 : MonoBehaviour
 
         Logger.Info("Spawn a new track!");
         AudioSpawn go = PlayAudio(soundScape);
-
-        // A zero fade would divide by zero in AudioSpawn.OnUpdate, so 4 seconds is used instead.
-        if (duration == 0)
-        {
-            Logger.Error("Fade in duration should never be zero!");
-            duration = 4;
-        }
 
         // Volume is zeroed first so that, if Play() already began a clip fade-in, FadeIn reads 0
         // as its start volume.

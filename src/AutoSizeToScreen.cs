@@ -121,6 +121,11 @@ public class AutoSizeToScreen : UpdateInEditor
     /// </summary>
     protected override void MyUpdate()
     {
+        if (!myCamera)
+        {
+            return;
+        }
+
         newScreenX = myCamera.pixelWidth;
         newScreenY = myCamera.pixelHeight;
 

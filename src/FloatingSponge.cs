@@ -105,6 +105,10 @@ public class FloatingSponge : ResetMe_CheckPoint
 
         windAnimation.Stop();
         wind.force = Vector2.zero;
+        if(isBlowing)
+        {
+            audioSpawn_Blow.RequestStop();
+        }
     }
 
     void Update()

@@ -248,8 +248,8 @@ public class Magnet_Slave : Spawnable
             }
         }
 
-        // Skip masters whose count is already above slaveMax.
-        if(otherMaster.slaves > otherMaster.slaveMax)
+        // Skip masters whose count has already reached slaveMax.
+        if(otherMaster.slaves >= otherMaster.slaveMax)
         {
             return;
         }

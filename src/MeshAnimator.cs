@@ -71,15 +71,20 @@ public class MeshAnimator : MonoBehaviour {
 	
 	internal void Play() {
 		if (randomFirstFrame) {
-			currentFrame = Random.Range(0, totalFrames - 1);
+			currentFrame = Random.Range(0, totalFrames);
 		} else {
 			currentFrame = 0;
 		}
 		loopCounter = 0;
 		isPlaying = true;
+		// The first frame shows for a whole interval before Update moves on.
+		playNextFrameAt = Time.time + frameInterval;
 
 		if (useOneRenderer) {
 			myRenderer.enabled = true;
+			myMeshFilter.mesh = meshes[currentFrame];
+		} else {
+			renderers[currentFrame].enabled = true;
 		}
 	}
 
@@ -109,7 +114,7 @@ public class MeshAnimator : MonoBehaviour {
             }
 
 			if (randomPlayBack) {
-				currentFrame = Random.Range(0, totalFrames - 1);
+				currentFrame = Random.Range(0, totalFrames);
 			} else {
 				currentFrame++;
 				if (currentFrame >= totalFrames) { //reached the end

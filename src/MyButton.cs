@@ -74,7 +74,7 @@ public class MyButton : MonoBehaviour
         image = GetComponent<Image>();
 
         defaultScale = this.transform.localScale;
-        scaleDownVector = new Vector3(scaleDown, scaleDown, scaleDown);
+        scaleDownVector = defaultScale * scaleDown;
 
         isSelected = false;
 

@@ -84,7 +84,7 @@ public class RockBeetlePuzzle : ResetMe_CheckPoint
 	// Update is called once per frame
 	void Update ()
 	{
-		if (hasSecondLaserPlayed == false && Time.time > playSecondLaserAt)
+		if (hasSecondLaserPlayed == false && Time.time > playSecondLaserAt && puzzleSolved)
 		{
 			// Must NOT play on exactly the same object that plays looping sounds,
 			// because it will interfer with it's VolumeFader.
@@ -120,8 +120,8 @@ public class RockBeetlePuzzle : ResetMe_CheckPoint
 			if (audio_eye == null)
 			{
 				audio_eye = Synobex.AudioBridge.PlayFx (Synobex.AudioPuzzle.RockBeetle_Eye, centerSquid, -1);
-				// Only the first opening schedules the eye-wall sound, 2.5 s later. Later openings
-				// replay the existing sounds.
+				// Only the first opening schedules the eye-wall sound, 2.5 s later, held while the
+				// wall is closed. Later openings replay the existing sounds.
 				hasSecondLaserPlayed = false;
 				playSecondLaserAt = Time.time + 2.5f;
 			}

@@ -124,8 +124,10 @@ public class SaveManager {
         currentChapter = Chapter.SlaveryGrotto;
         currentZone = Zone.Level0;
         UpdateSaveData_Checkpoints();
-        // Flushed at once, so the reset persists without a later Save call.
+        // Flushed at once, so the reset persists without a later Save call. The starting
+        // checkpoint alone is no saved game.
         Save();
+        hasSaveGame = false;
     }
     internal void UpdateSaveData_Checkpoints() {
         if(logDebug) {

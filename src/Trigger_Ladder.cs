@@ -153,7 +153,7 @@ public class Trigger_Ladder : Trigger {
 		widthHandle.localPosition	= newPos_width;
 
 		// Top at 2 and bottom at -1 give height 3 and a collider offset of 0.5.
-		float height			= newPos_top.y + Mathf.Abs(newPos_bottom.y);
+		float height			= newPos_top.y - newPos_bottom.y;
 		float middleHeight		= (newPos_top.y + newPos_bottom.y) /2;
 
 		float width;

@@ -421,7 +421,7 @@ public static partial class Scenes
 		var puzzle = new GameObject("RockBeetlePuzzle").AddComponent<RockBeetlePuzzle>();
 		puzzle.transform.position = at;
 		puzzle.lightBugPool = BuildFlierPool("PlantBugs");
-		puzzle.lightPlantMagnet = BuildMagnetMaster("LightPlant", at, 1, 0, 4, 0);
+		puzzle.lightPlantMagnet = BuildMagnetMaster("LightPlant", at, 1, 0, 5, 0);
 		puzzle.eyeMagnet = BuildMagnetMaster("SquidEye", at + new Vector3(8, 0, 0), 2, 2, 20, 6);
 		puzzle.centerSquid = Child(puzzle.gameObject, "Squid").transform;
 		puzzle.centerSquid.position = at + new Vector3(8, 1, 0);

@@ -42,8 +42,8 @@ public class CreatureTests
 		var player = LoadLevel();
 		var pool = Scenes.BuildFlierPool("Fliers");
 		Scenes.BuildSpawner(new Vector2(5.5f, 0), new Vector2(6.5f, 2), pool, 1);
-		// The plant holds one flier at most (slaveMax 0), and lets go after 1.5 s.
-		var plant = Scenes.BuildMagnetMaster("Plant", new Vector3(6, .5f, 0), 2.5f, 0, 0, 1.5f);
+		// The plant holds one flier at most (slaveMax 1), and lets go after 1.5 s.
+		var plant = Scenes.BuildMagnetMaster("Plant", new Vector3(6, .5f, 0), 2.5f, 0, 1, 1.5f);
 
 		// Walking in stirs up two fliers, one per collider of the player; the plant takes the first only.
 		Input.Press(KeyCode.RightArrow);

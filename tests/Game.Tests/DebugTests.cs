@@ -1,3 +1,4 @@
+using System.Linq;
 using Synobex;
 using UnityEngine;
 using Xunit;
@@ -57,5 +58,21 @@ public class DebugTests
 		Assert.False(Muted);
 		EngineHost.Hold(KeyCode.R, 0.1f);
 		Assert.True(World.Logged("All stats and achievements reset"));
+	}
+
+	[Fact]
+	public void BoxLoggerMarksTheCornersOfItsCollider() { World.Run(BoxCorners); }
+	static void BoxCorners()
+	{
+		EngineHost.LoadScene(LevelName.Act1_Chapter1.ToString());
+		var box = new GameObject("Box").AddComponent<BoxCollider>();
+		box.transform.position = new Vector3(1, 2, 0);
+		box.size = new Vector3(2, 4, 6);
+		new GameObject("Logger").AddComponent<BoxColliderVerticesLogger>().boxCollider = box;
+		EngineHost.Frame();
+		// A marker on each of the eight corners, half the size out from the centre.
+		var corners = Object.FindObjectsOfType<Transform>().Where(t => t.name == "Sphere").Select(t => t.position).Distinct().ToArray();
+		Assert.Equal(8, corners.Length);
+		Assert.All(corners, c => Assert.Equal(new Vector3(1, 2, 3), new Vector3(Mathf.Abs(c.x - 1), Mathf.Abs(c.y - 2), Mathf.Abs(c.z))));
 	}
 }

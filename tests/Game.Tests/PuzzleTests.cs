@@ -487,9 +487,9 @@ public class PuzzleTests
 			// The rope's line runs through its chains as they fall.
 			for (int k = 0; k < 3; k++) Assert.Equal(chains[k].position, line.positions[k]);
 		}
-		Assert.Equal("12301230", frames);
+		Assert.Equal("012301230", frames);
 		Assert.False(book.renderers[1].enabled);
-		Assert.Equal("12", meshes);
+		Assert.Equal("012", meshes);
 		Assert.True(rose && fell);
 		Assert.True(wheel.transform.eulerAngles.z > 0);
 		// An orbiter that wakes beside the turned wheel keeps its place there as the wheel turns on.

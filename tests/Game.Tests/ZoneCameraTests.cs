@@ -176,11 +176,10 @@ public class ZoneCameraTests
 		EngineHost.Run(.5f);
 	}
 
-	/// <summary>From the main menu into play with the first button (New Game without a save, Continue with one).</summary>
-	static EntityPlayer PlayFromMainMenu(bool continueSave)
+	/// <summary>From the main menu into play with New Game (only the first checkpoint reached: no save).</summary>
+	static EntityPlayer PlayFromMainMenu()
 	{
 		World.RunUntil(() => MenuManager.Instance != null && MenuManager.Instance.currentNavigation == CurrentNavigation.MainMenu, 5);
-		if (continueSave) Tap(KeyCode.DownArrow);
 		Tap(KeyCode.Return);
 		var player = GoRegistry.Find(RegisterUniqueTag.Player).GetComponent<EntityPlayer>();
 		World.RunUntil(() => Globals.CanOpenGameMenu && player.GetCurrentStateEnum() == AIStateType_Player.Idle, 5);
@@ -192,7 +191,7 @@ public class ZoneCameraTests
 	static void Cutscenes()
 	{
 		EngineHost.LoadScene(Scenes.MainMenu);
-		var player = PlayFromMainMenu(false);
+		var player = PlayFromMainMenu();
 		var ui = UI_Manager.Instance;
 		var shake = GoRegistry.Find(RegisterUniqueTag.GameCamera).GetComponent<SmoothCamera2DXtremeLiteRad>().cameraShake;
 		var sounds = new HashSet<string>();
@@ -229,7 +228,7 @@ public class ZoneCameraTests
 
 		// The end: drawn to the reactor's centre, the video, then the credit roll to the main menu,
 		// with the stat and the achievement recorded.
-		player = PlayFromMainMenu(true);
+		player = PlayFromMainMenu();
 		var reactor = new GameObject("ReactorCenter");
 		reactor.transform.position = player.chest.position + new Vector3(3, 2, 0);
 		var video = new GameObject("VideoPlayerManager");
@@ -256,7 +255,7 @@ public class ZoneCameraTests
 
 		// The end from its animatic: the animatic's level streamed in and played, the end card for
 		// 3 s, then the main menu.
-		player = PlayFromMainMenu(true);
+		player = PlayFromMainMenu();
 		player.ChangeState(AIStateType_Player.Animatic_EndGame_FBX, reactor);
 		World.RunUntil(() => World.Logged("FOUND AnimaticManager"), 30);
 		var animatic = GoRegistry.Find(RegisterUniqueTag.AnimaticManager).GetComponent<AnimaticManager>().animatic;
