@@ -112,10 +112,11 @@ namespace Synobex
                             asyncOperation = LevelManager.StreamLevel(LevelName.CE3_Animatic);
                         }
                         // Null covers both a missing level and no stream returned; either way the
-                        // animatic counts as loaded.
+                        // animatic counts as loaded and its manager is looked up at once.
                         if (asyncOperation == null)
                         {
                             animaticLoaded = true;
+                            animaticManager = GoRegistry.Find(RegisterUniqueTag.AnimaticManager).GetComponent<AnimaticManager>();
                         }
                         else
                         {
@@ -150,7 +151,7 @@ namespace Synobex
             }
 
 
-            // AnimaticManager is looked up only after streaming reports isDone.
+            // A streamed animatic's manager is looked up once streaming reports isDone.
             if (!animaticLoaded)
             {
                 if (asyncOperation.isDone)

@@ -186,6 +186,8 @@ namespace Synobex
             animator.SetBool(_entity.animAttack, false);
             animator.speed = 1;
 
+            StopSwimSound();
+
             if (audioSpawn_Electricity != null)
             {
                 audioSpawn_Electricity.PreventDespawn(false);

@@ -73,7 +73,8 @@ namespace Synobex
                 if (keepPlayerDirection)
                 {
                     JumpFromLadder();
-                    fsm.ChangeState(AIStateType_Player.Jump);
+                    if (fsm.GetCurrentState() == this)
+                        fsm.ChangeState(AIStateType_Player.Jump);
                     return true;
                 }
                 else
@@ -91,7 +92,9 @@ namespace Synobex
                     else
                     {
 			            JumpFromLadder();
-                        fsm.ChangeState(AIStateType_Player.Jump);
+                        // Up and down change the state themselves.
+                        if (fsm.GetCurrentState() == this)
+                            fsm.ChangeState(AIStateType_Player.Jump);
 			            return true;
                     }
                 }

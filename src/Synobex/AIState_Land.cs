@@ -32,6 +32,7 @@ namespace Synobex {
 		protected override void OnEnter()
 		{
 			base.OnEnter();
+			stateDuration = .6f;
 			player.direction.SetQuarterAngle (.1f);
 			player.SetGrounderFBBIK(1);
 			// hard landing from high fall

@@ -13,7 +13,8 @@ namespace Synobex
     private Color lineColor = new Color(0.96f, 0.66f, 0.19f);
 
     /// <summary>
-    /// Diagonal offsets added to the collider's right axis to get the two sideways directions.
+    /// Diagonal offsets added to the collider's right and left axes to get the two sideways
+    /// directions.
     /// </summary>
     private readonly Vector3 deg45Left = new Vector3(-0.5f, 0.5f, 0);
     private readonly Vector3 deg45Right = new Vector3(0.5f, 0.5f, 0);
@@ -219,6 +220,11 @@ namespace Synobex
       track01.eulerAngles = Vector3.zero;
 
       CreateNewPath(col2D);
+      // With no ground the path is not built and the state is already left for the ragdoll.
+      if (fsm.GetCurrentState() != this)
+      {
+        return;
+      }
       UpdateTrackers(col2D);
 
       CreateLine();
@@ -272,7 +278,7 @@ namespace Synobex
 
       // Neither direction is normalised, so the step moves distance times the vector's length.
       Vector3 direction1 = rayDirecitonRight + deg45Right;
-      Vector3 direction2 = -(rayDirecitonRight + deg45Left);
+      Vector3 direction2 = -rayDirecitonRight + deg45Left;
 
       Vector3 dir = (UnityEngine.Random.value > 0.5f) ? direction1 : direction2;
 
@@ -281,7 +287,7 @@ namespace Synobex
         if (!TryToGoThere(remainingDistanceSide / 2, currentIndex, dir))
         {
           linePoints[currentIndex] = linePoints[currentIndex - 1];
-          lineDistance[currentIndex] = lineDistance[currentIndex - 1];
+          lineDistance[currentIndex] = 0;
         }
       }
 
@@ -333,7 +339,11 @@ namespace Synobex
     {
       base.OnExit();
 
-      this.myLine.active = false;
+      // No line yet when the first entry is left at once for the ragdoll.
+      if (isLineExist)
+      {
+        this.myLine.active = false;
+      }
       // Removes the camera target that was set when the chest got pinned.
       SmoothCamera2DXtremeLiteRad sc = GoRegistry.Find(RegisterUniqueTag.MAINCAMERA).GetComponent<SmoothCamera2DXtremeLiteRad>();
 
@@ -373,7 +383,7 @@ namespace Synobex
           drawEnd = (int)(percentDone * totalDensity) + 2;
         }
 
-        myLine.drawEnd = drawEnd;
+        myLine.drawEnd = Math.Min(drawEnd, totalDensity - 1);
         UpdateWidth(drawEnd);
       }
       else

@@ -62,8 +62,7 @@ namespace Synobex
                 return true;
             }
 
-            // The angle eases toward 0 rather than resetAngle; the final snap applies resetAngle.
-            float angle = Mathf.LerpAngle(startAngle, 0, arg);
+            float angle = Mathf.LerpAngle(startAngle, _entity.resetAngle, arg);
             moveMe.eulerAngles = new Vector3(0,0,angle);
 
             moveMe.position = Vector3.Lerp(startPosition, _entity.resetPosition, arg);

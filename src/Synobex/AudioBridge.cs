@@ -87,14 +87,15 @@ namespace Synobex
         }
 
         /// <summary>
-        /// Parenting makes the sound follow transf. name must be registered with a mapped category,
-        /// because PlayAudio returns null otherwise.
+        /// Parenting makes the sound follow transf. Like PlayAudio, it returns null when name is not
+        /// registered with a mapped category.
         /// </summary>
         public static AudioSpawn PlayFx(Enum name, Transform transf, float volume = -1)
         {
             AudioSpawn spawn = AudioControlU5.Instance.PlayAudio(name, transf.position, volume);
 
-            spawn.transform.SetParent(transf);
+            if (spawn != null)
+                spawn.transform.SetParent(transf);
 
             return spawn;
         }

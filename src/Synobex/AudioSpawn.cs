@@ -74,11 +74,12 @@ namespace Synobex
         }
 
         /// <summary>
-        /// Clamped at 0 so comparisons against fade lengths never see negative time.
+        /// In real seconds: the clip's remaining seconds over its pitch. Clamped at 0 so comparisons
+        /// against fade lengths never see negative time.
         /// </summary>
         internal float TimeUntilEnd()
         {
-            float a = audioSource.clip.length - audioSource.time;
+            float a = (audioSource.clip.length - audioSource.time) / audioSource.pitch;
             if (a < 0)
             {
                 a = 0;

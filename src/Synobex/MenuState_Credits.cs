@@ -22,7 +22,7 @@ namespace Synobex
 
         internal override void Update()
         {            
-            if(UI_Manager.Instance.creditRollPlayer.isPlaying)
+            if(!UI_Manager.Instance.creditRollPlayer.isPlaying)
             {
                 _owner.GoToMainMenuFromMenu();
                 return;

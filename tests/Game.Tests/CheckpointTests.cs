@@ -102,6 +102,16 @@ public class CheckpointTests
 	{
 		var player = LoadLevel();
 		var fader = UnityEngine.Object.FindObjectOfType<FaderInOut>();
+		// A moving line pin with no ground within reach below: the ragdoll death instead.
+		var midAir = Zone<Trigger_HurtPlayer>(new Vector3(0, 15, 0), new Vector2(2, 4));
+		midAir.hurtType = HurtType.MovingLinePin;
+		player.transform.position = new Vector3(0, 15, 0);
+		World.RunUntil(() => player.IsGameOver(), 1);
+		Assert.Equal(AIStateType_Player.GameOver_Ragdoll, player.GetCurrentStateEnum());
+		UnityEngine.Object.Destroy(midAir.gameObject);
+		World.RunUntil(() => player.GetCurrentStateEnum() == AIStateType_Player.Idle, 5);
+
+		var tip = GameObject.Find("_MovingLinePinTracker").transform;
 		foreach (HurtType hurtType in Enum.GetValues(typeof(HurtType))) {
 			var at = player.transform.position + new Vector3(0, 1, 0);
 			Trigger_HurtPlayer hurt = null;
@@ -121,9 +131,15 @@ public class CheckpointTests
 			Assert.True(death != null, hurtType + " led to " + player.GetCurrentStateEnum());
 			UnityEngine.Object.Destroy(hurt.transform.parent.gameObject);
 			World.RunUntil(() => fader.foreground.activeSelf, 5);
-			World.RunUntil(() => player.GetCurrentStateEnum() == AIStateType_Player.Idle, 5);
+			// The moving line pin's tip zigzags upward: it never drops.
+			float tipY = tip.position.y;
+			World.RunUntil(() => {
+				Assert.True(tip.position.y > tipY - .01f, hurtType + ": the tip dropped");
+				tipY = tip.position.y;
+				return player.GetCurrentStateEnum() == AIStateType_Player.Idle;
+			}, 5);
 		}
-		Assert.Equal(Enum.GetValues(typeof(HurtType)).Length, EngineHost.Log.Count(l => l == "Stat STAT_GAMEOVER = 1"));
+		Assert.Equal(Enum.GetValues(typeof(HurtType)).Length + 1, EngineHost.Log.Count(l => l == "Stat STAT_GAMEOVER = 1"));
 
 		// A fall of more than 8 kills on landing; a fall through the world kills on its way.
 		player.transform.position = new Vector3(3, 12, 0);

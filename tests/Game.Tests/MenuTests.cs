@@ -253,6 +253,19 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void CreditsRollToTheirEndThenTheMainMenu() { World.Run(Credits); }
+	static void Credits()
+	{
+		Boot();
+		var roll = UI_Manager.Instance.creditRollPlayer;
+		Menu.fsm.ChangeState(MenuStatesType.Credit);
+		float start = Time.time;
+		World.RunUntil(() => State == MenuStatesType.MainMenu, roll.duration + 1);
+		Assert.InRange(Time.time - start, roll.duration, roll.duration + .1f);
+		Assert.False(roll.canvas.activeSelf);
+	}
+
+	[Fact]
 	public void ExitGameQuits() { World.Run(Exit); }
 	static void Exit()
 	{

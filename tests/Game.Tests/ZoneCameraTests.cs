@@ -268,4 +268,22 @@ public class ZoneCameraTests
 		Assert.False(ui.theEnd.activeSelf);
 		Assert.False(animatic.isPlaying);
 	}
+
+	[Fact]
+	public void EndPlaysAnAnimaticStreamedAhead() { World.Run(AnimaticStreamedAhead); }
+	static void AnimaticStreamedAhead()
+	{
+		EngineHost.LoadScene(Scenes.MainMenu);
+		var player = PlayFromMainMenu(false);
+		// The animatic's level streamed in before the end, as a level-load trigger does.
+		LevelManager.StreamLevel(LevelName.CE3_Animatic);
+		EngineHost.Frame();
+		var animatic = GoRegistry.Find(RegisterUniqueTag.AnimaticManager).GetComponent<AnimaticManager>().animatic;
+		var reactor = new GameObject("ReactorCenter");
+		reactor.transform.position = player.chest.position + new Vector3(3, 2, 0);
+		player.ChangeState(AIStateType_Player.Animatic_EndGame_FBX, reactor);
+		World.RunUntil(() => animatic.isPlaying, 30);
+		World.RunUntil(() => MenuManager.Instance.currentNavigation == CurrentNavigation.MainMenu, 30);
+		Assert.False(animatic.isPlaying);
+	}
 }
