@@ -274,7 +274,7 @@ public class ZoneCameraTests
 	static void AnimaticStreamedAhead()
 	{
 		EngineHost.LoadScene(Scenes.MainMenu);
-		var player = PlayFromMainMenu(false);
+		var player = PlayFromMainMenu();
 		// The animatic's level streamed in before the end, as a level-load trigger does.
 		LevelManager.StreamLevel(LevelName.CE3_Animatic);
 		EngineHost.Frame();
