@@ -139,7 +139,11 @@ namespace Synobex {
 						if (input.AxisX != 0) {
 							AIState_Ladder system = (AIState_Ladder)player.fsm.GetState(AIStateType_Player.Ladder);
 							system.JumpFromLadder();
-							return AIStateType_Player.Jump;
+							// Up falls again and down jumps, each changing the state itself.
+							if (fsm.GetCurrentState() == this && PreviousState == AIStateType_Player.Ladder) {
+								return AIStateType_Player.Jump;
+							}
+							return AIStateType_Player.None;
 						}
 					}
 				}
