@@ -5,7 +5,6 @@ public class TrackTarget_AudioSource : MonoBehaviour
 {
 	public RegisterUniqueTag targetTag;
 	Transform target;
-	bool foundTarget = false;
 
 	bool isTracking = false;
 
@@ -38,7 +37,7 @@ public class TrackTarget_AudioSource : MonoBehaviour
 		if(!isTracking) {return;}
 
         // The lookup runs until a target is found, and again once that target is destroyed.
-        if(!foundTarget || !target)
+        if(!target)
         {
             GameObject go = GoRegistry.Find(targetTag);
 
@@ -46,7 +45,6 @@ public class TrackTarget_AudioSource : MonoBehaviour
             else
             {
                 target = go.transform;
-				foundTarget = true;
             }
         }
 
