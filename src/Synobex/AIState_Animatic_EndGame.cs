@@ -258,7 +258,7 @@ namespace Synobex
                 physic.UpdateTrackedAnimationPosition(progress);
                 physic.UpdateTrackedAnimationRotation(progress);
 
-                float distance = Vector3.Distance(reactorCenter.position, (Vector3)physic.GetChestPosition());
+                float distance = Vector3.Distance(reactorCenter.position, physic.GetChestPosition());
 
                 // Starts once, when the chest comes within 2 units of the center.
                 if (!startedSlowMotion && distance < 2f)

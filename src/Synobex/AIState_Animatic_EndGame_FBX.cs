@@ -86,7 +86,7 @@ namespace Synobex
                 physic.UpdateTrackedAnimationPosition(progress);
                 physic.UpdateTrackedAnimationRotation(progress);
 
-                float distance = Vector3.Distance(reactorCenter.position, (Vector3)physic.GetChestPosition());
+                float distance = Vector3.Distance(reactorCenter.position, physic.GetChestPosition());
 
                 // Only time is slowed here; no sound or snapshot change in this variant.
                 if (!startedSlowMotion && distance < 2f)

@@ -300,7 +300,7 @@ namespace Synobex
     /// </summary>
     private bool TryToGoThere(float distance, int currentIndex, Vector3 rayDirection)
     {
-      RaycastHit2D hit = Physics2D.Raycast(linePoints[currentIndex - 1], rayDirection, distance + 0.3f, (int)Globals.layer_Static);
+      RaycastHit2D hit = Physics2D.Raycast(linePoints[currentIndex - 1], rayDirection, distance + 0.3f, Globals.layer_Static);
 
       if (hit.collider != null)
       {
@@ -308,7 +308,7 @@ namespace Synobex
 
         rayDirection = -rayDirection;
 
-        hit = Physics2D.Raycast(linePoints[currentIndex - 1], rayDirection, distance + 0.3f, (int)Globals.layer_Static);
+        hit = Physics2D.Raycast(linePoints[currentIndex - 1], rayDirection, distance + 0.3f, Globals.layer_Static);
         if (hit.collider != null)
         {
           Debug.DrawLine(linePoints[currentIndex - 1], hit.point, Color.magenta);

@@ -415,7 +415,7 @@ namespace Synobex {
 		/// gives 0.5.
 		/// </summary>
 		protected float GetPercent(float speed){
-			return (float)(Time.time - timeStartAnim) / speed;
+			return (Time.time - timeStartAnim) / speed;
 		}
 
 		/// <summary>
