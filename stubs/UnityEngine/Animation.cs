@@ -92,8 +92,8 @@ namespace UnityEngine
 				{
 					var next = queue[0];
 					queue.RemoveAt(0);
-					var n = this[next];
-					if (n != null) { n.time = 0; n.playing = true; }
+					var nextState = this[next];
+					if (nextState != null) { nextState.time = 0; nextState.playing = true; }
 				}
 			}
 		}

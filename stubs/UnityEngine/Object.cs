@@ -251,16 +251,16 @@ namespace UnityEngine
 			foreach (var c in src.components)
 			{
 				if (c is Transform) continue;
-				var n = (Component)Activator.CreateInstance(c.GetType(), true);
-				dst.Attach(n);
-				map[c] = n;
-				copies.Add((c, n));
+				var copy = (Component)Activator.CreateInstance(c.GetType(), true);
+				dst.Attach(copy);
+				map[c] = copy;
+				copies.Add((c, copy));
 			}
 			foreach (Transform child in src.transform)
 			{
-				var cc = CopyTree(child.gameObject, map, copies);
-				cc.transform.parentT = dst.transform;
-				dst.transform.children.Add(cc.transform);
+				var childCopy = CopyTree(child.gameObject, map, copies);
+				childCopy.transform.parentT = dst.transform;
+				dst.transform.children.Add(childCopy.transform);
 			}
 			return dst;
 		}

@@ -319,13 +319,13 @@ namespace UnityEngine
 				for (int j = i + 1; j < live.Length; j++)
 				{
 					Collider2D a = live[i], b = live[j];
-					Rigidbody2D ra = attached[i], rbb = attached[j];
-					if (ra == null && rbb == null || ra == rbb) continue;
+					Rigidbody2D bodyA = attached[i], bodyB = attached[j];
+					if (bodyA == null && bodyB == null || bodyA == bodyB) continue;
 					if (a.isTrigger || b.isTrigger)
 					{
 						if (Overlap(bounds[i], bounds[j], 0)) nowTriggers.Add((a, b));
 					}
-					else if ((ra != null && !ra.isKinematic || rbb != null && !rbb.isKinematic) && !ignored.Contains(Key(a, b)) && Overlap(bounds[i], bounds[j], skin))
+					else if ((bodyA != null && !bodyA.isKinematic || bodyB != null && !bodyB.isKinematic) && !ignored.Contains(Key(a, b)) && Overlap(bounds[i], bounds[j], skin))
 						nowContacts.Add((a, b));
 				}
 			foreach (var p in nowTriggers) Notify(p, triggers.Contains(p) ? "OnTriggerStay2D" : "OnTriggerEnter2D", false);
