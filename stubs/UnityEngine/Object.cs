@@ -236,7 +236,7 @@ namespace UnityEngine
 				copy.name = original.name + "(Clone)";
 				foreach (var pair in copies) CopyFields(pair.Item1, pair.Item2, map, pair.Item1.GetType().Assembly == typeof(Object).Assembly);
 			}
-			return wanted == null ? copy : (Object)map[wanted];
+			return wanted == null ? copy : map[wanted];
 		}
 
 		static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map, List<(Component, Component)> copies)
@@ -272,7 +272,7 @@ namespace UnityEngine
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsInitOnly || f.DeclaringType == typeof(Transform) && f.Name == "parentT") continue;
-							bool serialized = allFields || f.IsPublic || f.DeclaringType == typeof(Behaviour) || f.GetCustomAttribute<SerializeField>() != null;
+					bool serialized = allFields || f.IsPublic || f.DeclaringType == typeof(Behaviour) || f.GetCustomAttribute<SerializeField>() != null;
 					if (!serialized) continue;
 					if (f.GetCustomAttribute<NonSerializedAttribute>() != null) continue;
 					f.SetValue(dst, Remap(f.GetValue(src), map));
