@@ -144,11 +144,11 @@ public static partial class Scenes
 		Box(go, max - min, true);
 		var toolTip = go.AddComponent<T>();
 		Fill(toolTip);
-		var test = toolTip as ToolTip;
-		if (test && watched) {
-			test.testCollider.transform.position = watched.bounds.center;
-			test.testCollider.testMe = watched;
-			test.testCollider.layerMask = Physics2D.AllLayers;
+		var tip = toolTip as ToolTip;
+		if (tip && watched) {
+			tip.testCollider.transform.position = watched.bounds.center;
+			tip.testCollider.testMe = watched;
+			tip.testCollider.layerMask = Physics2D.AllLayers;
 		}
 		go.SetActive(true);
 		return toolTip;

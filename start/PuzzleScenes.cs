@@ -229,8 +229,7 @@ public static partial class Scenes
 		detector = sensor.AddComponent<TriggerEcho>();
 		lamp = Child(sensor, "Lamp").AddComponent<Anim_LaserSensor>();
 		lamp.detector = detector;
-		var renderer = lamp.gameObject.AddComponent<MeshRenderer>();
-		lamp.lamp = renderer.material;
+		lamp.lamp = lamp.gameObject.AddComponent<MeshRenderer>().material;
 		return swing;
 	}
 
