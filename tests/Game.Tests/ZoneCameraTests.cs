@@ -251,7 +251,6 @@ public class ZoneCameraTests
 		Assert.InRange(Time.time - start, 193, 193.2f);
 		Assert.False(roll.canvas.activeSelf);
 		Assert.Equal(AIStateType_Player.Idle, player.GetCurrentStateEnum());
-	
 
 		// The end from its animatic: the animatic's level streamed in and played, the end card for
 		// 3 s, then the main menu.
