@@ -236,7 +236,7 @@ namespace UnityEngine
 				copy.name = original.name + "(Clone)";
 				foreach (var pair in copies) CopyFields(pair.Item1, pair.Item2, map, pair.Item1.GetType().Assembly == typeof(Object).Assembly);
 			}
-			return wanted == null ? copy : (Object)map[wanted];
+			return wanted == null ? copy : map[wanted];
 		}
 
 		static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map, List<(Component, Component)> copies)
@@ -251,16 +251,16 @@ namespace UnityEngine
 			foreach (var c in src.components)
 			{
 				if (c is Transform) continue;
-				var n = (Component)Activator.CreateInstance(c.GetType(), true);
-				dst.Attach(n);
-				map[c] = n;
-				copies.Add((c, n));
+				var copy = (Component)Activator.CreateInstance(c.GetType(), true);
+				dst.Attach(copy);
+				map[c] = copy;
+				copies.Add((c, copy));
 			}
 			foreach (Transform child in src.transform)
 			{
-				var cc = CopyTree(child.gameObject, map, copies);
-				cc.transform.parentT = dst.transform;
-				dst.transform.children.Add(cc.transform);
+				var childCopy = CopyTree(child.gameObject, map, copies);
+				childCopy.transform.parentT = dst.transform;
+				dst.transform.children.Add(childCopy.transform);
 			}
 			return dst;
 		}
@@ -272,7 +272,7 @@ namespace UnityEngine
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsInitOnly || f.DeclaringType == typeof(Transform) && f.Name == "parentT") continue;
-							bool serialized = allFields || f.IsPublic || f.DeclaringType == typeof(Behaviour) || f.GetCustomAttribute<SerializeField>() != null;
+					bool serialized = allFields || f.IsPublic || f.DeclaringType == typeof(Behaviour) || f.GetCustomAttribute<SerializeField>() != null;
 					if (!serialized) continue;
 					if (f.GetCustomAttribute<NonSerializedAttribute>() != null) continue;
 					f.SetValue(dst, Remap(f.GetValue(src), map));
