@@ -69,7 +69,7 @@ public class BodyPartController : MonoBehaviour {
         owner.GetBone(boneGeoParentName, out boneGeoParent);
 
 
-		gameObject.layer = (int)Synobex.Globals.layer_Ragdoll;
+		gameObject.layer = Synobex.Globals.layer_Ragdoll;
 		// Records the geometry's pose under its bone parent so ResetParent can restore it.
 		CacheParent();
 		geoRenderer = geometry.GetComponent(typeof(Renderer)) as Renderer;

@@ -35,12 +35,12 @@ public class ColliderFlag : AResetMe {
 	bool IsValidCollider(Collider2D other)
 	{
 		if (player) {
-			if (other.gameObject.layer == (int)Globals.layer_Player) {
+			if (other.gameObject.layer == Globals.layer_Player) {
 				return true;
             }
         }
 		if (anyCollider) {
-			if (other.gameObject.layer == (int)Globals.layer_Dynamic) {
+			if (other.gameObject.layer == Globals.layer_Dynamic) {
 				return true;
             }
         }

@@ -48,7 +48,7 @@ public class DeepSeaFish : ResetMe_CheckPoint {
 			return;
 		}
 
-		if (other.gameObject.layer != (int)Globals.layer_Player) {
+		if (other.gameObject.layer != Globals.layer_Player) {
 			return;
 		}
 

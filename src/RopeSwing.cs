@@ -170,7 +170,7 @@ public class RopeSwing : MonoBehaviour {
     void ApplyEnergyDecay(float modifier = 1.0f)
     {
         energy = energy * 0.9f * modifier;
-        energyInverse = 1.0f / (float)energy;
+        energyInverse = 1.0f / energy;
         anglePushMax -= anglePushDecay;
         if (anglePushMax < 0) {
             anglePushMax = 0;
@@ -186,7 +186,7 @@ public class RopeSwing : MonoBehaviour {
         if (energy >= 1.0f) {
             energy = 1.0f;
         }
-        energyInverse = 1.0f / (float)energy;
+        energyInverse = 1.0f / energy;
     }
 
     /// <summary>

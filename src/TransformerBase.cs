@@ -40,7 +40,7 @@ public class TransformerBase : MonoBehaviour
     void OnTriggerEnter2D(Collider2D other){
 		
         //if it's not a dynamic object we let the player fell to death if not in gameplay layer
-        if (other.gameObject.layer != (int)Synobex.Globals.layer_Dynamic)
+        if (other.gameObject.layer != Synobex.Globals.layer_Dynamic)
         {
             return;
         }
