@@ -81,7 +81,7 @@ public class RopeSwing : MonoBehaviour {
         newAngleZ = 180f;
         if (debugStartMaxSwing) {
             sleep = false;
-            energy = 1.0f;
+            energy = energyMax;
             energyInverse = 1.0f;
             SetNewDestination(false);
         } else {
@@ -183,8 +183,8 @@ public class RopeSwing : MonoBehaviour {
     void ApplyEnergyInput(float energyAmount = 0.15f)
     {
         energy += (energyAmount * 1.0f);
-        if (energy >= 1.0f) {
-            energy = 1.0f;
+        if (energy >= energyMax) {
+            energy = energyMax;
         }
         energyInverse = 1.0f / energy;
     }
