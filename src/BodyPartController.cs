@@ -287,7 +287,7 @@ public class BodyPartController : MonoBehaviour {
     }
     #endregion
 
-    private bool flag = true;
+    private bool dropNext = true;
     private void TestUnit() {
         if (Input.GetMouseButtonDown(0)) {
             CurrentTest();
@@ -297,12 +297,12 @@ public class BodyPartController : MonoBehaviour {
     /// Each left click alternates between Drop and Reset, starting with Drop.
     /// </summary>
     private void CurrentTest() {
-        if (flag) {
+        if (dropNext) {
             Drop();
-            flag = false;
+            dropNext = false;
         } else {
             Reset();
-            flag = true;
+            dropNext = true;
         }
     }
 

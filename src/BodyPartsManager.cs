@@ -229,11 +229,11 @@ public class BodyPartsManager : MonoBehaviour
 		shakePart.transform.position = startShakePos + new Vector3 (randX, randY, 0);
 		shakePart.transform.eulerAngles = startShakeAngle + new Vector3 (0, 0, randAngle);
 
-		BodyPartController arm = dictBodyParts [BodyPartType.L_Arm_B];
-		arm.AddForce (0.3f, 0.6f, ForceMode2D.Impulse); 
+		BodyPartController leftArm = dictBodyParts [BodyPartType.L_Arm_B];
+		leftArm.AddForce (0.3f, 0.6f, ForceMode2D.Impulse); 
 
-		BodyPartController arm2 = dictBodyParts [BodyPartType.R_Arm_B];
-		arm2.AddForce (-0.3f, 0.6f, ForceMode2D.Impulse); 
+		BodyPartController rightArm = dictBodyParts [BodyPartType.R_Arm_B];
+		rightArm.AddForce (-0.3f, 0.6f, ForceMode2D.Impulse); 
 	}
 
 	/// <summary>

@@ -70,14 +70,14 @@ public class CameraShake : MonoBehaviour {
 				if (localPostion.x > 0) {
 					randX *= -1;
 				}
-				int rand1 = UnityEngine.Random.value > 0.5f ? 1 : -1;
-				randY *= rand1;
+				int signY = UnityEngine.Random.value > 0.5f ? 1 : -1;
+				randY *= signY;
 			} else {
 				if (localPostion.y > 0) {
 					randY *= -1;
 				}
-				int rand2 = UnityEngine.Random.value > 0.5f ? 1 : -1;
-				randX *= rand2;
+				int signX = UnityEngine.Random.value > 0.5f ? 1 : -1;
+				randX *= signX;
 			}
 
 			// The offset replaces the local position rather than adding to it, so Stop returns to

@@ -180,8 +180,8 @@ public class CheckIfPuzzleSolved_Lavatemple : ResetGate_CheckPoints
 		// Constant speed of 25 units per 60 s. From 0 this takes 60 s; from posStage2 (-8.5) it
 		// takes 16.5 / 25 * 60 = 39.6 s.
 		float totalLength = startPos.y - endPos.y;
-		float duration1 = totalLength / 25F;
-		duration = duration1 * 60f;
+		float minutes = totalLength / 25F;
+		duration = minutes * 60f;
 		timeStartedAnimation = Time.time;
 
 		// The sinking loop is spawned once and held against despawn until StopAudio. A repeat call

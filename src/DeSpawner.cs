@@ -6,9 +6,9 @@ using UnityEngine;
 public class DeSpawner : MonoBehaviour {
 
 	private void OnTriggerEnter2D(Collider2D other) {
-		Spawnable libe = other.GetComponent<Spawnable>();
-		if (libe) {
-			libe.DeSpawn();
+		Spawnable spawnable = other.GetComponent<Spawnable>();
+		if (spawnable) {
+			spawnable.DeSpawn();
 		}
 	}
 }

@@ -84,22 +84,22 @@ public class LightHouse : MonoBehaviour
 			return true;
 		// Probes from the chest outward, alternating sides: +1, -1, +2, -2 ... up to ±10 units
 		// over 20 probes. The first spot that passes wins.
-		int num = 0;
-		float val = 1;
+		int side = 0;
+		float distance = 1;
 		for (int i=0; i<20; i++)
 		{
 			Vector3 pos = center;
-			if (num == 0)
-				pos.x += val;
-			else if (num == 1)
-				pos.x -= val;
+			if (side == 0)
+				pos.x += distance;
+			else if (side == 1)
+				pos.x -= distance;
 			if (ScanBeam(pos))
 				return true;
-			num ++;
-			if (num > 1)
+			side ++;
+			if (side > 1)
 			{
-				val ++;
-				num = 0;
+				distance ++;
+				side = 0;
 			}
 		}
 		return false;

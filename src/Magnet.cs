@@ -20,14 +20,14 @@ public class Magnet : MonoBehaviour
     /// <summary>
     /// False when the magnet is full.
     /// </summary>
-    internal bool Attach(MagnetAttracted obj)
+    internal bool Attach(MagnetAttracted attractedObject)
     {
         if (attracted.Count >= maxCapacity)
         {
             return false;
         }
 
-        attracted.Add(obj);
+        attracted.Add(attractedObject);
         if (attracted.Count == maxCapacity && OnReachedMaxCapacity != null)
         {
             OnReachedMaxCapacity(this, EventArgs.Empty);
@@ -35,8 +35,8 @@ public class Magnet : MonoBehaviour
         return true;
     }
 
-    internal void Detach(MagnetAttracted obj)
+    internal void Detach(MagnetAttracted attractedObject)
     {
-        attracted.Remove(obj);
+        attracted.Remove(attractedObject);
     }
 }

@@ -71,12 +71,12 @@ public class RockBeetlePuzzle : ResetMe_CheckPoint
 		// Offsets are picked per axis within ±radius, so spawns fill a square around the magnet,
 		// not a circle.
 		float 
-			val = Random.Range (-lightPlantMagnet.radius, lightPlantMagnet.radius),
-			val2 = Random.Range (-lightPlantMagnet.radius, lightPlantMagnet.radius);
+			offsetX = Random.Range (-lightPlantMagnet.radius, lightPlantMagnet.radius),
+			offsetY = Random.Range (-lightPlantMagnet.radius, lightPlantMagnet.radius);
 		Vector3 
 			pos = lightPlantMagnet.transform.position;
-		pos.x += val;
-		pos.y += val2;
+		pos.x += offsetX;
+		pos.y += offsetY;
 		if (below)
 			pos.y--;
 		lightBugPool.Spawn (pos);

@@ -206,10 +206,10 @@ public class Trigger_Ladder : Trigger {
 		}
 
 
-		var airStateLadder		= (AIState_Ladder_Idle)player.fsm.GetState(AIStateType_Player.LadderIdle);
+		var ladderIdleState		= (AIState_Ladder_Idle)player.fsm.GetState(AIStateType_Player.LadderIdle);
 		// we don't want to be re-triggered by the ladder we are exiting.
-		if (airStateLadder.GetLastLadderId() == GetInstanceID() 
-			&& Time.time - airStateLadder.timeExitLadder < 0.5f) {
+		if (ladderIdleState.GetLastLadderId() == GetInstanceID() 
+			&& Time.time - ladderIdleState.timeExitLadder < 0.5f) {
 			player.SetIsInLadder(false);
 			return;
 		}
