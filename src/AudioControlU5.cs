@@ -244,18 +244,17 @@ public class AudioControlU5 : MonoBehaviour
         // already plays this soundscape's id. Otherwise a new spawn replaces it below.
         if (playingSoundscape.ContainsKey(soundScape))
         {
-            AudioSpawn pool = playingSoundscape[soundScape];
-            if (pool.IsActive)
+            AudioSpawn existing = playingSoundscape[soundScape];
+            if (existing.IsActive)
             {
                 Logger.Info("Active");
 
-                if (pool.isFadingOut)
+                if (existing.isFadingOut)
                 {
                     Logger.Info("On its way out... fade it back! " + soundScape);
                     // FadeIn returns false when the spawn is inactive, or when a non-looping clip
                     // has too little time left. Execution then falls through to spawn a new track.
-                    bool found = pool.FadeIn(duration);
-                    if (found)
+                    if (existing.FadeIn(duration))
                     {
                         return;
                     }
@@ -263,10 +262,10 @@ public class AudioControlU5 : MonoBehaviour
                 }
                 else
                 {
-                    Logger.Info("Audio already in use in pool! Name: " + pool.ClipName());
+                    Logger.Info("Audio already in use in pool! Name: " + existing.ClipName());
 
-                    if (pool.GetCategory() == AudioCategories.SoundScapes &&
-                        pool.GetId() == Convert.ToInt32(soundScape))
+                    if (existing.GetCategory() == AudioCategories.SoundScapes &&
+                        existing.GetId() == Convert.ToInt32(soundScape))
                     {
                         Logger.Info("Already playing! " + soundScape);
                         return;
@@ -277,20 +276,20 @@ public class AudioControlU5 : MonoBehaviour
 
 
         Logger.Info("Spawn a new track!");
-        AudioSpawn go = PlayAudio(soundScape);
+        AudioSpawn track = PlayAudio(soundScape);
 
         // Volume is zeroed first so that, if Play() already began a clip fade-in, FadeIn reads 0
         // as its start volume.
-        go.SetVolume(0);
-        go.FadeIn(duration);
+        track.SetVolume(0);
+        track.FadeIn(duration);
 
         if (playingSoundscape.ContainsKey(soundScape))
         {
-            playingSoundscape[soundScape] = go;
+            playingSoundscape[soundScape] = track;
         }
         else
         {
-            playingSoundscape.Add(soundScape, go);
+            playingSoundscape.Add(soundScape, track);
         }
     }
 
