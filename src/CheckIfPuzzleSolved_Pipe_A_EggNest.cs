@@ -36,7 +36,7 @@ public class CheckIfPuzzleSolved_Pipe_A_EggNest : ResetGate_CheckPoints
 
 		solved = true;
 		countdown = false;
-		countdown2 = false;
+		eggPlaced = false;
 	}
 	
 	protected override void ResetOnOtherCheckpoints_Unsolved()
@@ -49,7 +49,7 @@ public class CheckIfPuzzleSolved_Pipe_A_EggNest : ResetGate_CheckPoints
 		
 		solved = false;
 		countdown = false;
-		countdown2 = false;
+		eggPlaced = false;
 	}
 
 	private void MoveEggTo(Vector3 newPos, Vector3 newRot)
@@ -69,7 +69,7 @@ public class CheckIfPuzzleSolved_Pipe_A_EggNest : ResetGate_CheckPoints
 	{
 		realEgg.gravityScale = 1;
 		realEgg.mass = 1;
-		countdown2 = false;
+		eggPlaced = false;
 		countdown = false;
 		realEgg.interpolation = RigidbodyInterpolation2D.None;
 
@@ -80,7 +80,7 @@ public class CheckIfPuzzleSolved_Pipe_A_EggNest : ResetGate_CheckPoints
 	bool forceKinematic;
 	int counter;
 	bool countdown;
-	bool countdown2;
+	bool eggPlaced;
 	float countdownStop;
 
 	private void FixedUpdate()
@@ -105,13 +105,13 @@ public class CheckIfPuzzleSolved_Pipe_A_EggNest : ResetGate_CheckPoints
 			rb.angularVelocity = 0;
 			realEgg.transform.rotation = dummyEgg.transform.rotation;
 
-			countdown2 = true;
+			eggPlaced = true;
 		}
 	}
 
 	private void LateUpdate()
 	{
-		if(countdown2)
+		if(eggPlaced)
 		{
 			dummyEgg.SetActive(false);
 
@@ -123,7 +123,7 @@ public class CheckIfPuzzleSolved_Pipe_A_EggNest : ResetGate_CheckPoints
 			rb.isKinematic = false;
 			rb.gravityScale = 1;
 			rb.mass = 1;
-			countdown2 = false;
+			eggPlaced = false;
 			countdown = false;
 
 			rb.interpolation = RigidbodyInterpolation2D.None;
