@@ -69,7 +69,7 @@ public class BodyPartController : MonoBehaviour {
         owner.GetBone(boneGeoParentName, out boneGeoParent);
 
 
-		gameObject.layer = (int)Synobex.Globals.layer_Ragdoll;
+		gameObject.layer = Synobex.Globals.layer_Ragdoll;
 		// Records the geometry's pose under its bone parent so ResetParent can restore it.
 		CacheParent();
 		geoRenderer = geometry.GetComponent(typeof(Renderer)) as Renderer;
@@ -287,7 +287,7 @@ public class BodyPartController : MonoBehaviour {
     }
     #endregion
 
-    private bool flag = true;
+    private bool dropNext = true;
     private void TestUnit() {
         if (Input.GetMouseButtonDown(0)) {
             CurrentTest();
@@ -297,12 +297,12 @@ public class BodyPartController : MonoBehaviour {
     /// Each left click alternates between Drop and Reset, starting with Drop.
     /// </summary>
     private void CurrentTest() {
-        if (flag) {
+        if (dropNext) {
             Drop();
-            flag = false;
+            dropNext = false;
         } else {
             Reset();
-            flag = true;
+            dropNext = true;
         }
     }
 

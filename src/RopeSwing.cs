@@ -81,7 +81,7 @@ public class RopeSwing : MonoBehaviour {
         newAngleZ = 180f;
         if (debugStartMaxSwing) {
             sleep = false;
-            energy = 1.0f;
+            energy = energyMax;
             energyInverse = 1.0f;
             SetNewDestination(false);
         } else {
@@ -170,7 +170,7 @@ public class RopeSwing : MonoBehaviour {
     void ApplyEnergyDecay(float modifier = 1.0f)
     {
         energy = energy * 0.9f * modifier;
-        energyInverse = 1.0f / (float)energy;
+        energyInverse = 1.0f / energy;
         anglePushMax -= anglePushDecay;
         if (anglePushMax < 0) {
             anglePushMax = 0;
@@ -183,10 +183,10 @@ public class RopeSwing : MonoBehaviour {
     void ApplyEnergyInput(float energyAmount = 0.15f)
     {
         energy += (energyAmount * 1.0f);
-        if (energy >= 1.0f) {
-            energy = 1.0f;
+        if (energy >= energyMax) {
+            energy = energyMax;
         }
-        energyInverse = 1.0f / (float)energy;
+        energyInverse = 1.0f / energy;
     }
 
     /// <summary>
